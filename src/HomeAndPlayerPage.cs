@@ -1,0 +1,31 @@
+using UnityEngine;
+/// <summary>
+/// Home and player page.
+/// 
+/// This script toggles the background object between the player page and home.
+/// </summary>
+public class HomeAndPlayerPage:MonoBehaviour
+{
+	public HomeAndPlayerPage ()
+	{
+	}
+	
+	void Start ()
+	{
+		NotificationCenter.DefaultCenter.AddObserver (this, NotificationConstant.UI_PLAYERPAGE_AND_HOME);
+	}
+	
+	void Update ()
+	{
+	}
+	//Called to toggle the background object.
+		private void PlayerpageAndHome ()
+		{
+			GameObject backgroundObj = transform.GetChild (0).gameObject;
+			if (backgroundObj.activeSelf == false) {
+				backgroundObj.SetActive (true);
+			} else {
+				backgroundObj.SetActive (false);
+			}
+		}
+}

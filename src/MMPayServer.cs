@@ -1,0 +1,7 @@
+using UnityEngine;
+using JFSDK;
+using System.Json;
+using LitJson;
+
+public class MMPayServer : MonoBehaviour {
+}

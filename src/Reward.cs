@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Reward {
+
+    public string rewardType;
+    public int rewardCount;
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[System.Serializable]
+public class SystemMail {
+    public int id;
+    public string name;
+    public string description;
+    public bool isNotification;
+    public string text;
+    public string giftType;
+    public int giftCount;
+   
+}
