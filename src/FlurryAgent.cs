@@ -91,7 +91,7 @@ public class FlurryAgent : MonoBehaviour {
 
     }
     // 事件打点传参数
-    public static void logEvent(string eventId, IDictionary<string, string> parameters, bool timed) {
+    public static void logEvent(string eventId, IDictionary<string, string> parameters = null, bool timed = false) {
         try
         {
             if (parameters == null)

@@ -470,9 +470,9 @@ public class TaskService : MonoBehaviour, ITaskService {
     public IList<Task> GetTodayDailyTasks() {
         DateTime time1 = DateTime.Now;
         TimeSpan ts1 = new TimeSpan(time1.Ticks);
-        // With no stored date, this parses an empty string, so the first call depends on how
-        // Convert handles that.
-        DateTime time2 = Convert.ToDateTime(GetDailyTaskDate());
+        // With no stored date, time2 stays DateTime.MinValue, so the first call starts a new day.
+        DateTime time2;
+        DateTime.TryParse(GetDailyTaskDate(), out time2);
         TimeSpan ts2 = new TimeSpan(time2.Ticks);
         TimeSpan ts3 = ts2.Subtract(ts1).Duration();
         IList<Task> taskList = new List<Task>();

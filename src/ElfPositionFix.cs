@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ElfPositionFix : MonoBehaviour
+{
+	public void SetupElfPosition()
+	{
+	}
+}

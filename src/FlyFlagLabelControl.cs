@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FlyFlagLabelControl : MonoBehaviour
+{
+	public static string FLY_FLAG_MESSAGE = "FLY_FLAG_MESSAGE";
+}

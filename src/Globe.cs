@@ -1,0 +1,4 @@
+public static class Globe
+{
+	public static int list_currentIndex;
+}

@@ -1,0 +1,5 @@
+public interface IEventLocalService
+{
+	int ReadLastUnderwayEventId();
+	EventInfo GetAssignEventInfo(int eventId);
+}

@@ -1,0 +1,4 @@
+public interface IEventService
+{
+	void LoadAllEventInfo();
+}

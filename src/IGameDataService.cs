@@ -1,0 +1,4 @@
+public interface IGameDataService
+{
+	PlayerUpgradeInfo GetPlayerUpgradeInfoByPlayerId(int playerId);
+}

@@ -1,0 +1,5 @@
+public interface IGameModeService
+{
+	int GetCurrentGameMode();
+	void SetCurrentGameMode(int mode);
+}

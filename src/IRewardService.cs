@@ -1,0 +1,4 @@
+public interface IRewardService
+{
+	void CollectReward(string rewardType, int count);
+}

@@ -1,0 +1,7 @@
+public interface ISignInService
+{
+	void LoadSignInPrize();
+	void CheckMonthChange();
+	void SetSignIn();
+	void CollectSignPrize();
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MarketPetController : MonoBehaviour {
+
+	public static bool PET_TYPE;
+}

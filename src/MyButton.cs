@@ -1,0 +1,4 @@
+public static class MyButton
+{
+	public static bool isFreeze;
+}

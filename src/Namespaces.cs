@@ -1,0 +1,15 @@
+namespace SeerPay
+{
+}
+
+namespace SeerData.Service
+{
+}
+
+namespace Dal.ProtobufModel
+{
+}
+
+namespace ConstKey
+{
+}

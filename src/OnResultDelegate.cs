@@ -1,0 +1,4 @@
+namespace JFSDK
+{
+	public delegate void OnResultDelegate(byte[] data, int length);
+}

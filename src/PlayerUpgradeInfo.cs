@@ -1,0 +1,4 @@
+public class PlayerUpgradeInfo
+{
+	public string maxLevelSkillId;
+}

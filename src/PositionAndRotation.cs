@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class PositionAndRotation
+{
+	public Vector3 position;
+	public Quaternion rotation;
+
+	public PositionAndRotation()
+	{
+	}
+
+	public PositionAndRotation(Vector3 position, Quaternion rotation)
+	{
+		this.position = position;
+		this.rotation = rotation;
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Skip : MonoBehaviour
+{
+	public void StartSkip()
+	{
+	}
+
+	public void UpdateSkip()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TunnelSideGameManager : MonoBehaviour
+{
+	public bool GetIsInTunnel()
+	{
+		return false;
+	}
+}

@@ -1,0 +1,42 @@
+// Stand-in for the Android device behind the bridge: no SIM card unless a test sets SimOperator; carrier pay screens answer unpaid unless a test sets AnswerPaid.
+using System;
+using UnityEngine;
+
+public static class AndroidBridge
+{
+	public static string SimOperator = "NO_SIM";
+	public static bool AnswerPaid;
+
+	internal static void Invoke(string methodName, object[] args)
+	{
+		string arg = args.Length > 0 ? args[0] as string ?? "" : "";
+		switch (methodName)
+		{
+			case "runOnUiThread":
+				((AndroidJavaRunnable)args[0])();
+				break;
+			case "StartActivity0":
+				Answer("Default SharedCTCCSDK", AnswerPaid ? "Success" : "Fail", arg);
+				break;
+			case "MISDkPay":
+				Answer("Default SharedMISDK", AnswerPaid ? "Success" : "Fail", arg);
+				break;
+			case "UnicomPay":
+				Answer("Default SharedUnicomPaySdk", AnswerPaid ? "Success" : "Fail", arg);
+				break;
+		}
+	}
+
+	internal static void Answer(string gameObjectName, string methodName, string arg)
+	{
+		Action send = null;
+		send = () =>
+		{
+			Engine.OnFrame -= send;
+			GameObject go = GameObject.Find(gameObjectName);
+			if (go != null)
+				go.SendMessage(methodName, arg);
+		};
+		Engine.OnFrame += send;
+	}
+}
