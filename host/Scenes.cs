@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Host
 {
-	public static class Scenes
+	public static partial class Scenes
 	{
 		public const string Splash = "splash";
 
@@ -12,6 +12,7 @@ namespace Host
 		{
 			Engine.RegisterScene(Splash, BuildSplash);
 			Engine.RegisterScene("seer_homepage", BuildHomepage);
+			Engine.RegisterScene("sceneSeer", () => { try { BuildSceneSeer(); } catch (System.Exception e) { System.Console.WriteLine("EXC " + e); throw; } });
 		}
 
 		public static GameObject Add(string name, Transform parent = null)
@@ -31,16 +32,6 @@ namespace Host
 		{
 			KvHide kv = Add<KvHide>("KvHide");
 			Add("KV", kv.transform).SetActive(false);
-		}
-
-		static void BuildHomepage()
-		{
-			Transform preloader = Add("UIPreLoader").transform;
-			Transform chain = preloader;
-			for (int i = 0; i < 4; i++)
-				chain = Add("Panel" + i, chain).transform;
-			preloader.GetChild(0).gameObject.SetActive(false);
-			preloader.gameObject.AddComponent<UIPreloader>();
 		}
 	}
 }

@@ -76,7 +76,7 @@ public class NavigationController : MonoBehaviour
 
     /// <summary>
     /// Pops the top page and re-shows the one below with its saved data, or shows home when only
-    /// home would remain. With just one entry left, it empties the stack.
+    /// home would remain. Home itself stays at the bottom of the stack.
     /// </summary>
     private void NavigationPageHide()
     {
@@ -92,13 +92,13 @@ public class NavigationController : MonoBehaviour
             NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_HOME_ACTIVE_SHOW);
         }
 
-        navigationStepList.RemoveAt(navigationStepList.Count - 1);
+        if (navigationStepList.Count > 1)
+            navigationStepList.RemoveAt(navigationStepList.Count - 1);
     }
 
     //获取当前导航状态
     public static NavigationStatus GetCurrentNavigationStatus()
     {
-        // Throws once the stack has been emptied.
         return navigationStepList[navigationStepList.Count - 1];
     }
 

@@ -131,18 +131,19 @@ public class SignInService : ISignInService
 		if(!PlayerPrefs.HasKey(SIGN_IN_MONTH_KEY))
 		{
 			PlayerPrefs.SetInt(SIGN_IN_MONTH_KEY, dt.Month, true);
+			ServiceFactory.SharedFactory.GetTimeService().RegisterDailyAmount(SIGN_IN_IS_COMPLETE_KEY, 1);
 		}
 
 		int userMouth = PlayerPrefs.GetInt(SIGN_IN_MONTH_KEY);
 
-		// When the stored month differs from the current one, the completion flag and the day
-		// count both go back to 0. Only the month number is compared, so the same month a year
+		// When the stored month differs from the current one, the day's sign-in is open again and
+		// the day count goes back to 0. Only the month number is compared, so the same month a year
 		// later is not treated as a change.
 		if(userMouth != dt.Month)
 		{
 			PlayerPrefs.SetInt(SIGN_IN_MONTH_KEY, dt.Month, true);
 			//清空签到
-			PlayerPrefs.SetInt(SIGN_IN_IS_COMPLETE_KEY, 0, true);
+			ServiceFactory.SharedFactory.GetTimeService().RegisterDailyAmount(SIGN_IN_IS_COMPLETE_KEY, 1);
 
 			PlayerPrefs.SetInt(SIGN_IN_TOTAL_DAY_KEY, 0, true);
 		}

@@ -70,9 +70,7 @@ public class TimeService : ITimeService
 		PlayerPrefs.SetInt(dailyTotalOffSetCount + key, count,true);
 		PlayerPrefs.SetInt(dailyAmountOffSetKey + key, count,true);
 		PlayerPrefs.SetInt(dailyOffSetTime + key, offSetTime,true);
-		// The stored day is the unshifted calendar day, while later reads shift the clock back by
-		// the offset before comparing.
-		PlayerPrefs.SetInt(dailyOffSetLastTime + key, int.Parse(DateTime.Now.ToString("dd")),true);
+		PlayerPrefs.SetInt(dailyOffSetLastTime + key, int.Parse(DateTime.Now.AddHours(-offSetTime).ToString("dd")),true);
 	}
 
 	/// <summary>
@@ -154,7 +152,7 @@ public class TimeService : ITimeService
 			PlayerPrefs.SetInt(dailyAmountOffSetKey + key,total,true);
 			
 			//更新时间
-			PlayerPrefs.SetInt(dailyOffSetLastTime + key,int.Parse(DateTime.Now.ToString("dd")),true);
+			PlayerPrefs.SetInt(dailyOffSetLastTime + key,nowTimeNumber,true);
 		}
 	}
 

@@ -16,6 +16,8 @@ public abstract class GameTest : IDisposable
 		Directory.CreateDirectory(dataPath);
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
 		Engine.Reset();
+		AndroidBridge.SimOperator = "NO_SIM";
+		AndroidBridge.AnswerPaid = false;
 		Host.Scenes.Register();
 	}
 

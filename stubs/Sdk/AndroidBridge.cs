@@ -22,7 +22,7 @@ public static class AndroidBridge
 				Answer("Default SharedMISDK", AnswerPaid ? "Success" : "Fail", arg);
 				break;
 			case "UnicomPay":
-				Answer("Default SharedUnicomPaySdk", AnswerPaid ? "Success" : "Fail", arg);
+				Answer((string)args[1], AnswerPaid ? "Success" : "Fail", arg);
 				break;
 		}
 	}

@@ -5,6 +5,7 @@ namespace UnityEngine
 {
 	public delegate void AndroidJavaRunnable();
 
+#pragma warning disable CS8981
 	public struct jvalue
 	{
 	}

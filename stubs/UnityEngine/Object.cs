@@ -69,6 +69,7 @@ namespace UnityEngine
 							if (na.GetValue(i) is Object e && map.TryGetValue(e, out Object n)) na.SetValue(n, i);
 						f.SetValue(c, na);
 					}
+					else if (v is IDictionary d && v.GetType().IsGenericType) f.SetValue(c, Activator.CreateInstance(v.GetType(), d));
 					else if (v is IList l && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
 					{
 						var nl = (IList)Activator.CreateInstance(v.GetType());
