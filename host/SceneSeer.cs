@@ -1,11 +1,169 @@
+// The engine's part of the "sceneSeer" scene: the run's objects with the game's components.
 using UnityEngine;
+
 namespace Host
 {
 	public static partial class Scenes
 	{
+		// Each level's pattern (ObstacleSorter children, laid on its roads by pool name): z from the level's start, zone = z / 116.
+		static readonly (string name, float x, float z)[] Stretch = {
+			("Coin", 0f, 8f), ("Coin", 0f, 12f), ("Coin", 0f, 16f), ("Coin", 0f, 20f), ("Coin", 0f, 24f),
+			("ShieldStarter", -2.9f, 40f), ("MagnetStator", 2.9f, 40f), ("Obstacle_1", 0f, 70f), ("EnlargeStarter", -2.9f, 100f),
+			("Superjump", 2.9f, 140f), ("Slope", 0f, 180f), ("Coin", 2.9f, 200f), ("Coin", 2.9f, 204f), ("Coin", 0f, 260f) };
+
 		static void BuildSceneSeer()
 		{
-System.Console.WriteLine("BUILD SEER " + Engine.Roots.Count);
+			GameObject holder = Add("CameraHolder");
+			holder.AddComponent<Animation>();
+			FollowCamera follow = holder.AddComponent<FollowCamera>();
+			holder.AddComponent<FollowCameraOffSet>();
+			GameObject cam = Add("Main Camera", holder.transform);
+			cam.tag = "MainCamera";
+			cam.AddComponent<Camera>();
+			cam.AddComponent<Animation>();
+			Kids(cam.transform, "UnderSeaFog", "UnderSeaBubbles", "Sky");
+
+			Transform momo = Add("Momo").transform;
+			Add("CameraTarget", momo);
+			GameObject player = Add("Player", momo);
+			player.transform.localPosition = Vector3.up;
+			player.AddComponent<Player>();
+			player.AddComponent<FlightStatus>();
+			player.AddComponent<Skip>();
+			player.AddComponent<SelectCharacter>();
+			for (int i = 0; i < 35; i++)
+				player.AddComponent<AudioSource>();
+			Add<BoxCollider>("PlayerNoumenon", player.transform).isTrigger = true;
+			BoxCollider magnet = Add<BoxCollider>("MagnetTrigger", player.transform);
+			magnet.gameObject.AddComponent<MagnetTrigger>();
+			magnet.isTrigger = true;
+			magnet.enabled = false;
+			magnet.size = new Vector3(9f, 6f, 30f);
+			Add("Body", player.transform);
+			Add("ModelParent", Add<Animation>("Character", player.transform).transform);
+			Add("Effects", player.transform);
+			Kids(Add("fish-far", momo).transform, "FishNear", "FishFar");
+			Add("SeaTrigger", Add("SeaFollowerTrigger", momo).transform);
+			RoadFollower follower = Add<RoadFollower>("RoadFollowerTrigger", momo);
+			follower.followCamera = follow;
+			follower.gameObject.AddComponent<RoadSelector>();
+			follower.gameObject.AddComponent<PatternManager>();
+			Add("RoadTrigger", follower.transform);
+			Add<ObstacleManager>("ObstacleManager", follower.transform);
+
+			GameObject path = Add("Path", Add("road-sea-start").transform);
+			path.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] {
+				new Vector3(4f, 0f, 0f), new Vector3(0f, 0f, 58f), new Vector3(4f, 0f, 58f), Vector3.zero, new Vector3(0f, 0f, 116f), new Vector3(4f, 0f, 116f) } };
+			path.AddComponent<Path>();
+			Add<FirstRoadBootstrap>("road-vvv").enabled = false;
+			Add<ParticleSystem>("effect", Add("jieliEffect").transform).gameObject.SetActive(false);
+			Add("Tianguang", Add("Sunlight").transform);
+			Kids(Add<SkyboxSwitcher>("Skybox").transform, "SkyTunnel", "SkyNormal", "SkyTaikong");
+			foreach (string level in new[] { "lv_seer_tutorial_1", "lv_seer_01", "lv_seer_02", "lv_seer_03", "lv_seer_04", "lv_alley_01" })
+			{
+				Transform sorter = Add<ObstacleSorter>(level).transform;
+				foreach (var item in Stretch)
+					Add(item.name, sorter).transform.localPosition = new Vector3(item.x, 1f, item.z);
+			}
+
+			// In-run HUD: children in the order the code indexes them.
+			Transform panel = Add("PlayingUIPanel").transform;
+			Add("Distance", Add("Top", panel).transform).SetActive(false);
+			Add("Go", Add<UIStartGameCountDown>("UIStartGameCountDown", panel).transform);
+			foreach (string tool in new[] { "0-enlarge", "1-shield", "2-magnet" })
+			{
+				Transform button = Add(tool, panel).transform;
+				Add("Icon", button);
+				Label("Count", button);
+				Add("Buy", button);
+				button.gameObject.AddComponent<UIActiveToolButton>();
+			}
+			Label("UIMultiplier", panel).AddComponent<UIMultiplier>();
+			Transform icons = Add("Icons", Add<ToolTimerController>("ToolTimerController", panel).transform).transform;
+			foreach (string icon in new[] { "DoubleCoin", "Enlarge", "Magnet", "Shield" })
+			{
+				Transform t = Add(icon, icons).transform;
+				Add("Back", t);
+				Add<IconCutOffBlendModifier>("Mask", t).gameObject.AddComponent<MeshRenderer>();
+				Add<UISprite>("Line", t);
+				Add("RedFrame", t).SetActive(false);
+				Label("Time", t);
+				t.gameObject.AddComponent<ToolTimerSelfControl>();
+				t.gameObject.SetActive(false);
+			}
+			Add<Animation>("beishu_ui", panel);
+			Add("Effect", Add("paishoujieli_container", panel).transform).SetActive(false);
+			Transform bomb = Add("paishoubomb_controller", panel).transform;
+			Label("Multiplier", Chain(bomb, 3));
+			bomb.GetChild(0).gameObject.SetActive(false);
+			Add("Icon", Add("GradeUp", panel).transform).SetActive(false);
+			GameObject rush = Add("Widget", Add("StartRush", panel).transform);
+			Add<UISprite>("Slider", Chain(rush.transform, 3));
+			rush.AddComponent<StartRushController>();
+			rush.SetActive(false);
+
+			Transform ui = Add("Panel", Add("PlayingUI").transform).transform;
+			Transform countdown = Add("CountDownParent", ui).transform;
+			for (int i = 0; i < 8; i++)
+				Add("Slot" + i, countdown);
+			Add("GuideEnd", countdown.GetChild(7)).SetActive(false);
+			Transform hud = Add("HUD", ui).transform;
+			GameObject pause = Add("Button", hud);
+			pause.AddComponent<BoxCollider>();
+			Kids(pause.transform, "PauseIcon", "PauseLabel");
+			pause.AddComponent<UIPause>();
+			pause.AddComponent<LevelIntegrityCheck>();
+			Label("UIScore", hud).AddComponent<UIScore>();
+			Label("Rank", hud);
+			Label("UICoin", hud).AddComponent<UICoin>();
+			GameObject scoreMultiplier = Label("UIScoreMultiplier", hud);
+			Add("Flash", scoreMultiplier.transform);
+			scoreMultiplier.AddComponent<UIScoreMultiplier>();
+			Transform unlock = Add("UnlockPanel", ui).transform;
+			for (int i = 0; i < 8; i++)
+				Add("Item" + i, unlock);
+			Label("Price", Add<UnlockPlayer>("UnlockPlayer", unlock).transform);
+			unlock.gameObject.SetActive(false);
+			Transform rebirth = Add("RebirthPageController", ui).transform;
+			Transform normal = Add("NormalRebirth", rebirth).transform;
+			Add<UISprite>("Bar", Add("ToolRebirth", normal).transform);
+			Add<UISprite>("Bar", Add("ToolDieRush", normal).transform);
+			normal.gameObject.SetActive(false);
+			Transform diamond = Add("DiamondRebirth", rebirth).transform;
+			Add<IconCutOffBlendModifier>("Circle", diamond).gameObject.AddComponent<MeshRenderer>();
+			Label("Need", Chain(Add("Price", diamond).transform, 1));
+			Add("SeerRebirth", rebirth).SetActive(false);
+			rebirth.gameObject.AddComponent<RebirthPageController>();
+			Add("WindowAnchor");
+			Add<UIReturnGame>("ReturnGame");
+
+			Add("Loading", Chain(Add("PopUpUIRoot").transform, 2)).SetActive(false);
+			Add("Loading", Add("UIPreLoader").transform).SetActive(false);
+			Transform result = Add<SeerResultControl>("ResultControl").transform;
+			Transform page = Add("Page", result).transform;
+			Label("Score", page).AddComponent<ResultScore>();
+			foreach (string label in new[] { "Coins", "Distance", "Multiplier" })
+				Label(label, page);
+			foreach (Transform t in page)
+				t.gameObject.SetActive(false);
+			page.gameObject.SetActive(false);
+			Add("Ghost", Add("GhostContainer").transform);
+			Add("SeerLoadingCover");
+			Add<ObjectPreloader>("ObjectPreloader");
+		}
+
+		static void Kids(Transform parent, params string[] names)
+		{
+			foreach (string name in names)
+				Add(name, parent);
+		}
+
+		// A line of first children "0", "1" ... depth deep; returns the last.
+		static Transform Chain(Transform parent, int depth)
+		{
+			for (int i = 0; i < depth; i++)
+				parent = Add(i.ToString(), parent).transform;
+			return parent;
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace Host
 		{
 			Engine.RegisterScene(Splash, BuildSplash);
 			Engine.RegisterScene("seer_homepage", BuildHomepage);
-			Engine.RegisterScene("sceneSeer", () => { try { BuildSceneSeer(); } catch (System.Exception e) { System.Console.WriteLine("EXC " + e); throw; } });
+			Engine.RegisterScene("sceneSeer", BuildSceneSeer);
 		}
 
 		public static GameObject Add(string name, Transform parent = null)

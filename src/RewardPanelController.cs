@@ -59,7 +59,7 @@ public class RewardPanelController : MonoBehaviour {
 					rewardCard.transform.GetChild (1).GetComponent<UILabel>().text = "钻石";
 					rewardCard.transform.GetChild (2).GetComponent<UILabel>().text = rewardTask.rewards[i].rewardCount.ToString();
 				}else if (rewardTask.rewards[i].rewardType == "d012"){
-					rewardCard.transform.GetChild (0).GetChild (0).GetComponent<UISprite> ().spriteName = "renwu_jinbi";
+					rewardCard.transform.GetChild (0).GetChild (0).GetComponent<UISprite> ().spriteName = "renwu_shuidi";
 					rewardCard.transform.GetChild (1).GetComponent<UILabel>().text = "水滴";
 					rewardCard.transform.GetChild (2).GetComponent<UILabel>().text = rewardTask.rewards[i].rewardCount.ToString();
 				}

@@ -223,6 +223,17 @@ public class HomeMenuTests : GameTest
 	}
 
 	[Fact]
+	public void LoadingSpinnerShowsAndHides()
+	{
+		Home();
+		Post(NotificationConstant.UI_LOADING_JUHUA_PANEL_SHOW);
+		Assert.True(Shown("JuhuaLoadingPanel"));
+		Post(NotificationConstant.UI_LOADING_JUHUA_PANEL_HIDE);
+		Assert.False(Shown("JuhuaLoadingPanel"));
+		NoException();
+	}
+
+	[Fact]
 	public void QuitDialogCancelResumesAndEnsureQuits()
 	{
 		Home();
