@@ -5,11 +5,11 @@ namespace Host
 {
 	public static partial class Scenes
 	{
-		// Each level's pattern (ObstacleSorter children, laid on its roads by pool name): z from the level's start, zone = z / 116.
+		// Each level's pattern (ObstacleSorter children, laid on its roads by pool name): z from the level's start, road = z / 116.
 		static readonly (string name, float x, float z)[] Stretch = {
 			("Coin", 0f, 8f), ("Coin", 0f, 12f), ("Coin", 0f, 16f), ("Coin", 0f, 20f), ("Coin", 0f, 24f),
 			("ShieldStarter", -2.9f, 40f), ("MagnetStator", 2.9f, 40f), ("Obstacle_1", 0f, 70f), ("EnlargeStarter", -2.9f, 100f),
-			("Superjump", 2.9f, 140f), ("Slope", 0f, 180f), ("Coin", 2.9f, 200f), ("Coin", 2.9f, 204f), ("Coin", 0f, 260f) };
+			("Superjump", 2.9f, 140f), ("Slope", -2.9f, 180f), ("Coin", 2.9f, 200f), ("Coin", 2.9f, 204f), ("Coin", 0f, 260f), ("MemberSwitcher", 2.9f, 300f) };
 
 		static void BuildSceneSeer()
 		{
@@ -51,19 +51,17 @@ namespace Host
 			Add("RoadTrigger", follower.transform);
 			Add<ObstacleManager>("ObstacleManager", follower.transform);
 
-			GameObject path = Add("Path", Add("road-sea-start").transform);
-			path.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] {
-				new Vector3(4f, 0f, 0f), new Vector3(0f, 0f, 58f), new Vector3(4f, 0f, 58f), Vector3.zero, new Vector3(0f, 0f, 116f), new Vector3(4f, 0f, 116f) } };
-			path.AddComponent<Path>();
+			Object.Instantiate(Resources.Load("seer_complex_road")).name = "road-sea-start";
 			Add<FirstRoadBootstrap>("road-vvv").enabled = false;
 			Add<ParticleSystem>("effect", Add("jieliEffect").transform).gameObject.SetActive(false);
 			Add("Tianguang", Add("Sunlight").transform);
 			Kids(Add<SkyboxSwitcher>("Skybox").transform, "SkyTunnel", "SkyNormal", "SkyTaikong");
-			foreach (string level in new[] { "lv_seer_tutorial_1", "lv_seer_01", "lv_seer_02", "lv_seer_03", "lv_seer_04", "lv_alley_01" })
+			foreach (var (level, roads) in new[] { ("lv_seer_tutorial_1", 2), ("lv_seer_01", 3), ("lv_seer_02", 3), ("lv_seer_03", 3), ("lv_seer_04", 3) })
 			{
 				Transform sorter = Add<ObstacleSorter>(level).transform;
 				foreach (var item in Stretch)
-					Add(item.name, sorter).transform.localPosition = new Vector3(item.x, 1f, item.z);
+					if (item.z < roads * 116f)
+						Add(item.name, sorter).transform.localPosition = new Vector3(item.x, 1f, item.z);
 			}
 
 			// In-run HUD: children in the order the code indexes them.

@@ -14,7 +14,7 @@ namespace SeerData.Service
 				new MarketToolData(2, "无敌胶囊", "获得一次护盾保护", "t008", "1000", 99),
 				new MarketToolData(3, "磁铁胶囊", "自动吸取附近的赛尔豆", "t008", "1000", 99),
 				new MarketToolData(4, "开局冲刺", "开局高速冲刺一段距离", "t008", "2000", 99),
-				new MarketToolData(5, "双倍得分", "本局得分翻倍", "t008", "3000", 99)
+				new MarketToolData(5, "双倍得分", "本局得分翻倍", "t009", "20", 99)
 			};
 		}
 	}

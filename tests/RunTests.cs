@@ -23,12 +23,8 @@ public class RunTests : GameTest
 
 	static void NoException() => Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception"));
 
-	// Dies against the obstacle laid on the road (no component of the game calls Die on contact).
-	static void Crash(Player player)
-	{
-		player.Die(Object.FindObjectsOfType<ObstacleFlyawayTrigger>()[0].gameObject, false);
-		FramesUntil(() => player.isPause);
-	}
+	// The obstacle laid on the road; no component of the game calls Player.Die on contact, so tests call it.
+	static GameObject Obstacle() => Object.FindObjectsOfType<ObstacleFlyawayTrigger>()[0].gameObject;
 
 	[Fact]
 	public void RunStartPreloadsThenPlaysTheIntroAndTheStartRush()
@@ -104,7 +100,7 @@ public class RunTests : GameTest
 	{
 		Player player = StartRun();
 		GameObject score = GameObject.Find("UIScore");
-		player.Die(Object.FindObjectsOfType<ObstacleFlyawayTrigger>()[0].gameObject, false);
+		player.Die(Obstacle(), false);
 		Assert.False(player.isControl);
 		Assert.True(Camera.main.GetComponent<Animation>().IsPlaying("playerCrashDieCameraMiddle"));
 		FramesUntil(() => player.isPause);
@@ -115,11 +111,29 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
+	public void CrashesAreIgnoredWhileInvincibleAndDuringTheFirstGuides()
+	{
+		Player player = StartRun(dieRush: 1);
+		Engine.Frames(2);
+		GameObject obstacle = Obstacle();
+		player.Die(obstacle, false);
+		Engine.RunFor(5.2f);
+		Assert.False(player.isInvincible());
+		ServiceFactory.SharedFactory.GetGuideService().SetGuideIndex(1);
+		player.Die(obstacle, false);
+		Engine.RunFor(2f);
+		Assert.True(player.isControl);
+		Assert.False(player.isPause);
+		NoException();
+	}
+
+	[Fact]
 	public void DecliningRebirthShowsTheCountedResultAndSavesTheRun()
 	{
 		Player player = StartRun();
 		Engine.RunFor(3f);
-		Crash(player);
+		player.Die(Obstacle(), false);
+		FramesUntil(() => player.isPause);
 		GameObject.Find("RebirthPageController").SendMessage("SeerGameOver");
 		Assert.False(player.alive);
 		Assert.Equal((int)player.score, User.GetLatestScore());

@@ -1,0 +1,309 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+public class PayTests : GameTest
+{
+	static IUserInfoService User => ServiceFactory.SharedFactory.GetUserInfoService();
+	static IToolService Tools => ServiceFactory.SharedFactory.GetToolService();
+
+	static void Send(string tap) { Host.Program.Send(tap); }
+	static void NoException() { Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception")); }
+	static bool Logged(string text) { return Engine.Log.Contains(text); }
+
+	static void Market(string sim, int coins = 0)
+	{
+		ServiceFactory.SharedFactory.GetGuideService().SetGuideIndex(-1);
+		Engine.LoadScene("seer_homepage");
+		Engine.Frames(8);
+		User.SetCoinCount(coins);
+		AndroidBridge.SimOperator = sim;
+		NotificationCenter.DefaultCenter.PostNotification(null, NotificationConstant.UI_MARKET_SHOW);
+		Engine.Frame();
+	}
+
+	[Fact]
+	public void CoinPackWithoutSimShowsTheNoticeAndCancelReachesTheMarket()
+	{
+		Market("NO_SIM");
+		Send("CoinBuy2 Click");
+		Assert.True(Logged("无SIM卡无法付费"));
+		Send("BuySeerDouEnsurePanel Cancel");
+		Engine.Frames(3);
+		Assert.True(Logged("取消了支付"));
+		Assert.Equal(0, User.GetCoinCount());
+		NoException();
+	}
+
+	[Theory]
+	[InlineData("CMCC", "Default SharedCMCCSDK")]
+	[InlineData("UNICOM", "Default SharedUnicomPaySdk")]
+	[InlineData("CHINANET", "Default SharedCTCCSDK")]
+	public void EachOperatorRouteAnswersFailedAndGrantsNothing(string sim, string sdk)
+	{
+		Market(sim);
+		Send("CoinBuy3 Click");
+		Engine.Frames(3);
+		Assert.NotNull(GameObject.Find(sdk));
+		Assert.True(Logged("支付失败"));
+		Assert.Equal(0, User.GetCoinCount());
+		NoException();
+	}
+
+	[Fact]
+	public void ShortfallPicksTheCoinPackAndBeyondTheLargestFails()
+	{
+		AndroidBridge.SimOperator = "CMCC";
+		SeerPayServer pay = SeerPayServer.SharedPaySDK;
+		pay.PaySeerDouIsNotEnough(4001);
+		pay.PaySeerDouIsNotEnough(25001);
+		Assert.True(Logged("是否花费10元购买25000赛尔豆") && Logged("是否花费18元购买60000赛尔豆"));
+		Heard heard = new GameObject("Page").AddComponent<Heard>();
+		NotificationCenter.DefaultCenter.AddObserver(heard, NotificationConstant.SEER_PAY_GAME_FAILED);
+		pay.PaySeerDouIsNotEnough(60001);
+		Assert.Equal(PayItemType.SEERDOU4000, heard.type);
+	}
+
+	public class Heard : MonoBehaviour
+	{
+		public object type;
+		void SeerGamePayFailed(Notification n) { type = n.data["PayItemType"]; }
+	}
+
+	[Fact]
+	public void CarrierCallbacksBecomeServerResultsByCode()
+	{
+		_ = SeerPayServer.SharedPaySDK;
+		Engine.Frame();
+		Component cmcc = CMCCSDK.SharedCMCCSDK, ctcc = CTCCSDK.SharedCTCCSDK, mi = MISDK.SharedMISDK, unicom = UnicomPaySdk.SharedCMCCSDK;
+		var calls = new (Component sdk, string method, string arg, string result)[] {
+			(cmcc, "OnBillingResult", "021|1|", "success"), (cmcc, "OnBillingResult", "021|0|", "fail"), (cmcc, "OnBillingResult", "021|3|", "cancle"),
+			(ctcc, "Success", "", "success"), (ctcc, "Cancel", "", "cancle"), (mi, "Success", "", "success"), (mi, "Cancel", "", "cancle"), (mi, "Fail", "", "fail"),
+			(unicom, "Success", "", "success"), (unicom, "Cancel", "", "cancle") };
+		foreach (var c in calls)
+		{
+			c.sdk.gameObject.SendMessage(c.method, c.arg);
+			Assert.Equal("Error: server   " + c.result, Engine.Log.Last(l => l.StartsWith("Error: server")));
+		}
+		NoException();
+	}
+
+	[Fact]
+	public void PaidAnswerGrantsTheGiftPackOnce()
+	{
+		Market("CMCC");
+		AndroidBridge.AnswerPaid = true;
+		Send("CoinBuy0 Click");
+		Engine.Frames(3);
+		Assert.Equal((18888, 10, 10), (User.GetCoinCount(), Tools.GetToolCount(TOOL_TYPE.TAIL_ADDITION), Tools.GetToolCount(TOOL_TYPE.PET_ADDITION)));
+		Assert.True(Logged("购买成功"));
+		NotificationCenter.DefaultCenter.PostNotification(null, NotificationConstant.SEER_PAY_GAME_SUCCESS, new Hashtable { { "PayItemType", PayItemType.GIFTKUXUAN } });
+		Engine.Frames(3);
+		Assert.Equal(18888, User.GetCoinCount());
+		NoException();
+	}
+
+	[Fact]
+	public void ToolBoughtWithCoinsOrWithAPaidPackWhenShortOrRefusedAtTheLimit()
+	{
+		Market("CMCC", 1500);
+		Send("ToolBuy2 ToolBuy");
+		Assert.Equal((1, 500), (Tools.GetToolCount(TOOL_TYPE.SHIELD), User.GetCoinCount()));
+		AndroidBridge.AnswerPaid = true;
+		Send("ToolBuy3 ToolBuy");
+		Assert.True(Logged("是否花费2元购买4000赛尔豆"));
+		Assert.Equal(0, Tools.GetToolCount(TOOL_TYPE.MAGNET));
+		Send("BuySeerDouEnsurePanel Ensure");
+		Engine.Frames(3);
+		Assert.Equal((1, 3500), (Tools.GetToolCount(TOOL_TYPE.MAGNET), User.GetCoinCount()));
+		Tools.SetToolCount(TOOL_TYPE.DIE_RUSH, 99);
+		Send("ToolBuy4 ToolBuy");
+		Assert.True(Logged("物品数量已达上限"));
+		Assert.Equal((99, 3500), (Tools.GetToolCount(TOOL_TYPE.DIE_RUSH), User.GetCoinCount()));
+		NoException();
+	}
+
+	[Fact]
+	public void ToolBoughtWithDiamondsWhenEnoughElseTheShortageNotice()
+	{
+		Market("NO_SIM");
+		User.AddDiamondCount(30);
+		Send("ToolBuy5 ToolBuy");
+		Assert.Equal((1, 10), (Tools.GetToolCount(TOOL_TYPE.SCORE_MULTIPLIER_UP), User.GetDiamondCount()));
+		Shortage shortage = new GameObject("Page").AddComponent<Shortage>();
+		NotificationCenter.DefaultCenter.AddObserver(shortage, NotificationConstant.UI_DIAMOND_SHORTAGE);
+		Send("ToolBuy5 ToolBuy");
+		Assert.True(shortage.heard);
+		Assert.Equal((1, 10), (Tools.GetToolCount(TOOL_TYPE.SCORE_MULTIPLIER_UP), User.GetDiamondCount()));
+		NoException();
+	}
+
+	public class Shortage : MonoBehaviour
+	{
+		public bool heard;
+		void UI_DIAMOND_SHORTAGE() { heard = true; }
+	}
+
+	[Fact]
+	public void RampageGiftBagCancelsThenGrantsWhenPaid()
+	{
+		Market("CHINANET");
+		new GameObject("RampageGiftBag").AddComponent<RampageGiftBagButton>().transform.parent = new GameObject("Gifts").transform;
+		Engine.Frame();
+		Send("RampageGiftBag buy");
+		Assert.True(Logged("是否花费8元购买暴走礼包，包含5个无敌胶囊(辅助道具),5个磁铁胶囊(辅助道具),以及6888个赛尔豆"));
+		Send("BuySeerDouEnsurePanel Cancel");
+		Assert.True(Logged("取消了支付"));
+		AndroidBridge.AnswerPaid = true;
+		Send("RampageGiftBag buy");
+		Send("BuySeerDouEnsurePanel Ensure");
+		Engine.Frames(3);
+		Assert.Equal((6888, 5, 5), (User.GetCoinCount(), Tools.GetToolCount(TOOL_TYPE.MAGNET), Tools.GetToolCount(TOOL_TYPE.ENLARGE)));
+		NoException();
+	}
+
+	[Fact]
+	public void EscapeLeavesTheSdksAloneOffDeviceAndTheExitDialogQuits()
+	{
+		Market("CMCC");
+		Component[] sdks = { CMCCSDK.SharedCMCCSDK, CTCCSDK.SharedCTCCSDK, MISDK.SharedMISDK, UnicomPaySdk.SharedCMCCSDK };
+		Engine.KeyDown("Escape");
+		Engine.Frames(2);
+		Assert.False(Engine.QuitRequested);
+		Assert.Null(GameObject.Find("EscapeDialog"));
+		Time.timeScale = 0;
+		Send("SeerEsCapeGame CancleClicle");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Engine.QuitRequested);
+		Send("SeerEsCapeGame EnsureClicle");
+		Assert.True(Engine.QuitRequested);
+		NoException();
+	}
+
+	[Fact]
+	public void AnalyticsCallsDoNotFailOffDevice()
+	{
+		FlurryAgent.logEvent("QD_000011");
+		FlurryAgent.logEvent(FlurryAgent.START_GAME_GO_IN_TO_GAMESCENE, new System.Collections.Generic.Dictionary<string, string> { { "k", "v" } }, true);
+		FlurryAgent.endTimedEvent(FlurryAgent.START_GAME_GO_IN_TO_GAMESCENE, null);
+		ServiceFactory.isPostTalkingData = true;
+		try
+		{
+			ServiceFactory.SharedFactory.SendMessage("OnApplicationPause", true);
+			ServiceFactory.SharedFactory.SendMessage("OnApplicationPause", false);
+		}
+		finally { ServiceFactory.isPostTalkingData = false; }
+		Assert.DoesNotContain(Engine.Log, l => l.Contains("java layer is error"));
+		NoException();
+	}
+
+	// A stand-in game server on 127.0.0.1: each request is answered with its own bytes, then closed.
+	static int EchoServer(int requests)
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		System.Threading.Tasks.Task.Run(() =>
+		{
+			using (listener.Server)
+				for (int i = 0; i < requests; i++)
+					using (TcpClient client = listener.AcceptTcpClient())
+					{
+						byte[] buffer = new byte[4096];
+						NetworkStream stream = client.GetStream();
+						stream.Write(buffer, 0, stream.Read(buffer, 0, buffer.Length));
+					}
+			listener.Stop();
+		});
+		return ((IPEndPoint)listener.LocalEndpoint).Port;
+	}
+
+	static byte[] Request(int port, byte[] bytes)
+	{
+		JFSocket.serverIp = "127.0.0.1";
+		JFSocket.serverPort = port;
+		byte[] reply = null;
+		ManualResetEventSlim answered = new ManualResetEventSlim();
+		new JFSocket(bytes, (data, length) => { reply = data?.Take(length).ToArray(); answered.Set(); });
+		Assert.True(answered.Wait(15000));
+		return reply;
+	}
+
+	[Fact]
+	public void JFSocketRequestIsAnsweredAndCarriesASerializableObject()
+	{
+		User user = new User { id = 7, name = "赛尔", stats = new Stats { maxScore = 123456 } };
+		byte[] bytes = Serializer.ObjectToBytes(user);
+		byte[] reply = Request(EchoServer(1), bytes);
+		Assert.Equal(bytes, reply);
+		User back = (User)Serializer.BytesToObject(reply, typeof(User));
+		Assert.Equal((7, "赛尔", 123456), (back.id, back.name, back.stats.maxScore));
+	}
+
+	[Fact]
+	public void JFSocketAnswersNothingWhenNoServerListens()
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		Assert.Null(Request(port, new byte[] { 1, 2, 3 }));
+	}
+
+	[Fact]
+	public void PaidReviveAfterAFailedPayment()
+	{
+		Player player = Run();
+		player.Die(null, false);
+		FramesUntil(() => GameObject.Find("SeerRebirth") != null);
+		AndroidBridge.SimOperator = "CMCC";
+		Send("RebirthPageController SeerReberth");
+		Engine.Frames(3);
+		Assert.True(Logged("支付失败"));
+		Assert.NotNull(GameObject.Find("SeerRebirth"));
+		AndroidBridge.AnswerPaid = true;
+		Send("RebirthPageController SeerReberth");
+		Engine.Frames(3);
+		Assert.True(Logged("支付成功"));
+		Assert.Null(GameObject.Find("SeerRebirth"));
+		Assert.Contains(new[] { player.kaLuLuRebirth, player.saiXiaoXiRebirth, player.aTieDaRebirth }, a => a.isPlaying);
+		Engine.Frames(15);
+		player.Die(null, false);
+		Engine.RunFor(2.5f);
+		Assert.Null(GameObject.Find("SeerRebirth"));
+		NoException();
+	}
+
+	static Player Run()
+	{
+		ServiceFactory.SharedFactory.GetGuideService().SetGuideIndex(-1);
+		Engine.LoadScene("seer_homepage");
+		GameStarter.SharedGameStarter.StartGame(2);
+		FramesUntil(() => Application.loadedLevelName == "sceneSeer");
+		Engine.Frames(60);
+		return Player.sharedPlayer();
+	}
+
+	[Fact]
+	public void PowerUpWithNoneLeftFreezesForThePaymentThenStartsWhenPaid()
+	{
+		Player player = Run();
+		AndroidBridge.SimOperator = "UNICOM";
+		AndroidBridge.AnswerPaid = true;
+		Send("0-enlarge buyActiveTool");
+		Assert.Equal(0f, Time.timeScale);
+		Engine.Frames(2);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(Logged("购买成功") && player.enlargeInvincible);
+		Assert.Equal(0, Tools.GetToolCount(TOOL_TYPE.ENLARGE));
+		NoException();
+	}
+}
