@@ -223,6 +223,19 @@ public class HomeMenuTests : GameTest
 	}
 
 	[Fact]
+	public void FaceBlinksToASmileThenBackToNormal()
+	{
+		Home();
+		Renderer face = GameObject.Find("HomeFace").renderer;
+		Post(NotificationConstant.UI_ON_EXPRESSION_BLINK);
+		Engine.RunFor(2.2f);
+		Assert.Equal("biaoqing_xiao_102", face.materials[0].mainTexture.name);
+		Engine.RunFor(6f);
+		Assert.Equal("biaoqing_pingchang_102", face.materials[0].mainTexture.name);
+		NoException();
+	}
+
+	[Fact]
 	public void LoadingSpinnerShowsAndHides()
 	{
 		Home();

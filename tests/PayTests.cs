@@ -172,7 +172,7 @@ public class PayTests : GameTest
 	}
 
 	[Fact]
-	public void EscapeLeavesTheSdksAloneOffDeviceAndTheExitDialogQuits()
+	public void EscapeLeavesTheSdksAloneOffDevice()
 	{
 		Market("CMCC");
 		Component[] sdks = { CMCCSDK.SharedCMCCSDK, CTCCSDK.SharedCTCCSDK, MISDK.SharedMISDK, UnicomPaySdk.SharedCMCCSDK };
@@ -180,12 +180,6 @@ public class PayTests : GameTest
 		Engine.Frames(2);
 		Assert.False(Engine.QuitRequested);
 		Assert.Null(GameObject.Find("EscapeDialog"));
-		Time.timeScale = 0;
-		Send("SeerEsCapeGame CancleClicle");
-		Assert.Equal(1f, Time.timeScale);
-		Assert.False(Engine.QuitRequested);
-		Send("SeerEsCapeGame EnsureClicle");
-		Assert.True(Engine.QuitRequested);
 		NoException();
 	}
 

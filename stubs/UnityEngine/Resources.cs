@@ -26,6 +26,7 @@ namespace UnityEngine
 			GameObject prefab;
 			if (cache.TryGetValue(path, out prefab) && !prefab.destroyed) return prefab;
 			if (File.Exists(file + ".prefab")) return cache[path] = Parse(File.ReadAllLines(file + ".prefab"), path);
+			if (File.Exists(file + ".png")) return new Texture { name = Path.GetFileName(path) };
 			foreach (string ext in new[] { ".txt", ".json", ".bytes", "" })
 				if (File.Exists(file + ext))
 				{
