@@ -7,7 +7,7 @@ namespace Host
 	{
 		// Each level's pattern (ObstacleSorter children, laid on its roads by pool name): z from the level's start, road = z / 116.
 		static readonly (string name, float x, float z)[] Stretch = {
-			("Coin", 0f, 8f), ("Coin", 0f, 12f), ("Coin", 0f, 16f), ("Coin", 0f, 20f), ("Coin", 0f, 24f),
+			("SceneManager", 0f, 2f), ("Coin", 0f, 8f), ("Coin", 0f, 12f), ("Coin", 0f, 16f), ("Coin", 0f, 20f), ("Coin", 0f, 24f),
 			("ShieldStarter", -2.9f, 40f), ("MagnetStator", 2.9f, 40f), ("Obstacle_1", 0f, 70f), ("EnlargeStarter", -2.9f, 100f),
 			("Superjump", 2.9f, 140f), ("Slope", -2.9f, 180f), ("Coin", 2.9f, 200f), ("Coin", 2.9f, 204f), ("Coin", 0f, 260f), ("MemberSwitcher", 2.9f, 300f) };
 

@@ -9,7 +9,7 @@ using Holoville.HOTween;
 /// </summary>
 public class ToolTimerSelfControl : MonoBehaviour
 {
-	private const float spaceY = 80f;
+	private const float spaceY = 116f;
 	private Tweener toolTimerTweener;
 	private Tweener toolTimerLine;
 	private Tweener toolTimervalueTweener;
@@ -146,7 +146,7 @@ public class ToolTimerSelfControl : MonoBehaviour
 	public void ToolCountdownOver(Notification notif)
 	{
 		int tempId = int.Parse(notif.data["id"].ToString());
-		// Badges with a higher id than the one that finished move up by spaceY (80) to close the
+		// Badges with a higher id than the one that finished move up by spaceY (116) to close the
 		// gap.
 		if(int.Parse(this.name) >tempId){
 			this.transform.localPosition = new Vector3(this.transform.localPosition.x, this.transform.localPosition.y + spaceY, this.transform.localPosition.z);

@@ -131,6 +131,7 @@ public class UIPause : MonoBehaviour {
 	void Restart(){
 		pauseCenter.PostNotification(this, NotificationConstant.INGAME_PAUSE_PAGE_HIDE);
 		preloader.SetActive(true);
+		Time.timeScale = 1;
 		int gamemode = ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode();
 		GameStarter.SharedGameStarter.StartGame(gamemode);	
 	}

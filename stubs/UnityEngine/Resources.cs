@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Resources and TextAsset: text assets and text-format prefabs (a Mesh given by its vertices "x,y,z x,y,z ...") read from the output folder's Resources/.
+// Stand-in for UnityEngine's Resources and TextAsset: text assets and text-format prefabs (a Mesh given by its vertices "x,y,z x,y,z ...", a List by its items "a|b|c") read from the output folder's Resources/.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -133,6 +133,12 @@ namespace UnityEngine
 		{
 			if (type == typeof(string)) return value;
 			if (type.IsEnum) return Enum.Parse(type, value, true);
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				var list = (System.Collections.IList)Activator.CreateInstance(type);
+				foreach (string item in value.Split('|')) list.Add(Convert(type.GetGenericArguments()[0], item));
+				return list;
+			}
 			if (type == typeof(Mesh)) return new Mesh { vertices = Array.ConvertAll(value.Split(' ', StringSplitOptions.RemoveEmptyEntries), v => (Vector3)Convert(typeof(Vector3), v)) };
 			if (type == typeof(Vector3) || type == typeof(Color))
 			{

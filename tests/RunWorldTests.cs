@@ -1,0 +1,324 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+// Road and world jobs of a run in "sceneSeer": hazards laid on the road ahead as a level's pattern is laid,
+// reached by the player's "PlayerNoumenon" trigger as the run moves along.
+public class RunWorldTests : GameTest
+{
+	static IToolService Tools => ServiceFactory.SharedFactory.GetToolService();
+	static int[] Lineup => ServiceFactory.SharedFactory.GetLineUpService().GetLineUp();
+	static void NoException() => Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception"));
+	static bool Shown(string name) => GameObject.Find(name) != null;
+	static string Text(string name) => GameObject.Find(name).GetComponent<UILabel>().text;
+
+	static Player StartRun(int dieRush = 0)
+	{
+		ServiceFactory.SharedFactory.GetGuideService().SetGuideIndex(-1);
+		Tools.SetToolCount(TOOL_TYPE.DIE_RUSH, dieRush);
+		Engine.LoadScene("seer_homepage");
+		GameStarter.SharedGameStarter.StartGame(2);
+		FramesUntil(() => Player.sharedPlayer() != null && Player.sharedPlayer().isControl);
+		return Player.sharedPlayer();
+	}
+
+	// Lays items on the next road as ObstacleManager lays a level's pattern (an ObstacleSorter's children), z from the road's start.
+	static void LayAhead(params (string name, float x, float z)[] items)
+	{
+		string level = "test-" + Time.frameCount;
+		Transform sorter = Host.Scenes.Add<ObstacleSorter>(level).transform;
+		foreach (var i in items)
+			Host.Scenes.Add(i.name, sorter).transform.localPosition = new Vector3(i.x, 1f, i.z);
+		ObstacleManager.LayPattern(Player.sharedPlayer().roadFollower.GetNextPathScript(), level, 0);
+	}
+
+	public class Heard : MonoBehaviour
+	{
+		public List<int> themes = new List<int>();
+		public int miles;
+		void OnSeerSceneChange() => themes.Add(SceneManager.currentScene);
+		void INGAME_NEW_DISTANCE_REACHED() => miles++;
+	}
+
+	static Heard Listen(string notification)
+	{
+		Heard heard = Host.Scenes.Add<Heard>("Heard");
+		NotificationCenter.DefaultCenter.AddObserver(heard, notification);
+		return heard;
+	}
+
+	[Fact]
+	public void SlopeLiftsThePlayerOntoTheRaisedGround()
+	{
+		Player player = StartRun();
+		LayAhead(("Slope", 0f, 20f));
+		FramesUntil(() => player.IsSlopingUp());
+		FramesUntil(() => !player.IsSlopingUp(), 8);
+		Assert.Equal(1f + 5.3f, player.currentGroundLevel, 3);
+		Engine.Frames(5);
+		Assert.Equal(6.3f, player.transform.localPosition.y, 3);
+		NoException();
+	}
+
+	[Fact]
+	public void NoJumpWhileSlopingUpButAJumpFromTheRaisedGroundLandsOnIt()
+	{
+		Player player = StartRun();
+		LayAhead(("Slope", 0f, 20f));
+		FramesUntil(() => player.IsSlopingUp());
+		Engine.KeyDown("up");
+		FramesUntil(() => !player.IsSlopingUp(), 8);
+		Engine.Frames(10);
+		Assert.Equal(6.3f, player.transform.localPosition.y, 3);
+		Engine.KeyDown("up");
+		Engine.RunFor(0.5f);
+		Assert.True(player.transform.localPosition.y > 6.3f + 3f);
+		Engine.RunFor(1.5f);
+		Assert.Equal(6.3f, player.transform.localPosition.y, 3);
+		NoException();
+	}
+
+	[Fact]
+	public void FreezeZoneHoldsTheLaneUntilTheDefreezer()
+	{
+		Player player = StartRun();
+		LayAhead(("LeftRightFreezer", 0f, 10f), ("LeftRightDefreezer", 0f, 50f));
+		FramesUntil(() => player.isFreezeLeftRight());
+		Engine.KeyDown("left");
+		Engine.RunFor(0.8f);
+		Assert.Equal(0f, player.transform.localPosition.x);
+		FramesUntil(() => !player.isFreezeLeftRight());
+		Engine.KeyDown("left");
+		Engine.RunFor(0.8f);
+		Assert.Equal(Player.WIDTH_LEFT, player.transform.localPosition.x, 3);
+		NoException();
+	}
+
+	[Fact]
+	public void SideOfALittleObstacleBouncesTheLaneChangeBack()
+	{
+		Player player = StartRun();
+		LayAhead(("LittleObstacleSide", -1.6f, 20f));
+		Transform side = Object.FindObjectsOfType<LittleObstacleSide>()[0].transform;
+		FramesUntil(() => player.transform.parent.InverseTransformPoint(side.position).z < 2f);
+		Engine.KeyDown("left");
+		FramesUntil(() => player.IsBouncingFromSide(), 15);
+		Engine.KeyDown("left");
+		Engine.RunFor(0.8f);
+		Assert.Equal(0f, player.transform.localPosition.x, 3);
+		Assert.Equal(LeftRightStatus.MIDDLE, player.leftRightStatus);
+		Assert.True(player.saiXiaoXiCrash.isPlaying);
+		Assert.Equal(new Vector3(-0.2f, 0.25f, 0f), player.GetComponent<ToolParticleActiveManager>().touchSideObsticeleParicle.transform.localPosition);
+		NoException();
+	}
+
+	[Fact]
+	public void FallingIntoAPitEndsInTheFallDeath()
+	{
+		Player player = StartRun();
+		LayAhead(("FallDemise", 0f, 10f));
+		FramesUntil(() => player.fallDie);
+		Assert.False(player.isControl);
+		FramesUntil(() => player.isPause);
+		Assert.True(player.transform.localPosition.y < -6f);
+		Assert.True(Camera.main.GetComponent<Animation>().IsPlaying("playerFallDieCamera"));
+		Assert.True(Shown("SeerRebirth"));
+		NoException();
+	}
+
+	[Fact]
+	public void PitIsPassedOverWhileInvincible()
+	{
+		Player player = StartRun(dieRush: 1);
+		LayAhead(("FallDemise", 0f, 10f));
+		Engine.RunFor(2f);
+		Assert.False(player.fallDie);
+		Assert.Equal(1f, player.transform.localPosition.y);
+		NoException();
+	}
+
+	[Fact]
+	public void LifeRelayRevivesWhereThePlayerFellWithThreeSecondsInvincibleOncePerRun()
+	{
+		Tools.SetToolCount(TOOL_TYPE.LIFE_RELAY, 2);
+		Player player = StartRun();
+		LayAhead(("FallDemise", 0f, 10f));
+		FramesUntil(() => player.isPause);
+		Assert.True(Shown("ToolRebirth"));
+		Host.Program.Send("RebirthPageController toolRebirthButtonClick");
+		Assert.Equal(1, Tools.GetToolCount(TOOL_TYPE.LIFE_RELAY));
+		Assert.False(Shown("NormalRebirth"));
+		FramesUntil(() => !player.isPause, 20);
+		Assert.True(player.isInvincible() && player.isControl);
+		Assert.Equal(1f, player.transform.localPosition.y);
+		Engine.RunFor(3.1f);
+		Assert.False(player.isInvincible());
+		LayAhead(("FallDemise", 0f, 10f));
+		FramesUntil(() => player.isPause);
+		Assert.False(Shown("ToolRebirth"));
+		Assert.True(Shown("SeerRebirth"));
+		NoException();
+	}
+
+	[Fact]
+	public void ToolReviveOfferLapsesAfterThreeSecondsToThePaidOffer()
+	{
+		Tools.SetToolCount(TOOL_TYPE.LIFE_RELAY, 1);
+		Player player = StartRun();
+		LayAhead(("FallDemise", 0f, 10f));
+		FramesUntil(() => player.isPause);
+		UISprite bar = GameObject.Find("ToolRebirth").GetComponentInChildren<UISprite>();
+		Engine.RunFor(1.5f);
+		Assert.InRange(bar.width, 66, 72);
+		Engine.RunFor(1.6f);
+		Assert.False(Shown("ToolRebirth"));
+		Assert.True(Shown("SeerRebirth"));
+		Assert.Equal(1, Tools.GetToolCount(TOOL_TYPE.LIFE_RELAY));
+		NoException();
+	}
+
+	[Fact]
+	public void RestartFromThePauseMenuStartsANewRun()
+	{
+		Player player = StartRun();
+		int stamina = ServiceFactory.SharedFactory.GetUserInfoService().GetStrengthCount();
+		Host.Program.Send("Button TogglePause");
+		Host.Program.Send("Button Restart");
+		Assert.True(Shown("PopUpUIRoot/0/1/Loading"));
+		FramesUntil(() => Player.sharedPlayer() != player && Player.sharedPlayer() != null, 60);
+		Assert.Equal(stamina - 1, ServiceFactory.SharedFactory.GetUserInfoService().GetStrengthCount());
+		FramesUntil(() => Player.sharedPlayer().isControl);
+		Assert.Equal(1f, Time.timeScale);
+		NoException();
+	}
+
+	[Fact]
+	public void BackToMenuFromThePauseMenuLoadsTheHomePage()
+	{
+		StartRun();
+		Host.Program.Send("Button TogglePause");
+		Host.Program.Send("Button BackToMenu");
+		Assert.Equal(1f, Time.timeScale);
+		FramesUntil(() => Application.loadedLevelName == "seer_homepage", 10);
+		Assert.Null(Player.sharedPlayer());
+		NoException();
+	}
+
+	[Fact]
+	public void NextLevelFollowsTheMapAndEachLevelStartSwitchesTheTheme()
+	{
+		Player player = StartRun();
+		LevelManager levels = player.levelManager;
+		Heard heard = Listen(NotificationConstant.INGAME_SEER_SCENE_CHANGE);
+		Transform sky = GameObject.Find("Skybox").transform;
+		SceneManager theme = Object.FindObjectsOfType<SceneManager>()[0];
+		FramesUntil(() => levels.getLastLevel() != null);
+		Assert.Equal("lv_seer_01", levels.getLastLevel());
+		Assert.Contains(levels.GetCurrentLevel(), levels.levelGroupToLevels["g_easy"]);
+		Assert.Equal(levels.levelToRoads[levels.GetCurrentLevel()][0], player.roadFollower.pathAhead.transform.parent.name);
+		FramesUntil(() => heard.themes.Count == 3, 1500);
+		Assert.NotEqual(heard.themes[0], heard.themes[1]);
+		Assert.NotEqual(heard.themes[1], heard.themes[2]);
+		int now = heard.themes[2];
+		Assert.Equal((theme.fogColor[now], theme.fogDensity[now], theme.fogStart[now], theme.fogEnd[now]), (RenderSettings.fogColor, RenderSettings.fogDensity, RenderSettings.fogStartDistance, RenderSettings.fogEndDistance));
+		Assert.Equal(new[] { false, now != 1, now == 1 }, sky.Cast<Transform>().Select(t => t.gameObject.activeSelf));
+		NoException();
+	}
+
+	[Fact]
+	public void PastTheLastBigGroupTheMapResumesAtGroupNineteen()
+	{
+		LevelManager levels = StartRun().levelManager;
+		for (int i = 0; i < levels.levelMap.Sum(g => g.Max(s => s.Count)) + 1; i++)
+			levels.GotoNextLevel();
+		Assert.Contains("loop back! 20", Engine.Log);
+		Assert.Equal("Error: bigGroupIdx:19", Engine.Log.Last(l => l.StartsWith("Error: bigGroupIdx")));
+		NoException();
+	}
+
+	[Fact]
+	public void RelayMemberSwitchesToTheNextModelAndRotatesTheLineup()
+	{
+		Player player = StartRun();
+		foreach (Card card in ServiceFactory.SharedFactory.GetCardService().GetAllCards().Where(c => c.characterId == 103))
+			card.level = 1;
+		int relays = ServiceFactory.SharedFactory.GetTaskService().GetTaskProgressCurrentCount(2102);
+		LayAhead(("MemberSwitcher", 0f, 10f));
+		FramesUntil(() => Lineup[0] == 2);
+		Assert.Equal(new[] { 2, 3, 1, -1 }, Lineup);
+		Transform models = player.transform.GetChild(3).GetChild(0);
+		Assert.Equal("character103", models.Cast<Transform>().Single(t => t.gameObject.activeSelf).name);
+		Assert.True(player.kaLuLuEatJieli.isPlaying && GameObject.Find("beishu_ui").GetComponent<Animation>().isPlaying);
+		Assert.Equal(relays + 1, ServiceFactory.SharedFactory.GetTaskService().GetTaskProgressCurrentCount(2102));
+		Assert.False(player.isPause);
+		NoException();
+	}
+
+	[Fact]
+	public void LockedMemberOffersTheUnlockCancelRunsOnAndAPaidUnlockSwitchesAfterTheCountdown()
+	{
+		Player player = StartRun();
+		Transform panel = GameObject.Find("PlayingUI/Panel").transform.GetChild(2);
+		LayAhead(("MemberSwitcher", 0f, 10f));
+		FramesUntil(() => panel.gameObject.activeSelf);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(player.isPause);
+		Transform offer = GameObject.Find("UnlockPlayer").transform;
+		Assert.Equal(("10", "KaluluFront(Clone)"), (offer.GetComponentInChildren<UILabel>().text, offer.GetChild(1).name));
+		Host.Program.Send("UnlockPlayer Cancel");
+		Engine.Frame();
+		Assert.False(panel.gameObject.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(player.isPause);
+		Assert.Equal(new[] { 1, 2, 3, -1 }, Lineup);
+		Engine.RunFor(1f);
+		LayAhead(("MemberSwitcher", 0f, 10f));
+		FramesUntil(() => panel.gameObject.activeSelf);
+		AndroidBridge.SimOperator = "CMCC";
+		AndroidBridge.AnswerPaid = true;
+		Host.Program.Send("UnlockPlayer Buy");
+		Engine.Frames(3);
+		Assert.False(panel.gameObject.activeSelf);
+		Assert.Equal(new[] { 1, 2, 3, -1 }, Lineup);
+		Engine.RunFor(2.1f);
+		Assert.Equal(new[] { 2, 3, 1, -1 }, Lineup);
+		Assert.False(player.isPause);
+		NoException();
+	}
+
+	[Fact]
+	public void ScoreAndMultiplierLabelsFollowTheRun()
+	{
+		Player player = StartRun();
+		Engine.RunFor(2f);
+		Assert.Equal(((int)player.score).ToString(), Text("UIScore"));
+		Assert.InRange(player.score, 45f, 55f);
+		Assert.Equal(("x1.0", "1.0"), (Text("UIMultiplier"), Text("UIScoreMultiplier")));
+		float score = player.score;
+		player.UpdataCurrentScoreMultiplier(0.5f, true, false);
+		Engine.Frame();
+		Assert.Equal(("x1.5", "1.5", "x0.5"), (Text("UIMultiplier"), Text("UIScoreMultiplier"), Text("Multiplier")));
+		Assert.InRange(player.score, score * 1.5f, score * 1.5f + 2f);
+		Assert.Equal(((int)player.score).ToString(), Text("UIScore"));
+		NoException();
+	}
+
+	[Fact]
+	public void EachThousandMetresPostsANewDistanceMilestone()
+	{
+		Player player = StartRun();
+		Heard heard = Listen(NotificationConstant.INGAME_NEW_DISTANCE_REACHED);
+		float start = Time.time;
+		FramesUntil(() => heard.miles == 1, 1300);
+		Assert.InRange(Time.time - start, 39.5f, 40.5f);
+		FramesUntil(() => heard.miles == 2, 1300);
+		Assert.InRange(Time.time - start, 79.5f, 80.5f);
+		Assert.Equal(2000, player.GetLastDistance());
+		NoException();
+	}
+}
