@@ -33,6 +33,7 @@ namespace Host
 			player.AddComponent<SelectCharacter>();
 			for (int i = 0; i < 35; i++)
 				player.AddComponent<AudioSource>();
+			player.GetComponent<Player>().sharkBiteAudio = player.AddComponent<AudioSource>();
 			Add<BoxCollider>("PlayerNoumenon", player.transform).isTrigger = true;
 			BoxCollider magnet = Add<BoxCollider>("MagnetTrigger", player.transform);
 			magnet.gameObject.AddComponent<MagnetTrigger>();

@@ -13,7 +13,6 @@ public class DebugToolTests : GameTest
 	static ITaskService Tasks { get { return ServiceFactory.SharedFactory.GetTaskService(); } }
 	static int Badge { get { return ServiceFactory.SharedFactory.GetBadgeService().GetBadgeLevel(); } }
 
-	static void NoException() { Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception")); }
 
 	// The home page with its settings panel open; the taps then give 0 (music) and 1 (sound) each.
 	static void OpenSettings()

@@ -27,6 +27,11 @@ public abstract class GameTest : IDisposable
 		Directory.Delete(dataPath, true);
 	}
 
+	protected static void NoException() => Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception"));
+	protected static void Send(string tap) => Host.Program.Send(tap);
+	protected static bool Shown(string name) => GameObject.Find(name) != null;
+	protected static string Text(string name) => GameObject.Find(name).GetComponent<UILabel>().text;
+
 	protected static void FramesUntil(Func<bool> done, int limit = 600)
 	{
 		for (int i = 0; i < limit && !done(); i++)

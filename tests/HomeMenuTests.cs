@@ -24,11 +24,7 @@ public class HomeMenuTests : GameTest
 		Engine.Frames(8);
 	}
 
-	static void Send(string tap) { Host.Program.Send(tap); }
-	static bool Shown(string name) { return GameObject.Find(name) != null; }
-	static string Text(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
 	static void Post(string name, Hashtable data = null) { NotificationCenter.DefaultCenter.PostNotification(null, name, data); }
-	static void NoException() { Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception")); }
 
 	[Fact]
 	public void FirstRunGetsTheStarterKitAndStartsTheTutorialRun()

@@ -23,11 +23,9 @@ public class HomePageTests : GameTest
 		Engine.Frames(8);
 	}
 
-	static void Send(string tap) { Host.Program.Send(tap); }
 	static Transform Find(string path) { return GameObject.Find(path).transform; }
 	static string Text(Transform t, int child) { return t.GetChild(child).GetComponent<UILabel>().text; }
 	static bool On(Transform t, int child) { return t.GetChild(child).gameObject.activeSelf; }
-	static void NoException() { Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception")); }
 
 	[Fact]
 	public void TaskPageListsTodaysTasksClaimsARewardAndShowsAchievements()

@@ -16,8 +16,6 @@ public class PayTests : GameTest
 	static IUserInfoService User => ServiceFactory.SharedFactory.GetUserInfoService();
 	static IToolService Tools => ServiceFactory.SharedFactory.GetToolService();
 
-	static void Send(string tap) { Host.Program.Send(tap); }
-	static void NoException() { Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception")); }
 	static bool Logged(string text) { return Engine.Log.Contains(text); }
 
 	static void Market(string sim, int coins = 0)

@@ -7,31 +7,14 @@ namespace GameTests;
 using Assert = Xunit.Assert;
 
 // Power-ups in a run: pickups laid on the road ("PlayerNoumenon" runs into them), the in-run tool buttons, the timer icons.
-public class RunPowerUpTests : GameTest
+public class RunPowerUpTests : RunTest
 {
-	static IToolService Tools => ServiceFactory.SharedFactory.GetToolService();
-	static Player P => Player.sharedPlayer();
-
-	// Guide done, a run started from the home page; returns once the player has control.
-	static Player StartRun(int dieRush = 0)
-	{
-		ServiceFactory.SharedFactory.GetGuideService().SetGuideIndex(-1);
-		Tools.SetToolCount(TOOL_TYPE.DIE_RUSH, dieRush);
-		Engine.LoadScene("seer_homepage");
-		GameStarter.SharedGameStarter.StartGame(2);
-		FramesUntil(() => P != null && P.isControl);
-		return P;
-	}
-
 	// The level's stretch starts at z 116: shield (left) and magnet (right) at 156, obstacle (middle) 186, enlarge (left) 216, pad (right) 256, coins (right) 316.
 	static void RunTo(float z) => FramesUntil(() => P.transform.position.z >= z, 2000);
-	static T Laid<T>() where T : Component => Object.FindObjectsOfType<T>()[0];
 	// Timer icons: 0 DoubleCoin, 1 Enlarge, 2 Magnet, 3 Shield.
 	static Transform Icon(int i) => GameObject.Find("ToolTimerController").transform.GetChild(0).GetChild(i);
 	static string Text(Transform t) => t.GetComponent<UILabel>().text;
 	static void Tap(string button) => GameObject.Find(button).SendMessage("buyActiveTool");
-	static float Timed(System.Func<bool> done) { float start = Time.time; FramesUntil(done, 900); return Time.time - start; }
-	static void NoException() => Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception"));
 
 	[Fact]
 	public void MagnetPickupPullsCoinsToThePlayerUntilItsTimeEnds()

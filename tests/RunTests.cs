@@ -6,22 +6,9 @@ namespace GameTests;
 using Assert = Xunit.Assert;
 
 // A run in "sceneSeer", started from the home page as the game starts it, driven by keys and taps.
-public class RunTests : GameTest
+public class RunTests : RunTest
 {
 	static IUserInfoService User => ServiceFactory.SharedFactory.GetUserInfoService();
-
-	// Guide done, then GameStarter from the home page; returns once the intro hands control over.
-	static Player StartRun(int dieRush = 0)
-	{
-		ServiceFactory.SharedFactory.GetGuideService().SetGuideIndex(-1);
-		ServiceFactory.SharedFactory.GetToolService().SetToolCount(TOOL_TYPE.DIE_RUSH, dieRush);
-		Engine.LoadScene("seer_homepage");
-		GameStarter.SharedGameStarter.StartGame(2);
-		FramesUntil(() => Player.sharedPlayer() != null && Player.sharedPlayer().isControl);
-		return Player.sharedPlayer();
-	}
-
-	static void NoException() => Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception"));
 
 	// The obstacle laid on the road; no component of the game calls Player.Die on contact, so tests call it.
 	static GameObject Obstacle() => Object.FindObjectsOfType<ObstacleFlyawayTrigger>()[0].gameObject;

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,48 +8,9 @@ using Assert = Xunit.Assert;
 
 // Road and world jobs of a run in "sceneSeer": hazards laid on the road ahead as a level's pattern is laid,
 // reached by the player's "PlayerNoumenon" trigger as the run moves along.
-public class RunWorldTests : GameTest
+public class RunWorldTests : RunTest
 {
-	static IToolService Tools => ServiceFactory.SharedFactory.GetToolService();
 	static int[] Lineup => ServiceFactory.SharedFactory.GetLineUpService().GetLineUp();
-	static void NoException() => Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception"));
-	static bool Shown(string name) => GameObject.Find(name) != null;
-	static string Text(string name) => GameObject.Find(name).GetComponent<UILabel>().text;
-
-	static Player StartRun(int dieRush = 0)
-	{
-		ServiceFactory.SharedFactory.GetGuideService().SetGuideIndex(-1);
-		Tools.SetToolCount(TOOL_TYPE.DIE_RUSH, dieRush);
-		Engine.LoadScene("seer_homepage");
-		GameStarter.SharedGameStarter.StartGame(2);
-		FramesUntil(() => Player.sharedPlayer() != null && Player.sharedPlayer().isControl);
-		return Player.sharedPlayer();
-	}
-
-	// Lays items on the next road as ObstacleManager lays a level's pattern (an ObstacleSorter's children), z from the road's start.
-	static void LayAhead(params (string name, float x, float z)[] items)
-	{
-		string level = "test-" + Time.frameCount;
-		Transform sorter = Host.Scenes.Add<ObstacleSorter>(level).transform;
-		foreach (var i in items)
-			Host.Scenes.Add(i.name, sorter).transform.localPosition = new Vector3(i.x, 1f, i.z);
-		ObstacleManager.LayPattern(Player.sharedPlayer().roadFollower.GetNextPathScript(), level, 0);
-	}
-
-	public class Heard : MonoBehaviour
-	{
-		public List<int> themes = new List<int>();
-		public int miles;
-		void OnSeerSceneChange() => themes.Add(SceneManager.currentScene);
-		void INGAME_NEW_DISTANCE_REACHED() => miles++;
-	}
-
-	static Heard Listen(string notification)
-	{
-		Heard heard = Host.Scenes.Add<Heard>("Heard");
-		NotificationCenter.DefaultCenter.AddObserver(heard, notification);
-		return heard;
-	}
 
 	[Fact]
 	public void SlopeLiftsThePlayerOntoTheRaisedGround()

@@ -15,7 +15,6 @@ public class ServiceTests : GameTest
 	protected static ServiceFactory F => ServiceFactory.SharedFactory;
 	protected static TaskService Tasks => (TaskService)F.GetTaskService();
 	protected static int[] Ids(IEnumerable<Task> tasks) => tasks.Select(t => t.id).ToArray();
-	protected static void NoException() => Assert.DoesNotContain(Engine.Log, l => l.Contains("Exception"));
 
 	// The objects Player.Awake looks up: parent child 0, own children 0 and 3, 35 sounds, "Tianguang" with a parent.
 	static Player BuildPlayer()

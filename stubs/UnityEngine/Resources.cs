@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Resources and TextAsset: text assets and text-format prefabs (a Mesh given by its vertices "x,y,z x,y,z ...", a List by its items "a|b|c") read from the output folder's Resources/.
+// Stand-in for UnityEngine's Resources and TextAsset: text assets and text-format prefabs (a Mesh given by its vertices "x,y,z x,y,z ...", a List by its items "a|b|c", a GameObject or component field by its object's path in the prefab, "." for the root) read from the output folder's Resources/.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -19,6 +19,7 @@ namespace UnityEngine
 	{
 		internal static readonly Dictionary<string, GameObject> cache = new Dictionary<string, GameObject>();
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+		static readonly List<Action<GameObject>> links = new List<Action<GameObject>>();
 
 		public static Object Load(string path)
 		{
@@ -42,6 +43,7 @@ namespace UnityEngine
 		{
 			var stack = new List<KeyValuePair<int, GameObject>>();
 			GameObject root = null;
+			links.Clear();
 			GameObject.makingTemplate = true;
 			try
 			{
@@ -61,6 +63,7 @@ namespace UnityEngine
 				}
 			}
 			finally { GameObject.makingTemplate = false; }
+			foreach (Action<GameObject> link in links) link(root);
 			return root;
 		}
 
@@ -122,6 +125,11 @@ namespace UnityEngine
 			for (Type t = target.GetType(); t != null; t = t.BaseType)
 			{
 				FieldInfo f = t.GetField(name, flags);
+				if (f != null && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)))
+				{
+					links.Add(root => { GameObject go = (value == "." ? root.transform : root.transform.Find(value)).gameObject; f.SetValue(target, f.FieldType == typeof(GameObject) ? go : go.GetComponent(f.FieldType)); });
+					return true;
+				}
 				if (f != null) { f.SetValue(target, Convert(f.FieldType, value)); return true; }
 				PropertyInfo p = t.GetProperty(name, flags);
 				if (p != null && p.CanWrite) { p.SetValue(target, Convert(p.PropertyType, value)); return true; }

@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace GameTests;
+
+using Assert = Xunit.Assert;
+
+// Shared by the run tests: a run started from the home page, items laid on the road ahead, notifications heard.
+public abstract class RunTest : GameTest
+{
+	protected static IToolService Tools => ServiceFactory.SharedFactory.GetToolService();
+	protected static Player P => Player.sharedPlayer();
+	protected static T Laid<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>()[0];
+	protected static float Timed(Func<bool> done) { float start = Time.time; FramesUntil(done, 900); return Time.time - start; }
+
+	// Guide done, then GameStarter from the home page; returns once the intro hands control over.
+	protected static Player StartRun(int dieRush = 0)
+	{
+		ServiceFactory.SharedFactory.GetGuideService().SetGuideIndex(-1);
+		Tools.SetToolCount(TOOL_TYPE.DIE_RUSH, dieRush);
+		Engine.LoadScene("seer_homepage");
+		GameStarter.SharedGameStarter.StartGame(2);
+		FramesUntil(() => P != null && P.isControl);
+		return P;
+	}
+
+	// Lays items on the next road as ObstacleManager lays a level's pattern (an ObstacleSorter's children), z from the road's start.
+	protected static void LayAhead(params (string name, float x, float z)[] items)
+	{
+		string level = "test-" + Time.frameCount;
+		Transform sorter = Host.Scenes.Add<ObstacleSorter>(level).transform;
+		foreach (var i in items)
+			Host.Scenes.Add(i.name, sorter).transform.localPosition = new Vector3(i.x, 1f, i.z);
+		ObstacleManager.LayPattern(P.roadFollower.GetNextPathScript(), level, 0);
+	}
+
+	public class Heard : MonoBehaviour
+	{
+		public List<int> themes = new List<int>();
+		public int miles, resumes;
+		void OnSeerSceneChange() => themes.Add(SceneManager.currentScene);
+		void INGAME_NEW_DISTANCE_REACHED() => miles++;
+		void INGAME_ON_RESUME_OBSTACLE_MANAGER() => resumes++;
+	}
+
+	protected static Heard Listen(string notification)
+	{
+		Heard heard = Host.Scenes.Add<Heard>("Heard");
+		NotificationCenter.DefaultCenter.AddObserver(heard, notification);
+		return heard;
+	}
+}
