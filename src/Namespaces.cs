@@ -2,10 +2,6 @@ namespace SeerPay
 {
 }
 
-namespace SeerData.Service
-{
-}
-
 namespace Dal.ProtobufModel
 {
 }

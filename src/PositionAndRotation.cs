@@ -5,10 +5,6 @@ public class PositionAndRotation
 	public Vector3 position;
 	public Quaternion rotation;
 
-	public PositionAndRotation()
-	{
-	}
-
 	public PositionAndRotation(Vector3 position, Quaternion rotation)
 	{
 		this.position = position;

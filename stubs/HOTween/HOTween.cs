@@ -15,7 +15,7 @@ namespace Holoville.HOTween.Core
 
 namespace Holoville.HOTween
 {
-	public enum EaseType { Linear, EaseInSine, EaseOutSine, EaseInOutSine, EaseInQuad, EaseOutQuad, EaseInOutQuad, EaseInCubic, EaseOutCubic, EaseInOutCubic, EaseInExpo, EaseOutExpo, EaseInOutExpo, EaseInBack, EaseOutBack, EaseInOutBack, EaseInElastic, EaseOutElastic, EaseInOutElastic, EaseInBounce, EaseOutBounce, EaseInOutBounce }
+	public enum EaseType { Linear, EaseOutQuad, EaseInCubic, EaseOutCubic, EaseInOutBack }
 
 	public enum LoopType { Restart, Yoyo, Incremental }
 
@@ -370,8 +370,6 @@ namespace Holoville.HOTween
 				v[i] = start[i] + change[i] * x;
 			if (type == typeof(Vector3))
 				Set(new Vector3(v[0], v[1], v[2]));
-			else if (type == typeof(Vector2))
-				Set(new Vector2(v[0], v[1]));
 			else if (type == typeof(Color))
 				Set(new Color(v[0], v[1], v[2], v[3]));
 			else if (type == typeof(int))
@@ -393,9 +391,8 @@ namespace Holoville.HOTween
 			switch (o)
 			{
 				case Vector3 v: return new[] { v.x, v.y, v.z };
-				case Vector2 v: return new[] { v.x, v.y };
 				case Color c: return new[] { c.r, c.g, c.b, c.a };
-				case float or int or double: return new[] { Convert.ToSingle(o) };
+				case float or int: return new[] { Convert.ToSingle(o) };
 				default: return null;
 			}
 		}
@@ -426,45 +423,20 @@ namespace Holoville.HOTween
 	{
 		internal static float Apply(EaseType ease, float p)
 		{
-			if (ease == EaseType.Linear)
-				return p;
-			int family = ((int)ease - 1) / 3, mode = ((int)ease - 1) % 3;
-			if (mode == 0)
-				return In(family, p, false);
-			if (mode == 1)
-				return 1 - In(family, 1 - p, false);
-			return p < 0.5f ? In(family, 2 * p, true) / 2 : 1 - In(family, 2 - 2 * p, true) / 2;
-		}
-
-		static float In(int family, float p, bool inOut)
-		{
-			switch (family)
+			switch (ease)
 			{
-				case 0: return 1 - (float)Math.Cos(p * Math.PI / 2);
-				case 1: return p * p;
-				case 2: return p * p * p;
-				case 3: return p == 0 ? 0 : (float)Math.Pow(2, 10 * (p - 1));
-				case 4:
-					float s = inOut ? 2.5949095f : 1.70158f;
-					return p * p * ((s + 1) * p - s);
-				case 5:
-					if (p == 0 || p == 1)
-						return p;
-					double period = inOut ? 0.45 : 0.3;
-					return (float)(-Math.Pow(2, 10 * (p - 1)) * Math.Sin((p - 1 - period / 4) * 2 * Math.PI / period));
-				default: return 1 - OutBounce(1 - p);
+				case EaseType.EaseOutQuad: return 1 - (1 - p) * (1 - p);
+				case EaseType.EaseInCubic: return p * p * p;
+				case EaseType.EaseOutCubic: return 1 - (1 - p) * (1 - p) * (1 - p);
+				case EaseType.EaseInOutBack: return p < 0.5f ? Back(2 * p) / 2 : 1 - Back(2 - 2 * p) / 2;
+				default: return p;
 			}
 		}
 
-		static float OutBounce(float p)
+		static float Back(float p)
 		{
-			if (p < 1 / 2.75f)
-				return 7.5625f * p * p;
-			if (p < 2 / 2.75f)
-				return 7.5625f * (p -= 1.5f / 2.75f) * p + 0.75f;
-			if (p < 2.5f / 2.75f)
-				return 7.5625f * (p -= 2.25f / 2.75f) * p + 0.9375f;
-			return 7.5625f * (p -= 2.625f / 2.75f) * p + 0.984375f;
+			float s = 2.5949095f;
+			return p * p * ((s + 1) * p - s);
 		}
 	}
 }

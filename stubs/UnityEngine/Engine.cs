@@ -38,7 +38,6 @@ namespace UnityEngine
 			Resources.cache.Clear();
 			Input.Clear();
 			Input.next.Clear();
-			Input.mousePosition = Vector3.zero;
 			Log.Clear();
 			QuitRequested = false;
 			Time.time = 0f;
@@ -116,14 +115,13 @@ namespace UnityEngine
 			KeyValuePair<string, AsyncOperation>[] loads = pendingLoads.ToArray();
 			pendingLoads.Clear();
 			foreach (var l in loads)
-				if (Load(l.Key, l.Value.additive)) { l.Value.isDone = true; l.Value.progress = 1f; }
+				if (Load(l.Key, l.Value.additive)) l.Value.isDone = true;
 			Input.Clear();
 		}
 
 		public static void KeyDown(string keyName) { Input.next.keys.Add(Input.KeyName(keyName)); }
 		public static void ClickGui(string label) { Input.next.clicks.Add(label); }
 		public static void Touch(TouchPhase phase, Vector2 position) { Input.next.touches.Add(new UnityEngine.Touch { phase = phase, position = position }); }
-		public static void SetMouse(Vector3 position, bool buttonDown) { Input.mousePosition = position; Input.next.mouseDown |= buttonDown; }
 
 		static bool Runs(MonoBehaviour b) { return !b.destroyed && b.awoken && b.enabled && b.gameObject.activeInHierarchy; }
 		static bool Dead(MonoBehaviour b) { return b.destroyed || (object)b.gameObject != null && (b.gameObject.destroyed || !b.gameObject.activeInHierarchy); }
@@ -309,19 +307,18 @@ namespace UnityEngine
 		public static int frameCount { get; internal set; }
 	}
 
-	public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { WindowsPlayer = 2, Android = 11 }
 
 	public sealed class AsyncOperation
 	{
 		internal bool additive;
 		public bool isDone { get; internal set; }
-		public float progress { get; internal set; }
 	}
 
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
-		public static int targetFrameRate { get; set; } = -1;
+		public static int targetFrameRate;
 		public static string loadedLevelName { get; internal set; } = "";
 		public static string persistentDataPath
 		{
@@ -347,9 +344,9 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message, Object context = null) { Write("", message); }
-		public static void LogWarning(object message, Object context = null) { Write("Warning: ", message); }
-		public static void LogError(object message, Object context = null) { Write("Error: ", message); }
+		public static void Log(object message) { Write("", message); }
+		public static void LogWarning(object message) { Write("Warning: ", message); }
+		public static void LogError(object message) { Write("Error: ", message); }
 		static void Write(string prefix, object message)
 		{
 			string line = prefix + (message == null ? "Null" : message.ToString());

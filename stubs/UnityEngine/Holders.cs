@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 
@@ -24,12 +22,12 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+		public static Vector3 gravity;
 	}
 
 	public class Camera : Behaviour
 	{
-		public float farClipPlane = 1000f;
+		public float farClipPlane;
 		public static Camera main
 		{
 			get
@@ -61,9 +59,9 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material[] shared;
-		public Material[] materials { get { return shared ?? (shared = new[] { new Material() }); } set { shared = value; } }
+		public Material[] materials { get { return shared ?? (shared = new[] { new Material() }); } }
 		public Material material { get { return materials[0]; } set { materials[0] = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
+		public Material sharedMaterial { get { return material; } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -131,9 +129,8 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class ParticleEmitter : Component

@@ -18,21 +18,17 @@ namespace UnityEngine
 		{
 			public readonly HashSet<string> keys = new HashSet<string>(), clicks = new HashSet<string>();
 			public readonly List<Touch> touches = new List<Touch>();
-			public bool mouseDown;
-			public void Clear() { keys.Clear(); clicks.Clear(); touches.Clear(); mouseDown = false; }
+			public void Clear() { keys.Clear(); clicks.Clear(); touches.Clear(); }
 		}
 		internal static State now = new State(), next = new State();
-		static readonly Dictionary<string, string> names = new Dictionary<string, string> {
-			{ "LeftArrow", "left" }, { "RightArrow", "right" }, { "UpArrow", "up" }, { "DownArrow", "down" },
-			{ "Escape", "escape" }, { "Space", "space" }, { "Return", "return" } };
-		internal static string KeyName(string key) { string n; return names.TryGetValue(key, out n) ? n : key.ToLowerInvariant(); }
+		internal static string KeyName(string key) { return key.ToLowerInvariant(); }
 		internal static void Advance() { State s = now; now = next; next = s; next.Clear(); }
 		internal static void Clear() { now.Clear(); }
 
-		public static Vector3 mousePosition { get; internal set; }
+		public static Vector3 mousePosition { get; }
 		public static bool GetKeyDown(string name) { return now.keys.Contains(KeyName(name)); }
 		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString()); }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && now.mouseDown; }
+		public static bool GetMouseButtonDown(int button) { return false; }
 		public static int touchCount { get { return now.touches.Count; } }
 		public static Touch GetTouch(int index) { return now.touches[index]; }
 	}

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine's Component, Behaviour, MonoBehaviour and coroutines (Coroutine, WaitForSeconds).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -14,17 +13,12 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return (object)go == null ? null : go.transform; } }
 		public override string name { get { return (object)go == null ? base.name : go.name; } set { if ((object)go == null) base.name = value; else go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
+		public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
 		public Renderer renderer { get { return go.renderer; } }
-		public Collider collider { get { return go.collider; } }
-		public Animation animation { get { return go.animation; } }
 	}
 
 	public class Behaviour : Component
@@ -37,9 +31,9 @@ namespace UnityEngine
 		internal bool awoken, started, queued;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName, object value = null)
+		public Coroutine StartCoroutine(string methodName)
 		{
-			return Engine.StartCoroutine(this, Engine.Call(this, methodName, value) as IEnumerator, methodName);
+			return Engine.StartCoroutine(this, Engine.Call(this, methodName, null) as IEnumerator, methodName);
 		}
 		public void StopCoroutine(string methodName)
 		{

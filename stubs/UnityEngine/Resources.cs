@@ -11,7 +11,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
-		public byte[] bytes { get; internal set; }
 		public override string ToString() { return text; }
 	}
 
@@ -28,16 +27,12 @@ namespace UnityEngine
 			if (cache.TryGetValue(path, out prefab) && !prefab.destroyed) return prefab;
 			if (File.Exists(file + ".prefab")) return cache[path] = Parse(File.ReadAllLines(file + ".prefab"), path);
 			if (File.Exists(file + ".png")) return new Texture { name = Path.GetFileName(path) };
-			foreach (string ext in new[] { ".txt", ".json", ".bytes", "" })
-				if (File.Exists(file + ext))
-				{
-					byte[] data = File.ReadAllBytes(file + ext);
-					return new TextAsset { name = Path.GetFileName(path), bytes = data, text = new StreamReader(new MemoryStream(data), Encoding.UTF8, true).ReadToEnd() };
-				}
+			foreach (string ext in new[] { ".txt", ".json" })
+				if (File.Exists(file + ext)) return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file + ext) };
 			return null;
 		}
 
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 
 		static GameObject Parse(string[] lines, string path)
 		{
@@ -50,7 +45,7 @@ namespace UnityEngine
 				foreach (string line in lines)
 				{
 					string body = line.Trim();
-					if (body.Length == 0 || body[0] == '#') continue;
+					if (body.Length == 0) continue;
 					int indent = 0;
 					foreach (char ch in line) { if (ch == '\t') indent += 4; else if (ch == ' ') indent++; else break; }
 					List<string> tokens = Split(body);
@@ -86,10 +81,7 @@ namespace UnityEngine
 		static void Apply(GameObject go, string token, string path)
 		{
 			if (token == "inactive") { go.SetActiveQuiet(false); return; }
-			if (token.StartsWith("tag=")) { go.tag = token.Substring(4); return; }
-			if (token.StartsWith("layer=")) { go.layer = int.Parse(token.Substring(6), CultureInfo.InvariantCulture); return; }
 			if (token.StartsWith("pos=")) { go.transform.localPosition = (Vector3)Convert(typeof(Vector3), token.Substring(4)); return; }
-			if (token.StartsWith("scale=")) { go.transform.localScale = (Vector3)Convert(typeof(Vector3), token.Substring(6)); return; }
 			int open = token.IndexOf('(');
 			string typeName = open < 0 ? token : token.Substring(0, open);
 			Type type = FindType(typeName);
@@ -111,7 +103,7 @@ namespace UnityEngine
 			var asms = new List<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
 			try { asms.Add(Assembly.Load("Game")); } catch (Exception) { }
 			foreach (Assembly a in asms)
-				foreach (string n in new[] { name, "UnityEngine." + name, "Holoville.HOTween." + name })
+				foreach (string n in new[] { name, "UnityEngine." + name })
 				{
 					Type t = a.GetType(n);
 					if (t != null && typeof(Component).IsAssignableFrom(t)) return types[name] = t;
@@ -153,7 +145,7 @@ namespace UnityEngine
 				string[] p = value.Split(',');
 				float[] v = Array.ConvertAll(p, s => float.Parse(s, CultureInfo.InvariantCulture));
 				if (type == typeof(Vector3)) return new Vector3(v[0], v[1], v[2]);
-				return new Color(v[0], v[1], v[2], v.Length > 3 ? v[3] : 1f);
+				return new Color(v[0], v[1], v[2]);
 			}
 			return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 		}

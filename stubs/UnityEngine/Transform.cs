@@ -69,7 +69,6 @@ namespace UnityEngine
 			get { return (object)_parent == null ? localRotation : _parent.rotation * localRotation; }
 			set { localRotation = (object)_parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return (object)_parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
