@@ -6,10 +6,20 @@ namespace Host
 	public static partial class Scenes
 	{
 		// Each level's pattern (ObstacleSorter children, laid on its roads by pool name): z from the level's start, road = z / 116.
-		static readonly (string name, float x, float z)[] Stretch = {
-			("SceneManager", 0f, 2f), ("Coin", 0f, 8f), ("Coin", 0f, 12f), ("Coin", 0f, 16f), ("Coin", 0f, 20f), ("Coin", 0f, 24f),
-			("ShieldStarter", -2.9f, 40f), ("MagnetStator", 2.9f, 40f), ("Obstacle_1", 0f, 70f), ("EnlargeStarter", -2.9f, 100f),
-			("Superjump", 2.9f, 140f), ("Slope", -2.9f, 180f), ("Coin", 2.9f, 200f), ("Coin", 2.9f, 204f), ("Coin", 0f, 260f), ("MemberSwitcher", 2.9f, 300f) };
+		// The left lane runs through every level alive; the other lanes meet the obstacles and falls, each followed by a revive point.
+		static readonly (string level, (string name, float x, float z)[] items)[] Levels = {
+			("lv_seer_01", new[] { ("SceneManager", 0f, 2f), ("Coin", 0f, 8f), ("Coin", 0f, 12f), ("Coin", 0f, 16f), ("Coin", 0f, 20f), ("Coin", 0f, 24f),
+				("ShieldStarter", -2.9f, 40f), ("MagnetStator", 2.9f, 40f), ("Obstacle_1", 0f, 70f), ("RelivePoint", 0f, 90f), ("EnlargeStarter", -2.9f, 100f),
+				("Superjump", 2.9f, 140f), ("Slope", -2.9f, 180f), ("TopKeeper", -2.9f, 200f), ("Coin", 2.9f, 200f), ("Coin", 2.9f, 204f), ("Coin", 0f, 260f),
+				("MemberSwitcher", 2.9f, 300f) }),
+			("lv_seer_02", new[] { ("SceneManager", 0f, 2f), ("PlayerDownStart", 0f, 20f), ("PlayerDownEnd", 0f, 40f), ("PlayerUpStart", 0f, 45f), ("Superjump", 0f, 60f), ("PlayerUpEnd", 0f, 90f),
+				("Obstacle_2", 0f, 130f), ("RelivePoint", 0f, 150f), ("LittleObstacleSide", -1.45f, 170f), ("LeftRightFreezer", 0f, 200f), ("LeftRightDefreezer", 0f, 230f),
+				("FallDemise", 2.9f, 260f), ("Obstacle_3", 0f, 280f), ("RelivePoint", 0f, 300f), ("RelivePoint", 2.9f, 300f) }),
+			("lv_seer_03", new[] { ("SceneManager", 0f, 2f), ("SideSharkBite", 0f, 60f), ("RoadFallDown", 0f, 120f), ("RoadShakeDown", 0f, 170f), ("RockFall", 2.9f, 210f),
+				("DominoRoad", 0f, 250f), ("FishFarChanger", 0f, 280f), ("FishEnabler", 0f, 290f), ("FishFarShow", 0f, 300f), ("FishFarHide", 0f, 340f) }),
+			("lv_seer_04", new[] { ("SceneManager", 0f, 2f), ("LandscapeCreator", -2.9f, 20f), ("ObstacleCreator", 2.9f, 20f), ("JumpOverBox", 0f, 80f),
+				("SlideOverBox", 0f, 100f), ("InvincibleAutoJumpIgnoringEnlarge", 0f, 140f), ("InvincibleAutoJump", 0f, 170f), ("ObstacleManagerResumer", 0f, 200f),
+				("JumpOverBox", 0f, 240f), ("SlideOverBox", 0f, 250f), ("Obstacle_3", 0f, 290f), ("RelivePoint", 0f, 310f) }) };
 
 		static void BuildSceneSeer()
 		{
@@ -57,13 +67,16 @@ namespace Host
 			Add<ParticleSystem>("effect", Add("jieliEffect").transform).gameObject.SetActive(false);
 			Add("Tianguang", Add("Sunlight").transform);
 			Kids(Add<SkyboxSwitcher>("Skybox").transform, "SkyTunnel", "SkyNormal", "SkyTaikong");
-			foreach (var (level, roads) in new[] { ("lv_seer_tutorial_1", 2), ("lv_seer_01", 3), ("lv_seer_02", 3), ("lv_seer_03", 3), ("lv_seer_04", 3) })
+			foreach (var (level, items) in Levels)
 			{
 				Transform sorter = Add<ObstacleSorter>(level).transform;
-				foreach (var item in Stretch)
-					if (item.z < roads * 116f)
-						Add(item.name, sorter).transform.localPosition = new Vector3(item.x, 1f, item.z);
+				foreach (var item in items)
+					Add(item.name, sorter).transform.localPosition = new Vector3(item.x, 1f, item.z);
 			}
+			Transform tutorial = Add<ObstacleSorter>("lv_seer_tutorial_1").transform;
+			foreach (var item in Levels[0].items)
+				if (item.z < 2 * 116f)
+					Add(item.name, tutorial).transform.localPosition = new Vector3(item.x, 1f, item.z);
 
 			// In-run HUD: children in the order the code indexes them.
 			Transform panel = Add("PlayingUIPanel").transform;
@@ -107,11 +120,7 @@ namespace Host
 				Add("Slot" + i, countdown);
 			Add("GuideEnd", countdown.GetChild(7)).SetActive(false);
 			Transform hud = Add("HUD", ui).transform;
-			GameObject pause = Add("Button", hud);
-			pause.AddComponent<BoxCollider>();
-			Kids(pause.transform, "PauseIcon", "PauseLabel");
-			pause.AddComponent<UIPause>();
-			pause.AddComponent<LevelIntegrityCheck>();
+			PauseButton(hud);
 			Label("UIScore", hud).AddComponent<UIScore>();
 			Label("Rank", hud);
 			Label("UICoin", hud).AddComponent<UICoin>();
@@ -143,12 +152,23 @@ namespace Host
 			Label("Score", page).AddComponent<ResultScore>();
 			foreach (string label in new[] { "Coins", "Distance", "Multiplier" })
 				Label(label, page);
+			PauseButton(page);
 			foreach (Transform t in page)
 				t.gameObject.SetActive(false);
 			page.gameObject.SetActive(false);
 			Add("Ghost", Add("GhostContainer").transform);
 			Add("SeerLoadingCover");
 			Add<ObjectPreloader>("ObjectPreloader");
+		}
+
+		// The pause button, and the result page's button: UIPause with its Restart and BackToMenu.
+		static void PauseButton(Transform parent)
+		{
+			GameObject button = Add("Button", parent);
+			button.AddComponent<BoxCollider>();
+			Kids(button.transform, "ButtonIcon", "ButtonLabel");
+			button.AddComponent<UIPause>();
+			button.AddComponent<LevelIntegrityCheck>();
 		}
 
 		static void Kids(Transform parent, params string[] names)

@@ -59,6 +59,7 @@ public class GameStarter : MonoBehaviour {
 		MyButton.isFreeze=false;
 		ServiceFactory.SharedFactory.GetGameModeService().SetCurrentGameMode(gameMode);
 		ServiceFactory.SharedFactory.GetTaskService().ResetDisposableTasks();
+		ServiceFactory.SharedFactory.GetSkillService().SetAllGameSkillList();
         // Guide index 0 skips the classic-start task count. The flush saves the progress before
         // the scene change.
         if (ServiceFactory.SharedFactory.GetGuideService().GetGuideIndex() != 0)

@@ -61,4 +61,14 @@ public class Magnet : MonoBehaviour
 	{
 		isSuck = true;
 	}
+
+	void OnTriggerEnter(Collider other)
+	{
+		if(other.gameObject.name == "PlayerNoumenon")
+		{
+			Player.sharedPlayer().UpdateCoin();
+			Reset();
+			ObjectPool.DefaultObjectPool.returnObjectToPool(gameObject);
+		}
+	}
 }

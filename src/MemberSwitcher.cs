@@ -161,6 +161,7 @@ public class MemberSwitcher : PoolObjectBehavior  {
 			GameObject.Find("beishu_ui").animation.Play();
 			
         Player.sharedPlayer().GetComponent<SelectCharacter>().SwitchToNextMember();
+        Player.sharedPlayer().OnJieLi();
 
         if(effectBomb == null){
 			effectBomb = GameObject.Find("paishoubomb_controller");

@@ -18,6 +18,7 @@ public class ObstacleFlyawayTrigger : MonoBehaviour
 		if(other.gameObject.name == "PlayerNoumenon"){
 			// Obstacles fly away only while the enlarged invincible state is active.
 			if(!Player.sharedPlayer().enlargeInvincible){
+				Player.sharedPlayer().Die(gameObject, false);
 				return;
 			}
 			

@@ -1599,6 +1599,7 @@ public class Player : MonoBehaviour
 		public void ActualDie ()
 		{
 				alive = false;
+				SetGetCoinInGame ();
 				
 				var duration = ServiceFactory.SharedFactory.GetToolService ().GetToolDuration (TOOL_TYPE.SCORE_MULTIPLIER_UP);
 				var us = ServiceFactory.SharedFactory.GetUserInfoService ();

@@ -15,6 +15,7 @@ public class ResultControl : MonoBehaviour
 			return;
 		shown = true;
 		IUserInfoService us = ServiceFactory.SharedFactory.GetUserInfoService();
+		us.AddCoinCount(us.GetLatestCoinGain());
 		transform.localPosition = Vector3.zero;
 		Transform page = transform.GetChild(0);
 		page.gameObject.SetActive(true);

@@ -105,6 +105,12 @@ public class SideMover : PoolObjectBehavior
     void Update()
     {
     }
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.name == "PlayerNoumenon" && !IsMoved())
+            Move();
+    }
     
     public float GetLocalY()
     {

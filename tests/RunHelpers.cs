@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace GameTests;
@@ -23,6 +24,18 @@ public abstract class RunTest : GameTest
 		GameStarter.SharedGameStarter.StartGame(2);
 		FramesUntil(() => P != null && P.isControl);
 		return P;
+	}
+
+	// Runs on until the player's world z reaches z (the roads run along +z; the first level starts at 116).
+	protected static void RunTo(float z, int limit = 3000) => FramesUntil(() => P.transform.position.z >= z, limit);
+
+	// Runs on until an active T that a level laid lies ahead of the player; returns the nearest.
+	protected static T Ahead<T>(int limit = 3000) where T : Component
+	{
+		T found = null;
+		FramesUntil(() => (found = UnityEngine.Object.FindObjectsOfType<T>().Where(t => t.gameObject.activeInHierarchy && t.transform.position.z > P.transform.position.z)
+			.OrderBy(t => t.transform.position.z).FirstOrDefault()) != null, limit);
+		return found;
 	}
 
 	// Lays items on the next road as ObstacleManager lays a level's pattern (an ObstacleSorter's children), z from the road's start.

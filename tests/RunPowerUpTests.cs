@@ -10,7 +10,6 @@ using Assert = Xunit.Assert;
 public class RunPowerUpTests : RunTest
 {
 	// The level's stretch starts at z 116: shield (left) and magnet (right) at 156, obstacle (middle) 186, enlarge (left) 216, pad (right) 256, coins (right) 316.
-	static void RunTo(float z) => FramesUntil(() => P.transform.position.z >= z, 2000);
 	// Timer icons: 0 DoubleCoin, 1 Enlarge, 2 Magnet, 3 Shield.
 	static Transform Icon(int i) => GameObject.Find("ToolTimerController").transform.GetChild(0).GetChild(i);
 	static string Text(Transform t) => t.GetComponent<UILabel>().text;
