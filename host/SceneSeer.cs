@@ -11,6 +11,7 @@ namespace Host
 			("lv_seer_01", new[] { ("SceneManager", 0f, 2f), ("Coin", 0f, 8f), ("Coin", 0f, 12f), ("Coin", 0f, 16f), ("Coin", 0f, 20f), ("Coin", 0f, 24f),
 				("ShieldStarter", -2.9f, 40f), ("MagnetStator", 2.9f, 40f), ("Obstacle_1", 0f, 70f), ("RelivePoint", 0f, 90f), ("EnlargeStarter", -2.9f, 100f),
 				("Superjump", 2.9f, 140f), ("Slope", -2.9f, 180f), ("TopKeeper", -2.9f, 200f), ("Coin", 2.9f, 200f), ("Coin", 2.9f, 204f), ("Coin", 0f, 260f),
+				("Obstacle_1", 0f, 290f), ("RelivePoint", 0f, 310f),
 				("MemberSwitcher", 2.9f, 300f) }),
 			("lv_seer_02", new[] { ("SceneManager", 0f, 2f), ("PlayerDownStart", 0f, 20f), ("PlayerDownEnd", 0f, 40f), ("PlayerUpStart", 0f, 45f), ("Superjump", 0f, 60f), ("PlayerUpEnd", 0f, 90f),
 				("Obstacle_2", 0f, 130f), ("RelivePoint", 0f, 150f), ("LittleObstacleSide", -1.45f, 170f), ("LeftRightFreezer", 0f, 200f), ("LeftRightDefreezer", 0f, 230f),

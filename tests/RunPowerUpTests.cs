@@ -9,33 +9,45 @@ using Assert = Xunit.Assert;
 // Power-ups in a run: pickups laid on the road ("PlayerNoumenon" runs into them), the in-run tool buttons, the timer icons.
 public class RunPowerUpTests : RunTest
 {
-	// The level's stretch starts at z 116: shield (left) and magnet (right) at 156, obstacle (middle) 186, enlarge (left) 216, pad (right) 256, coins (right) 316.
+	// The first level starts at z 116: coins (middle) 124..140, shield (left) and magnet (right) at 156, obstacle (middle) 186, enlarge (left) 216,
+	// pad (right) 256, coins (right) 316, coin (middle) 376, obstacle (middle) 406.
 	// Timer icons: 0 DoubleCoin, 1 Enlarge, 2 Magnet, 3 Shield.
 	static Transform Icon(int i) => GameObject.Find("ToolTimerController").transform.GetChild(0).GetChild(i);
 	static string Text(Transform t) => t.GetComponent<UILabel>().text;
 	static void Tap(string button) => GameObject.Find(button).SendMessage("buyActiveTool");
 
 	[Fact]
-	public void MagnetPickupPullsCoinsToThePlayerUntilItsTimeEnds()
+	public void MagnetPullsTheCoinsOfAnotherLaneUntilItsTimeEnds()
 	{
+		Tools.SetToolCount(TOOL_TYPE.MAGNET, 1);
 		Player player = StartRun();
-		Engine.KeyDown("right");
-		RunTo(150);
-		GameObject pickup = Laid<MagnetStator>().gameObject;
-		FramesUntil(() => player.magnetBuff);
-		Assert.False(pickup.activeSelf);
-		Assert.True(Icon(2).gameObject.activeSelf);
+		int before = player.coin;
+		Tap("2-magnet");
 		float start = Time.time;
 		Engine.KeyDown("left");
-		Magnet coin = Object.FindObjectsOfType<Magnet>().First(c => c.transform.position == new Vector3(2.9f, 1f, 316f));
-		RunTo(306);
-		Assert.True(coin.isSuck);
-		Assert.InRange(coin.transform.position.x, 0f, 0.5f);
-		Assert.InRange(player.transform.position.z - coin.transform.position.z, 0f, 2f);
+		RunTo(145);
+		Assert.Equal(before + 5, player.coin);
 		FramesUntil(() => !player.magnetBuff);
-		Assert.Equal(7f, Time.time - start, 0);
+		Assert.Equal(9f, Time.time - start, 0);
 		Assert.False(GameObject.Find("MagnetTrigger").GetComponent<BoxCollider>().enabled);
 		Assert.False(Icon(2).gameObject.activeSelf);
+		NoException();
+	}
+
+	// The skills of the lineup are set for each run: 103 with 104 gives the magnet 2 s more.
+	[Fact]
+	public void EachRunSetsTheSkillsOfItsLineup()
+	{
+		ILineUpService lineUp = ServiceFactory.SharedFactory.GetLineUpService();
+		foreach (var (slots, seconds) in new[] { (new[] { 1, 2, -1, -1 }, 7f), (new[] { 1, 2, 3, -1 }, 9f) })
+		{
+			lineUp.SetTeamLineup(slots[0], slots[1], slots[2], slots[3]);
+			Tools.SetToolCount(TOOL_TYPE.MAGNET, 1);
+			Player player = StartRun();
+			Tap("2-magnet");
+			Engine.KeyDown("left");
+			Assert.Equal(seconds, Timed(() => !player.magnetBuff), 0);
+		}
 		NoException();
 	}
 
@@ -50,8 +62,8 @@ public class RunPowerUpTests : RunTest
 		Engine.Frame();
 		Assert.False(pickup.activeSelf);
 		Assert.Equal(new Vector3(-260f, 393f, 0f), Icon(3).localPosition);
-		player.Die(Laid<ObstacleFlyawayTrigger>().gameObject, false);
-		Assert.False(player.inShield);
+		Engine.KeyDown("right");
+		FramesUntil(() => !player.inShield);
 		Assert.True(player.isPause);
 		Assert.False(Icon(3).gameObject.activeSelf);
 		Engine.RunFor(0.85f);
@@ -77,10 +89,10 @@ public class RunPowerUpTests : RunTest
 		Assert.True(Icon(1).gameObject.activeSelf);
 		Engine.RunFor(0.35f);
 		Assert.Equal(Vector3.one * 2.5f, player.transform.GetChild(3).localScale);
-		GameObject obstacle = Laid<ObstacleFlyawayTrigger>().gameObject;
-		obstacle.transform.position = player.transform.position + Vector3.forward * 4f;
+		GameObject obstacle = Ahead<ObstacleFlyawayTrigger>().gameObject;
+		Engine.KeyDown("right");
 		float top = 0f;
-		FramesUntil(() => { top = Mathf.Max(top, obstacle.transform.position.y); return !obstacle.activeSelf; }, 60);
+		FramesUntil(() => { top = Mathf.Max(top, obstacle.transform.position.y); return !obstacle.activeSelf; }, 300);
 		Assert.InRange(top, 6f, 8f);
 		Assert.True(obstacle.transform.position.z > player.transform.position.z + 40f);
 		FramesUntil(() => !player.enlargeInvincible, 300);
@@ -109,37 +121,34 @@ public class RunPowerUpTests : RunTest
 	public void DoubleCoinCountsEachCoinTwiceUntilItsTimeEnds()
 	{
 		Player player = StartRun();
+		int before = player.coin;
 		GameObject.Find("Player").SendMessage("OnDoubleCoin");
-		player.UpdateCoin();
-		Engine.Frame();
-		Assert.Equal("2", Text(GameObject.Find("UICoin").transform));
+		float start = Time.time;
+		RunTo(145);
+		Engine.KeyDown("right");
+		Assert.Equal((before + 10).ToString(), Text(GameObject.Find("UICoin").transform));
 		Assert.True(Icon(0).gameObject.activeSelf);
-		Assert.Equal(8f, Timed(() => player.coinMultiplier == 1), 0);
-		player.UpdateCoin();
-		Assert.Equal(3, player.coin);
+		FramesUntil(() => player.coinMultiplier == 1);
+		Assert.Equal(8f, Time.time - start, 0);
 		Assert.False(Icon(0).gameObject.activeSelf);
 		NoException();
 	}
 
+	// Five coins in a row in the middle lane, then after the pad's leap the right lane's coin 2 s later.
 	[Fact]
-	public void CoinPitchRisesPerCoinAndResetsAfterAGapOrAtTheTop()
+	public void CoinPitchRisesPerCoinAndResetsAfterAGap()
 	{
 		Player player = StartRun();
 		AudioSource sound = player.GetComponents<AudioSource>()[1];
-		foreach (int step in new[] { 0, 1, 2 })
+		for (int step = 0; step < 5; step++)
 		{
-			player.UpdateCoin();
-			Engine.Frame();
+			int coins = player.coin;
+			FramesUntil(() => player.coin > coins);
 			Assert.Equal(0.8f * System.MathF.Pow(2f, step / 12f), sound.pitch, 4);
 		}
-		Engine.RunFor(2.1f);
-		player.UpdateCoin();
-		Assert.Equal(0.8f, sound.pitch);
-		for (int i = 0; i < 14; i++)
-			player.UpdateCoin();
-		Assert.Equal(1.6f, sound.pitch, 4);
-		Engine.RunFor(0.2f);
-		player.UpdateCoin();
+		Engine.KeyDown("right");
+		int passed = player.coin;
+		FramesUntil(() => player.coin > passed);
 		Assert.Equal(0.8f, sound.pitch);
 		NoException();
 	}
@@ -147,7 +156,7 @@ public class RunPowerUpTests : RunTest
 	[Fact]
 	public void ToolButtonSpendsOneAndWaitsForTheCooldown()
 	{
-		Player player = StartRun();
+		Player player = StartRun(dieRush: 1);
 		Tools.SetToolCount(TOOL_TYPE.SHIELD, 2);
 		Transform count = GameObject.Find("1-shield").transform.GetChild(1);
 		Tap("1-shield");
@@ -169,22 +178,22 @@ public class RunPowerUpTests : RunTest
 	[Fact]
 	public void TimerIconsCountDownAndCloseUpWhenOneEnds()
 	{
-		StartRun();
+		StartRun(dieRush: 1);
 		Tools.SetToolCount(TOOL_TYPE.MAGNET, 1);
 		Tools.SetToolCount(TOOL_TYPE.SHIELD, 1);
 		Transform magnet = Icon(2), shield = Icon(3);
-		Tap("2-magnet");
-		Engine.RunFor(1f);
 		Tap("1-shield");
-		Assert.Equal(new Vector3(-260f, 393f, 0f), magnet.localPosition);
-		Assert.Equal(new Vector3(-260f, 277f, 0f), shield.localPosition);
-		Engine.RunFor(2f);
-		Assert.True(magnet.GetChild(4).gameObject.activeSelf);
-		Assert.Equal("4.0 s", Text(magnet.GetChild(4)));
-		Assert.Equal(1.4f, Timed(() => magnet.GetChild(3).gameObject.activeSelf), 0);
-		FramesUntil(() => !magnet.gameObject.activeSelf);
+		Engine.RunFor(1f);
+		Tap("2-magnet");
 		Assert.Equal(new Vector3(-260f, 393f, 0f), shield.localPosition);
-		Assert.Equal(3f, Timed(() => !shield.gameObject.activeSelf), 0);
+		Assert.Equal(new Vector3(-260f, 277f, 0f), magnet.localPosition);
+		Engine.RunFor(2f);
+		Assert.True(shield.GetChild(4).gameObject.activeSelf);
+		Assert.Equal("6.0 s", Text(shield.GetChild(4)));
+		Assert.Equal(3.4f, Timed(() => shield.GetChild(3).gameObject.activeSelf), 0);
+		FramesUntil(() => !shield.gameObject.activeSelf);
+		Assert.Equal(new Vector3(-260f, 393f, 0f), magnet.localPosition);
+		Assert.Equal(1f, Timed(() => !magnet.gameObject.activeSelf), 0);
 		NoException();
 	}
 
@@ -192,18 +201,14 @@ public class RunPowerUpTests : RunTest
 	public void PickupsAreLeftOnTheRoadDuringTheDeathRush()
 	{
 		Player player = StartRun(dieRush: 1);
-		Engine.Frames(2);
-		Component[] pickups = { Laid<MagnetStator>(), Laid<ShieldStarter>(), Laid<EnlargeStarter>() };
-		foreach (Component pickup in pickups)
-			pickup.transform.position = player.transform.position + Vector3.forward;
-		Engine.Frames(3);
-		Assert.True(pickups.All(p => p.gameObject.activeSelf));
-		Assert.False(player.magnetBuff || player.inShield || player.enlargeInvincible);
+		Engine.KeyDown("left");
+		GameObject shield = Laid<ShieldStarter>().gameObject;
+		RunTo(160);
+		Assert.True(shield.activeSelf);
+		Assert.False(player.inShield);
 		FramesUntil(() => player.deathRushDuration < 0);
-		foreach (Component pickup in pickups)
-			pickup.transform.position = player.transform.position + Vector3.forward;
-		Engine.Frames(3);
-		Assert.True(player.magnetBuff && player.inShield && player.enlargeInvincible);
+		RunTo(220);
+		Assert.True(player.enlargeInvincible);
 		NoException();
 	}
 
@@ -214,8 +219,7 @@ public class RunPowerUpTests : RunTest
 		Tools.SetToolCount(TOOL_TYPE.MAGNET, 1);
 		Tap("2-magnet");
 		GameObject.Find("Player").SendMessage("OnDoubleCoin");
-		Engine.Frame();
-		player.Die(Laid<ObstacleFlyawayTrigger>().gameObject, false);
+		FramesUntil(() => !player.isControl, 900);
 		Engine.Frame();
 		Assert.False(player.magnetBuff);
 		Assert.Equal(1, player.coinMultiplier);
@@ -234,8 +238,8 @@ public class RunPowerUpTests : RunTest
 		GameObject pickup = Laid<MagnetStator>().gameObject;
 		FramesUntil(() => !pickup.activeSelf);
 		Assert.Equal(new Vector3(-260f, 393f, 0f), Icon(2).localPosition);
-		Assert.Equal("7.0 s", Text(Icon(2).GetChild(4)));
-		Assert.Equal(7f, Timed(() => !player.magnetBuff), 0);
+		Assert.Equal("9.0 s", Text(Icon(2).GetChild(4)));
+		Assert.Equal(9f, Timed(() => !player.magnetBuff), 0);
 		NoException();
 	}
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -9,9 +10,6 @@ using Assert = Xunit.Assert;
 public class RunTests : RunTest
 {
 	static IUserInfoService User => ServiceFactory.SharedFactory.GetUserInfoService();
-
-	// The obstacle laid on the road; no component of the game calls Player.Die on contact, so tests call it.
-	static GameObject Obstacle() => Object.FindObjectsOfType<ObstacleFlyawayTrigger>()[0].gameObject;
 
 	[Fact]
 	public void RunStartPreloadsThenPlaysTheIntroAndTheStartRush()
@@ -67,33 +65,53 @@ public class RunTests : RunTest
 		NoException();
 	}
 
+	// The first level lays five coins in the middle lane at world z 124..140 and Obstacle_1 there at 186.
 	[Fact]
-	public void CoinsRaiseTheCountTheLabelAndTheScore()
+	public void CoinsTouchedAreCountedOnceAndGoBackToThePool()
 	{
 		Player player = StartRun();
-		Assert.Contains(Object.FindObjectsOfType<Magnet>(), coin => coin.name == "Coin");
-		float score = player.score;
-		for (int i = 0; i < 5; i++)
-			GameObject.Find("Player").SendMessage("UpdateCoin");
-		Engine.Frame();
-		Assert.Equal(5, player.coin);
-		Assert.Equal("5", GameObject.Find("UICoin").GetComponent<UILabel>().text);
-		Assert.InRange(player.score - score, 40f * player.currentScoreMultiplier, 42f * player.currentScoreMultiplier);
+		Magnet[] coins = Object.FindObjectsOfType<Magnet>().Where(c => c.transform.position.x == 0f && c.transform.position.z < 150f).ToArray();
+		Assert.Equal(5, coins.Length);
+		int before = player.coin;
+		RunTo(145);
+		Assert.Equal(before + 5, player.coin);
+		Assert.Equal((before + 5).ToString(), Text("UICoin"));
+		Assert.All(coins, c => Assert.False(c.gameObject.activeSelf));
 		NoException();
 	}
 
 	[Fact]
-	public void DeathByAnObstacleOpensTheRebirthPage()
+	public void CrashIntoAnObstacleOpensTheRebirthPage()
 	{
 		Player player = StartRun();
 		GameObject score = GameObject.Find("UIScore");
-		player.Die(Obstacle(), false);
-		Assert.False(player.isControl);
+		FramesUntil(() => !player.isControl, 900);
+		Assert.InRange(player.transform.position.z, 184f, 186f);
 		Assert.True(Camera.main.GetComponent<Animation>().IsPlaying("playerCrashDieCameraMiddle"));
 		FramesUntil(() => player.isPause);
-		Assert.NotNull(GameObject.Find("SeerRebirth"));
+		Assert.True(Shown("SeerRebirth"));
 		Assert.False(score.activeSelf);
 		Assert.True(player.alive);
+		NoException();
+	}
+
+	[Fact]
+	public void LifeRelayRevivesAtTheRelivePointPastTheObstacle()
+	{
+		Tools.SetToolCount(TOOL_TYPE.LIFE_RELAY, 1);
+		Player player = StartRun();
+		FramesUntil(() => player.isPause, 900);
+		Send("RebirthPageController toolRebirthButtonClick");
+		FramesUntil(() => !player.isPause, 20);
+		Engine.Frame();
+		float z = player.transform.position.z;
+		Assert.InRange(z, 116f + 90f, 116f + 91f);
+		Assert.Equal(new Vector3(0f, 1f, 0f), player.transform.localPosition);
+		Assert.True(player.isInvincible() && player.isControl);
+		Engine.RunFor(1f);
+		Assert.Equal(z + 25f, player.transform.position.z, 0);
+		Engine.RunFor(2.1f);
+		Assert.False(player.isInvincible());
 		NoException();
 	}
 
@@ -101,35 +119,38 @@ public class RunTests : RunTest
 	public void CrashesAreIgnoredWhileInvincibleAndDuringTheFirstGuides()
 	{
 		Player player = StartRun(dieRush: 1);
-		Engine.Frames(2);
-		GameObject obstacle = Obstacle();
-		player.Die(obstacle, false);
-		Engine.RunFor(5.2f);
-		Assert.False(player.isInvincible());
+		RunTo(190);
+		Assert.False(player.isPause);
 		ServiceFactory.SharedFactory.GetGuideService().SetGuideIndex(1);
-		player.Die(obstacle, false);
-		Engine.RunFor(2f);
+		Engine.RunFor(2.5f);
+		Assert.False(player.isInvincible());
+		RunTo(Ahead<ObstacleFlyawayTrigger>().transform.position.z + 2f);
 		Assert.True(player.isControl);
 		Assert.False(player.isPause);
 		NoException();
 	}
 
+	// Declined revive: the result page shows the run, its coins go to the wallet, and its button goes home.
 	[Fact]
-	public void DecliningRebirthShowsTheCountedResultAndSavesTheRun()
+	public void DecliningRebirthShowsTheResultAndAddsTheRunsCoinsToTheWallet()
 	{
 		Player player = StartRun();
-		Engine.RunFor(3f);
-		player.Die(Obstacle(), false);
-		FramesUntil(() => player.isPause);
-		GameObject.Find("RebirthPageController").SendMessage("SeerGameOver");
+		int wallet = User.GetCoinCount();
+		FramesUntil(() => player.isPause, 900);
+		Send("RebirthPageController SeerGameOver");
 		Assert.False(player.alive);
 		Assert.Equal((int)player.score, User.GetLatestScore());
-		Assert.True(User.GetLatestDist() > 70);
+		Assert.InRange(User.GetLatestDist(), 170, 186);
 		Assert.InRange(ServiceFactory.SharedFactory.GetTaskService().GetTaskProgressCurrentCount(2101), User.GetLatestDist() - 1, User.GetLatestDist() + 1);
 		Engine.Frames(3);
+		Assert.Equal(player.coin.ToString(), Text("ResultControl/Page/Coins"));
 		UILabel label = GameObject.Find("ResultControl/Page/Score").GetComponent<UILabel>();
-		Assert.NotEqual("得分:" + (int)player.score, label.text);
 		FramesUntil(() => label.text == "得分:" + (int)player.score, 200);
+		GameObject.Find("ResultControl/Page/Button").SendMessage("BackToMenu");
+		FramesUntil(() => Application.loadedLevelName == "seer_homepage", 10);
+		Engine.Frames(10);
+		Assert.Equal(wallet + player.coin, User.GetCoinCount());
+		Assert.Equal((wallet + player.coin).ToString(), Text("UITotalCoin"));
 		NoException();
 	}
 
