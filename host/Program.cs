@@ -18,7 +18,8 @@ namespace Host
 		}
 
 		// Actions: "key NAME" (a key down in that frame), "send OBJECT METHOD [ARG]" (a tap on a
-		// button wired to METHOD), "gui LABEL" (a GUI.Button click), "quit".
+		// button wired to METHOD), "gui LABEL" (a GUI.Button click), "background"/"foreground" (the phone
+		// leaves or comes back), "quit".
 		public static void Play(TextReader script)
 		{
 			int frame = 0;
@@ -36,6 +37,8 @@ namespace Host
 					case "key": Engine.KeyDown(rest); break;
 					case "gui": Engine.ClickGui(rest); break;
 					case "send": Send(rest); break;
+					case "background": Engine.ApplicationPause(true); break;
+					case "foreground": Engine.ApplicationPause(false); break;
 					case "quit": return;
 					default: Console.Error.WriteLine("unknown action: " + line); break;
 				}

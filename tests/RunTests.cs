@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -174,6 +175,28 @@ public class RunTests : RunTest
 		Assert.False(player.isPause);
 		Engine.Frames(2);
 		Assert.NotEqual(at, player.transform.position);
+		NoException();
+	}
+
+	[Fact]
+	public void BackgroundPausesARunPastTheGuideOnly()
+	{
+		ServiceFactory.SharedFactory.GetGuideService().SetGuideIndex(3);
+		Engine.LoadScene("seer_homepage");
+		GameStarter.SharedGameStarter.StartGame(2);
+		FramesUntil(() => Player.sharedPlayer() != null && Player.sharedPlayer().isControl);
+		Host.Program.Play(new StringReader("0 background"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Object.FindObjectsOfType<UIPause>()[0].isPaues);
+		Player player = StartRun();
+		UIPause pause = Object.FindObjectsOfType<UIPause>()[0];
+		Send("0-enlarge buyActiveTool");
+		Host.Program.Play(new StringReader("0 background\n0 foreground"));
+		Assert.False(pause.isPaues);
+		Send("BuySeerDouEnsurePanel Cancel");
+		Host.Program.Play(new StringReader("0 background"));
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(pause.isPaues && player.isPause);
 		NoException();
 	}
 }

@@ -119,6 +119,13 @@ namespace UnityEngine
 			Input.Clear();
 		}
 
+		// The phone going to the background (true) or coming back (false): every live behaviour of an active object hears OnApplicationPause.
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (MonoBehaviour b in Behaviours())
+				if (!b.destroyed && b.awoken && b.gameObject.activeInHierarchy) Call(b, "OnApplicationPause", paused);
+		}
+
 		public static void KeyDown(string keyName) { Input.next.keys.Add(Input.KeyName(keyName)); }
 		public static void ClickGui(string label) { Input.next.clicks.Add(label); }
 		public static void Touch(TouchPhase phase, Vector2 position) { Input.next.touches.Add(new UnityEngine.Touch { phase = phase, position = position }); }
