@@ -70,9 +70,21 @@ namespace Host
 			Add<SliderModelParentItem>("PetItem", Add<UICenterOnChild>("PetGrid", Add<UIScrollView>("PetScrollView", slider).transform).transform);
 			Add("BigPet", slider);
 
-			// Tutorial overlay: 0 fingers (0 first guide, 1 the others), 1 dialogue (coach 0 and student 1, each
-			// with its text 0 and 2 a part hidden in guide 12), 2 mask, 3 fly-mode prompt, 4 guide end, 5 effect
-			// holder.
+			BuildGuidePage();
+			// The event page whose list the guide's simulated swipe scrolls (0/0); the swipe (child 2, with its
+			// hint 0) is switched on by the guide and gives back the page's children 0 and 1 when done.
+			Transform events = Add("EventDetailPage_ok_really").transform;
+			Add<UIScrollView>("EventScrollView", Add("EventPanel", events).transform);
+			Add("EventButtons", events);
+			Add("SwipeHint", Add<SimulateScrollView>("SimulateScroll", events).transform);
+			Hide(events, 2);
+		}
+
+		// Tutorial overlay: 0 fingers (0 first guide, 1 the others), 1 dialogue (coach 0 and student 1, each
+		// with its text 0 and 2 a part hidden in guide 12), 2 mask, 3 fly-mode prompt, 4 guide end, 5 effect
+		// holder.
+		static void BuildGuidePage()
+		{
 			Transform guide = Add<GuideFingerController>("GuidePage").transform;
 			Transform fingers = Add("Fingers", guide).transform;
 			Add("Finger0", fingers);
@@ -91,13 +103,6 @@ namespace Host
 			Add("GuideEnd", guide);
 			Add("GuideEffect", guide);
 			Hide(guide, 1, 2, 3, 4);
-			// The event page whose list the guide's simulated swipe scrolls (0/0); the swipe (child 2, with its
-			// hint 0) is switched on by the guide and gives back the page's children 0 and 1 when done.
-			Transform events = Add("EventDetailPage_ok_really").transform;
-			Add<UIScrollView>("EventScrollView", Add("EventPanel", events).transform);
-			Add("EventButtons", events);
-			Add("SwipeHint", Add<SimulateScrollView>("SimulateScroll", events).transform);
-			Hide(events, 2);
 		}
 
 		static void Hide(Transform parent, params int[] children)

@@ -11,6 +11,14 @@ namespace Host
 			("ShieldStarter", -2.9f, 40f), ("MagnetStator", 2.9f, 40f), ("Obstacle_1", 0f, 70f), ("EnlargeStarter", -2.9f, 100f),
 			("Superjump", 2.9f, 140f), ("Slope", -2.9f, 180f), ("Coin", 2.9f, 200f), ("Coin", 2.9f, 204f), ("Coin", 0f, 260f), ("MemberSwitcher", 2.9f, 300f) };
 
+		// The tutorial level (two roads): each guide point moves the guide a step on. A swipe left, the enlarge
+		// lesson before a row of obstacles, the magnet lesson before a field of coins, a swipe right and up, the end.
+		static readonly (string name, float x, float z)[] Tutorial = {
+			("GuideIntroLeft", 0f, 10f), ("GuideTrigger", 0f, 40f), ("Obstacle_1", -2.9f, 60f), ("Obstacle_1", 0f, 60f), ("Obstacle_1", 2.9f, 60f),
+			("GuideTrigger", 0f, 100f), ("Coin", -2.9f, 120f), ("Coin", 0f, 120f), ("Coin", 2.9f, 120f), ("Coin", -2.9f, 130f), ("Coin", 0f, 130f),
+			("Coin", 2.9f, 130f), ("Coin", -2.9f, 140f), ("Coin", 0f, 140f), ("Coin", 2.9f, 140f), ("GuideIntroRight", 0f, 160f),
+			("GuideIntroUp", 0f, 190f), ("GuideEndTrigger", 0f, 220f) };
+
 		static void BuildSceneSeer()
 		{
 			GameObject holder = Add("CameraHolder");
@@ -57,7 +65,10 @@ namespace Host
 			Add<ParticleSystem>("effect", Add("jieliEffect").transform).gameObject.SetActive(false);
 			Add("Tianguang", Add("Sunlight").transform);
 			Kids(Add<SkyboxSwitcher>("Skybox").transform, "SkyTunnel", "SkyNormal", "SkyTaikong");
-			foreach (var (level, roads) in new[] { ("lv_seer_tutorial_1", 2), ("lv_seer_01", 3), ("lv_seer_02", 3), ("lv_seer_03", 3), ("lv_seer_04", 3) })
+			Transform tutorial = Add<ObstacleSorter>("lv_seer_tutorial_1").transform;
+			foreach (var item in Tutorial)
+				Add(item.name, tutorial).transform.localPosition = new Vector3(item.x, 1f, item.z);
+			foreach (var (level, roads) in new[] { ("lv_seer_01", 3), ("lv_seer_02", 3), ("lv_seer_03", 3), ("lv_seer_04", 3) })
 			{
 				Transform sorter = Add<ObstacleSorter>(level).transform;
 				foreach (var item in Stretch)
@@ -147,6 +158,7 @@ namespace Host
 				t.gameObject.SetActive(false);
 			page.gameObject.SetActive(false);
 			Add("Ghost", Add("GhostContainer").transform);
+			BuildGuidePage();
 			Add("SeerLoadingCover");
 			Add<ObjectPreloader>("ObjectPreloader");
 		}

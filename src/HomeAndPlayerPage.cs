@@ -27,5 +27,10 @@ public class HomeAndPlayerPage:MonoBehaviour
 			} else {
 				backgroundObj.SetActive (false);
 			}
+			// Guide 2's finger points at this page's button: the tap moves the guide on.
+			if (ServiceFactory.SharedFactory.GetGuideService ().GetGuideIndex () == 2) {
+				ServiceFactory.SharedFactory.GetGuideService ().SetGuideStepToNext ();
+				NotificationCenter.DefaultCenter.PostNotification (this, NotificationConstant.UI_START_MOVE_FINGER);
+			}
 		}
 }

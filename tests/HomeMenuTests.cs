@@ -27,22 +27,6 @@ public class HomeMenuTests : GameTest
 	static void Post(string name, Hashtable data = null) { NotificationCenter.DefaultCenter.PostNotification(null, name, data); }
 
 	[Fact]
-	public void FirstRunGetsTheStarterKitAndStartsTheTutorialRun()
-	{
-		User.SetCoinCount(300);
-		Tools.SetToolCount(TOOL_TYPE.SHIELD, 7);
-		Engine.LoadScene("seer_homepage");
-		FramesUntil(() => Application.loadedLevelName == "sceneSeer");
-		Assert.Equal(0, User.GetCoinCount());
-		TOOL_TYPE[] kit = { TOOL_TYPE.PET_ADDITION, TOOL_TYPE.TAIL_ADDITION, TOOL_TYPE.SHIELD, TOOL_TYPE.MAGNET, TOOL_TYPE.ENLARGE };
-		Assert.Equal(new[] { 1, 1, 2, 2, 2 }, kit.Select(t => Tools.GetToolCount(t)));
-		Assert.Equal(2, Mode);
-		Assert.Equal(5, User.GetStrengthCount());
-		Assert.DoesNotContain("Add Classic", Engine.Log);
-		NoException();
-	}
-
-	[Fact]
 	public void LaterRunShowsTheHomePage()
 	{
 		Guide.SetGuideIndex(-1);

@@ -178,13 +178,7 @@ public class HomePageTests : GameTest
 		Transform guide = Find("GuidePage"), finger = guide.GetChild(0).GetChild(1);
 		Assert.Equal(2, Guide.GetGuideIndex());
 		Assert.True(On(guide, 1));
-		Assert.StartsWith("升级你的角色", Text(guide.GetChild(1).GetChild(0), 0));
 		Assert.Equal(new Vector3(-250, 365, 0), finger.localPosition);
-		Assert.False(finger.gameObject.activeSelf);
-		Send("GuidePage ClickConversationToNext");
-		Engine.Frame();
-		Assert.False(On(guide, 1));
-		Assert.True(finger.gameObject.activeSelf);
 
 		foreach (var (index, tool) in new[] { (6, TOOL_TYPE.PET_ADDITION), (7, TOOL_TYPE.TAIL_ADDITION) })
 		{

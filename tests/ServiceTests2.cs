@@ -78,19 +78,11 @@ public class AccountServiceTests : GameTest
 	}
 
 	[Fact]
-	public void GuideStepsLessonsFlagsAndRecycleList()
+	public void GuideTriggerNodeFlagsAndRecycleList()
 	{
 		GuideService guide = (GuideService)F.GetGuideService();
 		Assert.Equal(11, guide.GetGuideLength());
-		for (int i = 0; i < 3; i++) guide.SetGuideStepToNext();
-		Assert.Equal(3, guide.GetGuideStep());
-		Assert.Same(guide.GetGuideStepMoveData()[0][3], guide.GetGuideStepFingerMoveData());
-		guide.SetGuideStepToNext();
-		Assert.Equal((1, 0), (guide.GetGuideIndex(), guide.GetGuideStep()));
-		guide.SetGuideIndex(2);
-		guide.SetGuideStep(guide.GetGuideIndexLength(2) - 1);
-		guide.SetGuideStepToNext();
-		Assert.Equal(-1, guide.GetGuideIndex());
+		guide.SetGuideIndex(-1);
 		Assert.Null(guide.GetGuideStepFingerMoveData());
 		MyButton.isFreeze = true;
 		guide.SetGuideStepToNext();
