@@ -65,6 +65,13 @@ public class UIActiveToolButton : MonoBehaviour {
 
 	private void buyActiveTool()
 	{
+		// The coach's finger waits on this button in guide 0 step 2 (enlarge) and guide 1 step 0
+		// (magnet): the tap moves the guide on, and the next step resumes the run.
+		IGuideService guide = ServiceFactory.SharedFactory.GetGuideService();
+		if(toolType == TOOL_TYPE.ENLARGE && guide.GetGuideIndex() == 0 && guide.GetGuideStep() == 2 || toolType == TOOL_TYPE.MAGNET && guide.GetGuideIndex() == 1 && guide.GetGuideStep() == 0){
+			guide.SetGuideStepToNext();
+			NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_START_MOVE_FINGER);
+		}
 		if(IsCoolDown == false){
 			Debug.LogError("冷却中");
 			return;
@@ -85,13 +92,6 @@ public class UIActiveToolButton : MonoBehaviour {
 			}
 			IsCoolDown = false;
 			RefreshToolCount();
-			// The coach's finger waits on this button in guide 0 step 2 (enlarge) and guide 1 step 0
-			// (magnet): the tap moves the guide on, and the next step resumes the run.
-			IGuideService guide = ServiceFactory.SharedFactory.GetGuideService();
-			if (toolType == TOOL_TYPE.ENLARGE && guide.GetGuideIndex() == 0 && guide.GetGuideStep() == 2 || toolType == TOOL_TYPE.MAGNET && guide.GetGuideIndex() == 1 && guide.GetGuideStep() == 0) {
-				guide.SetGuideStepToNext();
-				NotificationCenter.DefaultCenter.PostNotification(this, NotificationConstant.UI_START_MOVE_FINGER);
-			}
 		}else{
 			// Flags that a pay result belongs to this button, since every button receives every
 			// pay notification.
