@@ -6,13 +6,18 @@ namespace Host
 	public static partial class Scenes
 	{
 		// Each level's pattern (ObstacleSorter children, laid on its roads by pool name): z from the level's start, road = z / 116.
-		// The left lane runs through every level alive; the other lanes meet the obstacles and falls, each followed by a revive point.
+		// The tutorial level (two roads): each guide point moves the guide a step on. A swipe left, the enlarge lesson before a row
+		// of obstacles, the magnet lesson before a field of coins, a swipe right and up, the end. In the other levels the left lane
+		// runs through alive; the other lanes meet the obstacles and falls, each followed by a revive point.
 		static readonly (string level, (string name, float x, float z)[] items)[] Levels = {
+			("lv_seer_tutorial_1", new[] { ("GuideIntroLeft", 0f, 10f), ("GuideTrigger", 0f, 40f), ("Obstacle_1", -2.9f, 60f), ("Obstacle_1", 0f, 60f),
+				("Obstacle_1", 2.9f, 60f), ("GuideTrigger", 0f, 100f), ("Coin", -2.9f, 120f), ("Coin", 0f, 120f), ("Coin", 2.9f, 120f), ("Coin", -2.9f, 130f),
+				("Coin", 0f, 130f), ("Coin", 2.9f, 130f), ("Coin", -2.9f, 140f), ("Coin", 0f, 140f), ("Coin", 2.9f, 140f), ("GuideIntroRight", 0f, 160f),
+				("GuideIntroUp", 0f, 190f), ("GuideEndTrigger", 0f, 220f) }),
 			("lv_seer_01", new[] { ("SceneManager", 0f, 2f), ("Coin", 0f, 8f), ("Coin", 0f, 12f), ("Coin", 0f, 16f), ("Coin", 0f, 20f), ("Coin", 0f, 24f),
 				("ShieldStarter", -2.9f, 40f), ("MagnetStator", 2.9f, 40f), ("Obstacle_1", 0f, 70f), ("RelivePoint", 0f, 90f), ("EnlargeStarter", -2.9f, 100f),
 				("Superjump", 2.9f, 140f), ("Slope", -2.9f, 180f), ("TopKeeper", -2.9f, 200f), ("Coin", 2.9f, 200f), ("Coin", 2.9f, 204f), ("Coin", 0f, 260f),
-				("Obstacle_1", 0f, 290f), ("RelivePoint", 0f, 310f),
-				("MemberSwitcher", 2.9f, 300f) }),
+				("Obstacle_1", 0f, 290f), ("MemberSwitcher", 2.9f, 300f), ("RelivePoint", 0f, 310f) }),
 			("lv_seer_02", new[] { ("SceneManager", 0f, 2f), ("PlayerDownStart", 0f, 20f), ("PlayerDownEnd", 0f, 40f), ("PlayerUpStart", 0f, 45f), ("Superjump", 0f, 60f), ("PlayerUpEnd", 0f, 90f),
 				("Obstacle_2", 0f, 130f), ("RelivePoint", 0f, 150f), ("LittleObstacleSide", -1.45f, 170f), ("LeftRightFreezer", 0f, 200f), ("LeftRightDefreezer", 0f, 230f),
 				("FallDemise", 2.9f, 260f), ("Obstacle_3", 0f, 280f), ("RelivePoint", 0f, 300f), ("RelivePoint", 2.9f, 300f) }),
@@ -74,10 +79,6 @@ namespace Host
 				foreach (var item in items)
 					Add(item.name, sorter).transform.localPosition = new Vector3(item.x, 1f, item.z);
 			}
-			Transform tutorial = Add<ObstacleSorter>("lv_seer_tutorial_1").transform;
-			foreach (var item in Levels[0].items)
-				if (item.z < 2 * 116f)
-					Add(item.name, tutorial).transform.localPosition = new Vector3(item.x, 1f, item.z);
 
 			// In-run HUD: children in the order the code indexes them.
 			Transform panel = Add("PlayingUIPanel").transform;
@@ -158,6 +159,7 @@ namespace Host
 				t.gameObject.SetActive(false);
 			page.gameObject.SetActive(false);
 			Add("Ghost", Add("GhostContainer").transform);
+			BuildGuidePage();
 			Add("SeerLoadingCover");
 			Add<ObjectPreloader>("ObjectPreloader");
 		}
