@@ -64,8 +64,7 @@ public class GuideTests : RunTest
 		Send("GuidePage CloseGameGuideEnd");
 		Engine.Frame();
 		Assert.True(GameObject.Find("ResultControl/Page") != null && !P.alive);
-		// The result page's own button is not built yet: the pause button's BackToMenu goes home.
-		Send("Button BackToMenu");
+		Send("ResultControl/Page/Button BackToMenu");
 		FramesUntil(() => Application.loadedLevelName == "seer_homepage" && Talking);
 		Assert.StartsWith("升级你的角色", Page.GetChild(1).GetChild(0).GetChild(0).GetComponent<UILabel>().text);
 		Send("GuidePage ClickConversationToNext");
