@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -40,6 +42,21 @@ public class PayTests : GameTest
 		Assert.True(Logged("取消了支付"));
 		Assert.Equal(0, User.GetCoinCount());
 		NoException();
+	}
+
+	[Fact]
+	public void OperatorSettingOfTheStartPutsItsSimInThePhone()
+	{
+		File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"), "i\tGUIDE_INDEX\t-1\n");
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", System.IO.Path.Combine(AppContext.BaseDirectory, "Host.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true };
+		start.Environment["GAME_SIM_OPERATOR"] = "CMCC";
+		using Process host = Process.Start(start);
+		host.StandardInput.Write("40 send SeerMarketActiveControler MarketShow\n42 send CoinBuy3 Click\n50 quit\n");
+		host.StandardInput.Close();
+		string output = host.StandardOutput.ReadToEnd();
+		host.WaitForExit();
+		Assert.Contains("BillingResult=002|2|", output);
+		Assert.Contains("支付失败", output);
 	}
 
 	[Theory]

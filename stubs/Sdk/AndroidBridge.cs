@@ -1,10 +1,10 @@
-// Stand-in for the Android device behind the bridge: no SIM card unless a test sets SimOperator; carrier pay screens answer unpaid unless a test sets AnswerPaid.
+// Stand-in for the Android device behind the bridge: no SIM card unless the environment variable GAME_SIM_OPERATOR or a test sets SimOperator; carrier pay screens answer unpaid unless a test sets AnswerPaid.
 using System;
 using UnityEngine;
 
 public static class AndroidBridge
 {
-	public static string SimOperator = "NO_SIM";
+	public static string SimOperator = Environment.GetEnvironmentVariable("GAME_SIM_OPERATOR") ?? "NO_SIM";
 	public static bool AnswerPaid;
 
 	internal static void Invoke(string methodName, object[] args)
