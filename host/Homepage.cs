@@ -60,10 +60,22 @@ namespace Host
 			}
 			Transform juhua = Holder<JuhuaLoadingPanelController>("JuhuaLoadingPanelController", "JuhuaLoadingPanel");
 			juhua.parent.GetComponent<JuhuaLoadingPanelController>().juHuaLoadingPanel = juhua.gameObject;
-			Holder<SeerEsCapeGame>("SeerEsCapeGame", "EscapeDialog");
+			EscapeDialog();
 			GameObject face = Add("HomeFace");
 			face.AddComponent<MeshRenderer>();
 			face.AddComponent<FacialExpression>().characterId = 102;
+		}
+
+		// SeerEsCapeGame with its quit dialog (child 0, off) and the dialog's two buttons.
+		static void EscapeDialog()
+		{
+			Transform dialog = Holder<SeerEsCapeGame>("SeerEsCapeGame", "EscapeDialog");
+			foreach (var (button, method) in new[] { ("EscapeEnsure", "EnsureClicle"), ("EscapeCancel", "CancleClicle") })
+			{
+				UIButtonMessage message = Add<UIButtonMessage>(button, dialog);
+				message.target = dialog.parent.gameObject;
+				message.functionName = method;
+			}
 		}
 
 		static GameObject Label(string name, Transform parent = null)

@@ -135,6 +135,7 @@ namespace Host
 			rebirth.gameObject.AddComponent<RebirthPageController>();
 			Add("WindowAnchor");
 			Add<UIReturnGame>("ReturnGame");
+			EscapeDialog();
 
 			Add("Loading", Chain(Add("PopUpUIRoot").transform, 2)).SetActive(false);
 			Add("Loading", Add("UIPreLoader").transform).SetActive(false);

@@ -243,22 +243,6 @@ public class HomeMenuTests : GameTest
 	}
 
 	[Fact]
-	public void QuitDialogCancelResumesAndEnsureQuits()
-	{
-		Home();
-		Engine.KeyDown("Escape");
-		Engine.Frame();
-		Assert.False(Shown("EscapeDialog"));
-		Time.timeScale = 0;
-		Send("SeerEsCapeGame CancleClicle");
-		Assert.Equal(1f, Time.timeScale);
-		Assert.False(Engine.QuitRequested);
-		Send("SeerEsCapeGame EnsureClicle");
-		Assert.True(Engine.QuitRequested);
-		NoException();
-	}
-
-	[Fact]
 	public void StartGameSpendsStaminaCountsTheClassicStartAndLoadsTheRun()
 	{
 		Home();

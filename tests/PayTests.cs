@@ -187,18 +187,6 @@ public class PayTests : GameTest
 	}
 
 	[Fact]
-	public void EscapeLeavesTheSdksAloneOffDevice()
-	{
-		Market("CMCC");
-		Component[] sdks = { CMCCSDK.SharedCMCCSDK, CTCCSDK.SharedCTCCSDK, MISDK.SharedMISDK, UnicomPaySdk.SharedCMCCSDK };
-		Engine.KeyDown("Escape");
-		Engine.Frames(2);
-		Assert.False(Engine.QuitRequested);
-		Assert.Null(GameObject.Find("EscapeDialog"));
-		NoException();
-	}
-
-	[Fact]
 	public void AnalyticsCallsDoNotFailOffDevice()
 	{
 		FlurryAgent.logEvent("QD_000011");

@@ -43,6 +43,32 @@ public class RunTests : RunTest
 	}
 
 	[Fact]
+	public void EscapeOpensTheQuitDialogAtHomeAndInARunWhichItPauses()
+	{
+		AndroidBridge.SimOperator = "CMCC";
+		ServiceFactory.SharedFactory.GetGuideService().SetGuideIndex(-1);
+		Engine.LoadScene("seer_homepage");
+		Engine.Frames(8);
+		Engine.KeyDown("escape");
+		Engine.Frame();
+		Assert.True(Shown("EscapeDialog"));
+		Assert.Equal(1f, Time.timeScale);
+		Send("EscapeCancel OnClick");
+		Assert.False(Shown("EscapeDialog"));
+		StartRun();
+		Engine.KeyDown("escape");
+		Engine.Frame();
+		Assert.Equal(0f, Time.timeScale);
+		Send("EscapeCancel OnClick");
+		Assert.Equal(1f, Time.timeScale);
+		Engine.KeyDown("escape");
+		Engine.Frame();
+		Send("EscapeEnsure OnClick");
+		Assert.True(Engine.QuitRequested);
+		NoException();
+	}
+
+	[Fact]
 	public void KeysChangeLanesJumpAndDive()
 	{
 		Player player = StartRun();

@@ -17,6 +17,18 @@ public class UIAtlas : MonoBehaviour
 {
 }
 
+// A button wired to a method of another object: a tap sends functionName to target.
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick()
+	{
+		target.SendMessage(functionName, gameObject);
+	}
+}
+
 public class UIScrollView : MonoBehaviour
 {
 	public void MoveRelative(Vector3 relative)

@@ -307,7 +307,7 @@ namespace UnityEngine
 		public static int frameCount { get; internal set; }
 	}
 
-	public enum RuntimePlatform { WindowsPlayer = 2, Android = 11 }
+	public enum RuntimePlatform { Android = 11 }
 
 	public sealed class AsyncOperation
 	{
@@ -317,7 +317,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static int targetFrameRate;
 		public static string loadedLevelName { get; internal set; } = "";
 		public static string persistentDataPath
