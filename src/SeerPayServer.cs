@@ -120,6 +120,7 @@ public class SeerPayServer : MonoBehaviour
         // buttons cancel.
         if (simTypeKey == "UNKNOWN" || simTypeKey == "NO_SIM")
         {
+            buyItemId = payItemId != "000" ? payItemId : needPaySeerDouCount > 25000 ? "003" : needPaySeerDouCount > 4000 ? "002" : "001";
             BuySeerDouEnsurePanel.GetInstace().SetPanelData("无SIM卡无法付费", CancleClicled, CancleClicled, false);
             return;
         }
@@ -209,6 +210,9 @@ public class SeerPayServer : MonoBehaviour
             simTypeKey = actClass.CallStatic<string>("getSIMOperatorUnity");
         }
         Debug.LogError("simTypeKey" + simTypeKey);
+        // Stored before billing starts so the asynchronous result callbacks resolve the right
+        // PayItemType.
+        buyItemId = itemId;
         // The SIM is checked again here because PayItem can be called directly, without going
         // through PaySeerDouIsNotEnough.
         if (simTypeKey == "UNKNOWN" || simTypeKey == "NO_SIM")
@@ -216,9 +220,6 @@ public class SeerPayServer : MonoBehaviour
             BuySeerDouEnsurePanel.GetInstace().SetPanelData("无SIM卡无法付费", CancleClicled, CancleClicled, false);
             return;
         }
-        // Stored before billing starts so the asynchronous result callbacks resolve the right
-        // PayItemType.
-        buyItemId = itemId;
         string payIDRonghe = GetActualPayId(buyItemId);
         string operType;
         using (var actClass = new AndroidJavaClass("com.drasania.saierhao.SIMOperator"))

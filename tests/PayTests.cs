@@ -32,15 +32,18 @@ public class PayTests : GameTest
 	}
 
 	[Fact]
-	public void CoinPackWithoutSimShowsTheNoticeAndCancelReachesTheMarket()
+	public void WithoutSimTheNoticeCancelsAndTheItemAnswersAgain()
 	{
 		Market("NO_SIM");
-		Send("CoinBuy2 Click");
-		Assert.True(Logged("无SIM卡无法付费"));
-		Send("BuySeerDouEnsurePanel Cancel");
-		Engine.Frames(3);
-		Assert.True(Logged("取消了支付"));
-		Assert.Equal(0, User.GetCoinCount());
+		foreach (string tap in new[] { "ToolBuy3 ToolBuy", "ToolBuy3 ToolBuy", "CoinBuy2 Click", "CoinBuy2 Click" })
+		{
+			int notices = Engine.Log.Count(l => l == "无SIM卡无法付费");
+			Send(tap);
+			Assert.Equal(notices + 1, Engine.Log.Count(l => l == "无SIM卡无法付费"));
+			Send("BuySeerDouEnsurePanel Cancel");
+		}
+		Assert.Equal(4, Engine.Log.Count(l => l == "取消了支付"));
+		Assert.Equal((0, 0), (User.GetCoinCount(), Tools.GetToolCount(TOOL_TYPE.MAGNET)));
 		NoException();
 	}
 
