@@ -32,6 +32,7 @@ namespace Host
 			Transform homeTools = Add("HomeTools").transform;
 			for (int i = 0; i < 2; i++)
 				Label("HomeToolCount" + i, Add("Slot", Add(i.ToString(), homeTools).transform).transform).AddComponent<UITotalTool>();
+			Add<RampageGiftBagButton>("RampageGiftBag", Add("GiftBag").transform);
 			Add<SettingShow>("SettingShow");
 			Transform settings = Holder<SettingPanelActive>("SettingPanelActive", "SettingPanel");
 			Add<SettingClose>("SettingClose", settings);

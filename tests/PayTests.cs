@@ -172,11 +172,9 @@ public class PayTests : GameTest
 	}
 
 	[Fact]
-	public void RampageGiftBagCancelsThenGrantsWhenPaid()
+	public void HomeGiftBagCancelsThenGrantsWhenPaidAndRefreshesTheCoinLabel()
 	{
 		Market("CHINANET");
-		new GameObject("RampageGiftBag").AddComponent<RampageGiftBagButton>().transform.parent = new GameObject("Gifts").transform;
-		Engine.Frame();
 		Send("RampageGiftBag buy");
 		Assert.True(Logged("是否花费8元购买暴走礼包，包含5个无敌胶囊(辅助道具),5个磁铁胶囊(辅助道具),以及6888个赛尔豆"));
 		Send("BuySeerDouEnsurePanel Cancel");
@@ -186,6 +184,7 @@ public class PayTests : GameTest
 		Send("BuySeerDouEnsurePanel Ensure");
 		Engine.Frames(3);
 		Assert.Equal((6888, 5, 5), (User.GetCoinCount(), Tools.GetToolCount(TOOL_TYPE.MAGNET), Tools.GetToolCount(TOOL_TYPE.ENLARGE)));
+		Assert.Equal("6888", Text("UITotalCoin"));
 		NoException();
 	}
 
