@@ -19,6 +19,7 @@ public class RewardService : IRewardService
 		if (rewardType == "d010" || rewardType == "t008")
 		{
 			userInfo.AddCoinCount(count);
+			NotificationCenter.DefaultCenter.PostNotification(null, NotificationConstant.UI_REFRESH_COIN_COUNT);
 		}
 		else if (rewardType == "d011")
 		{
