@@ -61,13 +61,13 @@ namespace Host
 			}
 
 			// Pet carousel: child 4 the slider with 1 its scroll view, 1/0 the centring grid, 1/0/0 the item
-			// template, 2 the big model's parent.
+			// template (a tap centres it), 2 the big model's parent.
 			Transform petPage = Add<SeerPetSelectedManager>("PetPage").transform;
 			for (int i = 0; i < 4; i++)
 				Add("PetPart" + i, petPage);
 			Transform slider = Add<UI3dDragSliderManagerForPet>("PetSlider", petPage).transform;
 			Add("PetBack", slider);
-			Add<SliderModelParentItem>("PetItem", Add<UICenterOnChild>("PetGrid", Add<UIScrollView>("PetScrollView", slider).transform).transform);
+			Add<SliderModelParentItem>("PetItem", Add<UICenterOnChild>("PetGrid", Add<UIScrollView>("PetScrollView", slider).transform).transform).gameObject.AddComponent<UICenterOnClick>();
 			Add("BigPet", slider);
 
 			// Tutorial overlay: 0 fingers (0 first guide, 1 the others), 1 dialogue (coach 0 and student 1, each

@@ -163,8 +163,9 @@ public class HomePageTests : GameTest
 		Assert.Equal(8, Model(0).GetChild(1).GetChild(0).gameObject.layer);
 		Assert.Equal(("PetFront102(Clone)", "pet102(Clone)"), (big.GetChild(0).name, big.GetChild(0).GetChild(0).GetChild(0).name));
 		Assert.Equal((2.5f, 1.4f, 1f), (big.GetChild(0).GetChild(0).GetChild(0).localScale.x, Model(2).localScale.x, Model(4).localScale.x));
-		grid.GetComponent<UICenterOnChild>().onCenter(grid.Find("4").gameObject);
+		Send("PetPage/PetSlider/PetScrollView/PetGrid/4 OnClick");
 		Engine.Frame();
+		Assert.Equal(-300f, Find("PetScrollView").localPosition.x);
 		Assert.Equal(1, big.childCount);
 		Assert.Equal("pet104(Clone)", big.GetChild(0).GetChild(0).GetChild(0).name);
 		Assert.Equal((1f, 1.4f), (Model(2).localScale.x, Model(4).localScale.x));

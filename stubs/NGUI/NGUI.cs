@@ -42,4 +42,28 @@ public class UICenterOnChild : MonoBehaviour
 	public delegate void OnCenterCallback(GameObject centeredObject);
 
 	public OnCenterCallback onCenter;
+
+	// Moves the scroll view above so the target sits where the view rests (its parent's origin), then tells onCenter.
+	public void CenterOn(Transform target)
+	{
+		UIScrollView view = GetComponentInParent<UIScrollView>();
+		if (view != null)
+		{
+			Vector3 offset = view.transform.parent.InverseTransformPoint(target.position);
+			view.MoveRelative(new Vector3(-offset.x, -offset.y, 0f));
+		}
+		if (onCenter != null)
+			onCenter(target.gameObject);
+	}
+}
+
+// A tap on a child of a UICenterOnChild centres that child.
+public class UICenterOnClick : MonoBehaviour
+{
+	void OnClick()
+	{
+		UICenterOnChild center = GetComponentInParent<UICenterOnChild>();
+		if (center != null && center.enabled)
+			center.CenterOn(transform);
+	}
 }
