@@ -189,7 +189,7 @@ public class PayTests : GameTest
 	}
 
 	[Fact]
-	public void AnalyticsCallsDoNotFailOffDevice()
+	public void AnalyticsCallsDoNotFailOnTheStandInPhone()
 	{
 		FlurryAgent.logEvent("QD_000011");
 		FlurryAgent.logEvent(FlurryAgent.START_GAME_GO_IN_TO_GAMESCENE, new System.Collections.Generic.Dictionary<string, string> { { "k", "v" } }, true);

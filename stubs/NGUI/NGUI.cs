@@ -1,4 +1,4 @@
-// Stand-in for NGUI: widgets as components holding the fields the game reads and writes; nothing is drawn.
+// Stand-in for NGUI: widgets as components holding the fields the game reads and writes, button messages and tap-to-centre; nothing is drawn.
 using UnityEngine;
 
 public class UILabel : MonoBehaviour
