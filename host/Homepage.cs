@@ -32,6 +32,7 @@ namespace Host
 			Transform homeTools = Add("HomeTools").transform;
 			for (int i = 0; i < 2; i++)
 				Label("HomeToolCount" + i, Add("Slot", Add(i.ToString(), homeTools).transform).transform).AddComponent<UITotalTool>();
+			Add<RampageGiftBagButton>("RampageGiftBag", Add("GiftBag").transform);
 			Add<SettingShow>("SettingShow");
 			Transform settings = Holder<SettingPanelActive>("SettingPanelActive", "SettingPanel");
 			Add<SettingClose>("SettingClose", settings);
@@ -60,10 +61,22 @@ namespace Host
 			}
 			Transform juhua = Holder<JuhuaLoadingPanelController>("JuhuaLoadingPanelController", "JuhuaLoadingPanel");
 			juhua.parent.GetComponent<JuhuaLoadingPanelController>().juHuaLoadingPanel = juhua.gameObject;
-			Holder<SeerEsCapeGame>("SeerEsCapeGame", "EscapeDialog");
+			EscapeDialog();
 			GameObject face = Add("HomeFace");
 			face.AddComponent<MeshRenderer>();
 			face.AddComponent<FacialExpression>().characterId = 102;
+		}
+
+		// SeerEsCapeGame with its quit dialog (child 0, off) and the dialog's two buttons.
+		static void EscapeDialog()
+		{
+			Transform dialog = Holder<SeerEsCapeGame>("SeerEsCapeGame", "EscapeDialog");
+			foreach (var (button, method) in new[] { ("EscapeEnsure", "EnsureClicle"), ("EscapeCancel", "CancleClicle") })
+			{
+				UIButtonMessage message = Add<UIButtonMessage>(button, dialog);
+				message.target = dialog.parent.gameObject;
+				message.functionName = method;
+			}
 		}
 
 		static GameObject Label(string name, Transform parent = null)

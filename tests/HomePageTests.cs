@@ -47,7 +47,7 @@ public class HomePageTests : GameTest
 		Assert.True(On(row, 3) && On(row.GetChild(5), 1) && !On(row.GetChild(5), 0));
 		int coins = F.GetUserInfoService().GetCoinCount();
 		Send("SeerTaskPage DailyTaskGetReward " + done.id);
-		Assert.Equal(coins + 1200, F.GetUserInfoService().GetCoinCount());
+		Assert.Equal((coins + 1200).ToString(), Text("UITotalCoin"));
 		Assert.True(Tasks.GetTaskIsGetReward(done.id));
 		Assert.Equal(today.Count, content.childCount);
 		Assert.True(On(content.GetChild(2).GetChild(0).GetChild(5), 2));
@@ -130,7 +130,7 @@ public class HomePageTests : GameTest
 		Send("SignInDay SignInByDay");
 		Send("SignInButton SignIn");
 		Assert.Equal(1, ((SignInService)F.GetSignInService()).GetSignInTotalDay());
-		Assert.Equal(500, F.GetUserInfoService().GetCoinCount());
+		Assert.Equal("500", Text("UITotalCoin"));
 		Send("SignInClose SignInPageHide");
 		Assert.Null(GameObject.Find("SignInPage"));
 		NoException();
@@ -163,8 +163,9 @@ public class HomePageTests : GameTest
 		Assert.Equal(8, Model(0).GetChild(1).GetChild(0).gameObject.layer);
 		Assert.Equal(("PetFront102(Clone)", "pet102(Clone)"), (big.GetChild(0).name, big.GetChild(0).GetChild(0).GetChild(0).name));
 		Assert.Equal((2.5f, 1.4f, 1f), (big.GetChild(0).GetChild(0).GetChild(0).localScale.x, Model(2).localScale.x, Model(4).localScale.x));
-		grid.GetComponent<UICenterOnChild>().onCenter(grid.Find("4").gameObject);
+		Send("PetPage/PetSlider/PetScrollView/PetGrid/4 OnClick");
 		Engine.Frame();
+		Assert.Equal(-300f, Find("PetScrollView").localPosition.x);
 		Assert.Equal(1, big.childCount);
 		Assert.Equal("pet104(Clone)", big.GetChild(0).GetChild(0).GetChild(0).name);
 		Assert.Equal((1f, 1.4f), (Model(2).localScale.x, Model(4).localScale.x));

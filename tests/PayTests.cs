@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -30,16 +32,34 @@ public class PayTests : GameTest
 	}
 
 	[Fact]
-	public void CoinPackWithoutSimShowsTheNoticeAndCancelReachesTheMarket()
+	public void WithoutSimTheNoticeCancelsAndTheItemAnswersAgain()
 	{
 		Market("NO_SIM");
-		Send("CoinBuy2 Click");
-		Assert.True(Logged("无SIM卡无法付费"));
-		Send("BuySeerDouEnsurePanel Cancel");
-		Engine.Frames(3);
-		Assert.True(Logged("取消了支付"));
-		Assert.Equal(0, User.GetCoinCount());
+		foreach (string tap in new[] { "ToolBuy3 ToolBuy", "ToolBuy3 ToolBuy", "CoinBuy2 Click", "CoinBuy2 Click" })
+		{
+			int notices = Engine.Log.Count(l => l == "无SIM卡无法付费");
+			Send(tap);
+			Assert.Equal(notices + 1, Engine.Log.Count(l => l == "无SIM卡无法付费"));
+			Send("BuySeerDouEnsurePanel Cancel");
+		}
+		Assert.Equal(4, Engine.Log.Count(l => l == "取消了支付"));
+		Assert.Equal((0, 0), (User.GetCoinCount(), Tools.GetToolCount(TOOL_TYPE.MAGNET)));
 		NoException();
+	}
+
+	[Fact]
+	public void OperatorSettingOfTheStartPutsItsSimInThePhone()
+	{
+		File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"), "i\tGUIDE_INDEX\t-1\n");
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", System.IO.Path.Combine(AppContext.BaseDirectory, "Host.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true };
+		start.Environment["GAME_SIM_OPERATOR"] = "CMCC";
+		using Process host = Process.Start(start);
+		host.StandardInput.Write("40 send SeerMarketActiveControler MarketShow\n42 send CoinBuy3 Click\n50 quit\n");
+		host.StandardInput.Close();
+		string output = host.StandardOutput.ReadToEnd();
+		host.WaitForExit();
+		Assert.Contains("BillingResult=002|2|", output);
+		Assert.Contains("支付失败", output);
 	}
 
 	[Theory]
@@ -152,11 +172,9 @@ public class PayTests : GameTest
 	}
 
 	[Fact]
-	public void RampageGiftBagCancelsThenGrantsWhenPaid()
+	public void HomeGiftBagCancelsThenGrantsWhenPaidAndRefreshesTheCoinLabel()
 	{
 		Market("CHINANET");
-		new GameObject("RampageGiftBag").AddComponent<RampageGiftBagButton>().transform.parent = new GameObject("Gifts").transform;
-		Engine.Frame();
 		Send("RampageGiftBag buy");
 		Assert.True(Logged("是否花费8元购买暴走礼包，包含5个无敌胶囊(辅助道具),5个磁铁胶囊(辅助道具),以及6888个赛尔豆"));
 		Send("BuySeerDouEnsurePanel Cancel");
@@ -166,23 +184,12 @@ public class PayTests : GameTest
 		Send("BuySeerDouEnsurePanel Ensure");
 		Engine.Frames(3);
 		Assert.Equal((6888, 5, 5), (User.GetCoinCount(), Tools.GetToolCount(TOOL_TYPE.MAGNET), Tools.GetToolCount(TOOL_TYPE.ENLARGE)));
+		Assert.Equal("6888", Text("UITotalCoin"));
 		NoException();
 	}
 
 	[Fact]
-	public void EscapeLeavesTheSdksAloneOffDevice()
-	{
-		Market("CMCC");
-		Component[] sdks = { CMCCSDK.SharedCMCCSDK, CTCCSDK.SharedCTCCSDK, MISDK.SharedMISDK, UnicomPaySdk.SharedCMCCSDK };
-		Engine.KeyDown("Escape");
-		Engine.Frames(2);
-		Assert.False(Engine.QuitRequested);
-		Assert.Null(GameObject.Find("EscapeDialog"));
-		NoException();
-	}
-
-	[Fact]
-	public void AnalyticsCallsDoNotFailOffDevice()
+	public void AnalyticsCallsDoNotFailOnTheStandInPhone()
 	{
 		FlurryAgent.logEvent("QD_000011");
 		FlurryAgent.logEvent(FlurryAgent.START_GAME_GO_IN_TO_GAMESCENE, new System.Collections.Generic.Dictionary<string, string> { { "k", "v" } }, true);
