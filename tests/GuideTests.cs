@@ -64,6 +64,7 @@ public class GuideTests : RunTest
 		Send("GuidePage CloseGameGuideEnd");
 		Engine.Frame();
 		Assert.True(GameObject.Find("ResultControl/Page") != null && !P.alive);
+		Engine.Frame();
 		Send("ResultControl/Page/Button BackToMenu");
 		FramesUntil(() => Application.loadedLevelName == "seer_homepage" && Talking);
 		Assert.StartsWith("升级你的角色", Page.GetChild(1).GetChild(0).GetChild(0).GetComponent<UILabel>().text);
