@@ -157,6 +157,28 @@ public class RunTests : RunTest
 		NoException();
 	}
 
+	// Past the first level the map plays lv_seer_02 to 04, whose layouts lay the other hazards; the left lane passes them all alive.
+	[Fact]
+	public void TheLevelsLayEveryHazardOnTheRoadOfAFewThousandFrames()
+	{
+		string[] hazards = { "FallDemise", "PlayerUpStart", "PlayerUpEnd", "PlayerDownStart", "PlayerDownEnd", "LeftRightFreezer", "LeftRightDefreezer",
+			"LittleObstacleSide", "FishEnabler", "LandscapeCreator", "ObstacleCreator", "Obstacle_1", "Obstacle_2", "Obstacle_3", "SideSharkBite", "RoadFallDown",
+			"RoadShakeDown", "RockFall", "DominoRoad", "TopKeeper", "RelivePoint" };
+		var passed = new System.Collections.Generic.HashSet<string>();
+		Player player = StartRun();
+		Engine.KeyDown("left");
+		for (int frame = 0; frame < 2400 && passed.Count < hazards.Length; frame++)
+		{
+			Engine.Frame();
+			foreach (GameObject laid in Engine.Roots)
+				if (laid.activeSelf && hazards.Contains(laid.name) && laid.transform.position.z < player.transform.position.z)
+					passed.Add(laid.name);
+		}
+		Assert.Equal(hazards.OrderBy(h => h), passed.OrderBy(h => h));
+		Assert.True(player.alive && !player.isPause);
+		NoException();
+	}
+
 	// Declined revive: the result page shows the run, its coins go to the wallet, and its button goes home.
 	[Fact]
 	public void DecliningRebirthShowsTheResultAndAddsTheRunsCoinsToTheWallet()
