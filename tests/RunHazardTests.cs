@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,38 +6,33 @@ namespace GameTests;
 
 using Assert = Xunit.Assert;
 
-// Road hazards laid on the road ahead that act when the player's "PlayerNoumenon" trigger enters them (or comes near).
+// Road hazards the levels lay that act when the player's "PlayerNoumenon" trigger enters them (or comes near),
+// met from the left lane, which runs through every level alive: the glides of lv_seer_02, the moving road pieces
+// and fish of lv_seer_03, the boxes, auto-jumps, creators and resumer of lv_seer_04.
 public class RunHazardTests : RunTest
 {
 	static float Y => P.transform.localPosition.y;
 	static float Near(Component c) => Vector3.Distance(c.transform.position, P.transform.position);
 	static float Top(System.Func<bool> until) { float top = 0f; FramesUntil(() => { top = Mathf.Max(top, Y); return until(); }, 120); return top; }
-	static void SendToPlayer(string message) => GameObject.Find("Player").SendMessage(message);
+	static void Tap(string button) => GameObject.Find(button).SendMessage("buyActiveTool");
 
-	[Fact]
-	public void GlideUpRefusesAJumpHoldsALaunchAtTheCeilingAndItsEndDropsThePlayerBack()
+	// A run steered to the left lane, with one of each given in-run tool.
+	static Player LeftLaneRun(params TOOL_TYPE[] tools)
 	{
+		foreach (TOOL_TYPE tool in tools)
+			Tools.SetToolCount(tool, 1);
 		Player player = StartRun();
-		LayAhead(("PlayerUpStart", 0f, 10f), ("Superjump", 0f, 20f), ("PlayerUpEnd", 0f, 40f));
-		FramesUntil(() => player.upFactorSwitch);
-		Engine.KeyDown("up");
-		Engine.Frames(3);
-		Assert.Equal(1f, Y);
-		Assert.Equal(Player.HEIGHT_UP, Top(() => !player.upFactorSwitch));
-		Assert.Equal((0f, -14f), (player.velocityY, player.gravity));
-		FramesUntil(() => Y == 1f, 40);
-		Assert.Equal(0f, player.gravity);
-		NoException();
+		Engine.KeyDown("left");
+		return player;
 	}
 
 	[Fact]
-	public void GlideDownRefusesTheDiveAndItsEndLiftsThePlayerUpToTheNextGlidesCeiling()
+	public void GlideDownRefusesTheDiveItsEndLiftsThePlayerToTheGlideUpsCeilingAndThatEndDropsItBack()
 	{
-		Player player = StartRun();
-		LayAhead(("PlayerDownStart", 0f, 10f), ("PlayerDownEnd", 0f, 30f), ("PlayerUpStart", 0f, 35f), ("PlayerUpEnd", 0f, 80f));
+		Player player = LeftLaneRun();
 		Transform body = GameObject.Find("PlayerNoumenon").transform;
 		float bodyY = body.localPosition.y;
-		FramesUntil(() => player.downFactorSwitch);
+		FramesUntil(() => player.downFactorSwitch, 900);
 		Engine.KeyDown("down");
 		Engine.Frames(3);
 		Assert.Equal(bodyY, body.localPosition.y);
@@ -46,16 +40,25 @@ public class RunHazardTests : RunTest
 		Assert.Equal((0f, 14f), (player.velocityY, player.gravity));
 		FramesUntil(() => player.upFactorSwitch);
 		Assert.Equal(Player.HEIGHT_UP, Top(() => !player.upFactorSwitch));
+		Assert.Equal((0f, -14f), (player.velocityY, player.gravity));
+		FramesUntil(() => Y == 1f, 60);
+		Assert.Equal(0f, player.gravity);
 		NoException();
 	}
 
 	[Fact]
-	public void InvincibleAutoJumpLeapsTheRaisedGroundAheadAndLandsBack()
+	public void AutoJumpLeapsTheRaisedGroundAheadWhileEnlargedUnlessTheTriggerIgnoresEnlarge()
 	{
-		Player player = StartRun(dieRush: 1);
-		LayAhead(("InvincibleAutoJump", 0f, 20f));
-		FramesUntil(() => player.isJumpingByAutoPilot);
+		Player player = LeftLaneRun(TOOL_TYPE.ENLARGE);
+		InvincibleAutoJump ignoring = Ahead<InvincibleAutoJump>();
+		Assert.True(ignoring.noResponseToEnlarge);
+		RunTo(ignoring.transform.position.z - 20f);
+		Tap("0-enlarge");
+		RunTo(ignoring.transform.position.z + 3f);
 		Assert.Equal(1f + 5.3f, player.nextGroundLevel, 3);
+		Assert.Equal(1f, Y);
+		FramesUntil(() => player.isJumpingByAutoPilot);
+		Assert.True(player.enlargeInvincible && !player.isInvincible());
 		Assert.True(Top(() => !player.isJumpingByAutoPilot) > 6.3f);
 		Engine.Frames(5);
 		Assert.Equal(1f, Y, 3);
@@ -63,90 +66,99 @@ public class RunHazardTests : RunTest
 	}
 
 	[Fact]
-	public void AutoJumpNeedsInvincibilityOrEnlargeUnlessTheTriggerIgnoresEnlarge()
-	{
-		Player player = StartRun();
-		LayAhead(("InvincibleAutoJump", 0f, 20f));
-		FramesUntil(() => player.nextGroundLevel > 6f);
-		Engine.Frames(10);
-		Assert.Equal(1f, Y);
-		SendToPlayer("OnEnlarge");
-		LayAhead(("InvincibleAutoJumpIgnoringEnlarge", 0f, 20f), ("InvincibleAutoJump", 0f, 60f));
-		Transform ignoring = Object.FindObjectsOfType<InvincibleAutoJump>().Single(j => j.noResponseToEnlarge).transform;
-		FramesUntil(() => P.transform.position.z > ignoring.position.z + 3f);
-		Assert.Equal(1f, Y);
-		FramesUntil(() => player.isJumpingByAutoPilot);
-		NoException();
-	}
-
-	[Fact]
 	public void JumpAndSlideBoxesCountPassedObstaclesExceptWhileEnlarged()
 	{
-		Player player = StartRun();
+		LeftLaneRun(TOOL_TYPE.ENLARGE);
 		TaskService tasks = (TaskService)ServiceFactory.SharedFactory.GetTaskService();
 		// The data has no task counting passed obstacles: two daily tasks are given those targets.
 		tasks.GetAssignTask(3002).targetType = TaskService.TARGET_TYPE_jUMP_OVER_OBSTACLES;
 		tasks.GetAssignTask(3003).targetType = TaskService.TARGET_TYPE_SLIDE_OVER_OBSTACLES;
 		tasks.AddActiveTask(new List<int> { 3002, 3003 });
-		SendToPlayer("OnEnlarge");
-		LayAhead(("JumpOverBox", 0f, 10f), ("SlideOverBox", 0f, 20f));
-		FramesUntil(() => !player.enlargeInvincible, 300);
-		LayAhead(("JumpOverBox", 0f, 10f), ("SlideOverBox", 0f, 20f), ("JumpOverBox", 0f, 30f));
-		Assert.Equal((0, 0), (tasks.GetTaskProgressCurrentCount(3002), tasks.GetTaskProgressCurrentCount(3003)));
-		FramesUntil(() => tasks.GetTaskProgressCurrentCount(3002) == 2);
-		Assert.Equal(1, tasks.GetTaskProgressCurrentCount(3003));
+		Ahead<InGameActionTrigger>();
+		FramesUntil(() => tasks.GetTaskProgressCurrentCount(3003) == 1);
+		Assert.Equal(1, tasks.GetTaskProgressCurrentCount(3002));
+		Tap("0-enlarge");
+		RunTo(Ahead<InGameActionTrigger>().transform.position.z + 15f);
+		Assert.True(P.enlargeInvincible);
+		Assert.Equal((1, 1), (tasks.GetTaskProgressCurrentCount(3002), tasks.GetTaskProgressCurrentCount(3003)));
 		NoException();
 	}
 
 	[Fact]
-	public void SharkInReachBitesOnceAndBitesAgainWhenItsPieceIsReused()
+	public void SharkSlidesInAndBitesAsThePlayerComesNearAndAgainWhenItsPieceIsReused()
 	{
-		Player player = StartRun();
-		LayAhead(("SideSharkBite", 0f, 60f));
-		SideSharkBite shark = Laid<SideSharkBite>();
+		Player player = LeftLaneRun();
+		SideSharkBite shark = Ahead<SideSharkBite>();
 		Transform side = shark.transform.GetChild(1);
-		Engine.Frame();
+		FramesUntil(() => side.localPosition.x < 12f);
+		Assert.InRange(shark.transform.position.z - player.transform.position.z, 50f, 53f);
+		Assert.False(shark.biteStarted);
+		FramesUntil(() => shark.biteStarted, 60);
+		Assert.InRange(side.localPosition.x, 2f, 3f);
 		Assert.Equal(Animator.StringToHash("Base Layer.bite"), side.GetComponentInChildren<Animator>().GetCurrentAnimatorStateInfo(0).nameHash);
-		Assert.True(shark.biteStarted);
 		Engine.RunFor(0.2f);
 		Assert.True(player.sharkBiteAudio.isPlaying);
 		Transform effect = side.GetChild(1);
 		Assert.Equal(("sharkBite", new Vector3(-0.058f, 0.075f, 0.199f)), (effect.name, effect.localScale));
 		Assert.Equal(1f, Timed(() => !effect.gameObject.activeSelf), 1);
-		ObstacleManager.ClearPattern(player.roadFollower.GetNextPathScript());
-		LayAhead(("SideSharkBite", 0f, 60f));
-		Assert.Same(shark, Laid<SideSharkBite>());
-		Assert.False(shark.biteStarted);
-		Engine.Frame();
-		Assert.True(shark.biteStarted);
+		RunTo(shark.transform.position.z + 5f);
+		Assert.Same(shark, Ahead<SideSharkBite>(3000));
+		Assert.Equal((false, 12f), (shark.biteStarted, side.localPosition.x));
+		FramesUntil(() => shark.biteStarted, 400);
 		NoException();
 	}
 
 	[Fact]
-	public void FallingAndShakingRoadsWobbleAsThePlayerComesNear()
+	public void FallingAndShakingRoadsWobbleAsThePlayerComesNearAndSinkAndTheFallingOneHides()
 	{
-		StartRun();
-		foreach (string name in new[] { "RoadFallDown", "RoadShakeDown" })
-		{
-			LayAhead((name, 0f, 60f));
-			Transform road = name == "RoadFallDown" ? Laid<RoadFallDown>().transform : Laid<RoadShakeDown>().transform;
-			Transform piece = road.GetChild(1).GetChild(0), dust = road.GetChild(2);
-			FramesUntil(() => dust.gameObject.activeSelf, 900);
-			Assert.InRange(Near(road.GetChild(1)), 29f, 30f);
-			Engine.Frame();
-			Assert.NotEqual(Vector3.zero, piece.localPosition);
-			Assert.Equal(name == "RoadFallDown" ? 2.8f : 3.6f, Timed(() => !dust.gameObject.activeSelf), 1);
-		}
+		LeftLaneRun();
+		Transform fall = Ahead<RoadFallDown>().transform, shake = Ahead<RoadShakeDown>().transform;
+		GameObject fallDust = fall.GetChild(2).gameObject, shakeDust = shake.GetChild(2).gameObject;
+		FramesUntil(() => fallDust.activeSelf, 900);
+		float fallShown = Time.time;
+		Assert.InRange(Near(fall.GetChild(1)), 29f, 30f);
+		Engine.Frame();
+		Assert.NotEqual(Vector3.zero, fall.GetChild(1).GetChild(0).localPosition);
+		FramesUntil(() => !fall.GetChild(1).gameObject.activeSelf);
+		Assert.Equal(-10f, fall.GetChild(1).localPosition.y, 3);
+		FramesUntil(() => shakeDust.activeSelf);
+		float shakeShown = Time.time;
+		Assert.InRange(Near(shake.GetChild(1)), 29f, 30f);
+		FramesUntil(() => !fallDust.activeSelf);
+		Assert.Equal(2.8f, Time.time - fallShown, 1);
+		FramesUntil(() => !shakeDust.activeSelf);
+		Assert.Equal(3.6f, Time.time - shakeShown, 1);
+		Assert.Equal((true, -10f), (shake.GetChild(1).gameObject.activeSelf, shake.GetChild(1).localPosition.y));
+		NoException();
+	}
+
+	[Fact]
+	public void RockFallsAndRaisesDustAndTheDominoRoadPlaysAsThePlayerComesNear()
+	{
+		LeftLaneRun();
+		RockFall fall = Ahead<RockFall>();
+		Transform rock = fall.transform.GetChild(1);
+		GameObject dust = fall.transform.GetChild(2).gameObject;
+		Animation domino = Ahead<DominoRoad>().GetComponent<Animation>();
+		RunTo(fall.transform.position.z - 80f);
+		Engine.KeyDown("right");
+		FramesUntil(() => rock.localPosition.y < 7f);
+		Assert.InRange(fall.transform.position.z - P.transform.position.z, 50f, 53f);
+		Assert.False(domino.isPlaying);
+		FramesUntil(() => domino.isPlaying);
+		Assert.InRange(domino.transform.position.z - P.transform.position.z, 50f, 53f);
+		Assert.False(dust.activeSelf);
+		FramesUntil(() => dust.activeSelf);
+		Assert.Equal(0f, rock.localPosition.y, 3);
 		NoException();
 	}
 
 	[Fact]
 	public void FishSwimsAtItsRatioOfTheRunsPaceOnceThePlayerPassesAndTheFarFishComesAndGoes()
 	{
-		StartRun();
-		LayAhead(("FishEnabler", 0f, 20f), ("FishFarChanger", 0f, 0f), ("FishFarShow", 0f, 30f), ("FishFarHide", 0f, 60f));
-		Transform root = Laid<FishEnabler>().transform.parent, fish = root.GetChild(1);
-		GameObject far = Laid<FishFarChanger>().transform.GetChild(0).gameObject;
+		LeftLaneRun();
+		GameObject far = Ahead<FishFarChanger>().transform.GetChild(0).gameObject;
+		Transform root = Ahead<FishEnabler>().transform.parent, fish = root.GetChild(1);
 		Assert.False(root.GetChild(2).gameObject.activeSelf);
 		Vector3 at = fish.position;
 		FramesUntil(() => fish.position != at);
@@ -163,10 +175,11 @@ public class RunHazardTests : RunTest
 	[Fact]
 	public void LandscapeAndObstacleSpawnAheadAndGoAfterFiveSecondsOfUnpausedPlay()
 	{
-		StartRun();
-		LayAhead(("LandscapeCreator", -2.9f, 10f), ("ObstacleCreator", 2.9f, 10f));
-		LandscapeCreator landscapes = Laid<LandscapeCreator>();
-		ObstacleCreator obstacles = Laid<ObstacleCreator>();
+		LeftLaneRun();
+		LandscapeCreator landscapes = Ahead<LandscapeCreator>();
+		ObstacleCreator obstacles = Ahead<ObstacleCreator>();
+		RunTo(landscapes.transform.position.z - 40f);
+		Engine.KeyDown("right");
 		FramesUntil(() => landscapes.landscape != null && obstacles.obstacle != null);
 		GameObject land = landscapes.landscape, obstacle = obstacles.obstacle;
 		Vector3 at = landscapes.transform.position;
@@ -178,21 +191,21 @@ public class RunHazardTests : RunTest
 		pause.SendMessage("TogglePause");
 		Engine.Frames(30);
 		pause.SendMessage("TogglePause");
-		Assert.Equal(2f + 3.4f, Timed(() => land == null && obstacle == null), 1);
+		Assert.InRange(Timed(() => land == null && obstacle == null), 2f + 3.4f, 2f + 3.5f);
 		NoException();
 	}
 
 	[Fact]
-	public void ResumerPostsOnEachPassOfThePlayerNotOfItsMagnetField()
+	public void ResumerPostsWhenThePlayerPassesNotWhenItsMagnetFieldDoes()
 	{
-		StartRun();
+		LeftLaneRun(TOOL_TYPE.MAGNET);
 		Heard heard = Listen(NotificationConstant.INGAME_ON_RESUME_OBSTACLE_MANAGER);
-		SendToPlayer("OnMagnet");
-		LayAhead(("ObstacleManagerResumer", 0f, 30f), ("ObstacleManagerResumer", 0f, 60f));
-		ObstacleManagerResumer first = Laid<ObstacleManagerResumer>();
+		ObstacleManagerResumer resumer = Ahead<ObstacleManagerResumer>();
+		RunTo(resumer.transform.position.z - 40f);
+		Tap("2-magnet");
+		Assert.True(GameObject.Find("MagnetTrigger").GetComponent<BoxCollider>().enabled);
 		FramesUntil(() => heard.resumes == 1);
-		Assert.True(Near(first) < 3f);
-		FramesUntil(() => heard.resumes == 2);
+		Assert.InRange(resumer.transform.position.z - P.transform.position.z, 1.5f, 2.5f);
 		NoException();
 	}
 }

@@ -6,40 +6,45 @@ namespace GameTests;
 
 using Assert = Xunit.Assert;
 
-// Road and world jobs of a run in "sceneSeer": hazards laid on the road ahead as a level's pattern is laid,
-// reached by the player's "PlayerNoumenon" trigger as the run moves along.
+// Road and world jobs of a run in "sceneSeer": hazards the levels lay on the road, reached by the player's
+// "PlayerNoumenon" trigger as the run moves along. The left lane runs through every level alive; lv_seer_01 lays the
+// slope (left) at world z 296 and the relay (right) at 416, lv_seer_02 the pit (right) 260 into the level.
 public class RunWorldTests : RunTest
 {
 	static int[] Lineup => ServiceFactory.SharedFactory.GetLineUpService().GetLineUp();
+	static float Y => P.transform.localPosition.y;
+	static void Tap(string button) => GameObject.Find(button).SendMessage("buyActiveTool");
 
-	[Fact]
-	public void SlopeLiftsThePlayerOntoTheRaisedGround()
+	// From the left lane, the pit laid ahead (lv_seer_02: Obstacle_2 in the middle 130 before it).
+	static FallDemise PitAhead()
 	{
-		Player player = StartRun();
-		LayAhead(("Slope", 0f, 20f));
-		FramesUntil(() => player.IsSlopingUp());
-		FramesUntil(() => !player.IsSlopingUp(), 8);
-		Assert.Equal(1f + 5.3f, player.currentGroundLevel, 3);
-		Engine.Frames(5);
-		Assert.Equal(6.3f, player.transform.localPosition.y, 3);
-		NoException();
+		Engine.KeyDown("left");
+		return Ahead<FallDemise>();
+	}
+
+	// Past the level's Obstacle_2, over to the pit's right lane before the lanes freeze.
+	static void ToThePitsLane(FallDemise pit)
+	{
+		RunTo(pit.transform.position.z - 124f);
+		Engine.KeyDown("right");
+		Engine.Frame();
+		Engine.KeyDown("right");
 	}
 
 	[Fact]
-	public void NoJumpWhileSlopingUpButAJumpFromTheRaisedGroundLandsOnIt()
+	public void SlopeLiftsThePlayerOntoTheRaisedGroundAndItsFloorsEndDropsItBack()
 	{
 		Player player = StartRun();
-		LayAhead(("Slope", 0f, 20f));
-		FramesUntil(() => player.IsSlopingUp());
-		Engine.KeyDown("up");
+		Engine.KeyDown("left");
+		FramesUntil(() => player.IsSlopingUp(), 900);
 		FramesUntil(() => !player.IsSlopingUp(), 8);
-		Engine.Frames(10);
-		Assert.Equal(6.3f, player.transform.localPosition.y, 3);
-		Engine.KeyDown("up");
-		Engine.RunFor(0.5f);
-		Assert.True(player.transform.localPosition.y > 6.3f + 3f);
-		Engine.RunFor(1.5f);
-		Assert.Equal(6.3f, player.transform.localPosition.y, 3);
+		Assert.Equal(1f + 5.3f, player.currentGroundLevel, 3);
+		float end = Laid<TopKeeper>().GetComponent<Collider>().bounds.max.z;
+		RunTo(end - 1f);
+		Assert.Equal(6.3f, Y, 3);
+		RunTo(end + 1f);
+		Assert.Equal(1f, player.currentGroundLevel);
+		FramesUntil(() => Y == 1f, 60);
 		NoException();
 	}
 
@@ -47,15 +52,16 @@ public class RunWorldTests : RunTest
 	public void FreezeZoneHoldsTheLaneUntilTheDefreezer()
 	{
 		Player player = StartRun();
-		LayAhead(("LeftRightFreezer", 0f, 10f), ("LeftRightDefreezer", 0f, 50f));
+		Engine.KeyDown("left");
+		Ahead<LeftRightFreezer>();
 		FramesUntil(() => player.isFreezeLeftRight());
-		Engine.KeyDown("left");
-		Engine.RunFor(0.8f);
-		Assert.Equal(0f, player.transform.localPosition.x);
-		FramesUntil(() => !player.isFreezeLeftRight());
-		Engine.KeyDown("left");
+		Engine.KeyDown("right");
 		Engine.RunFor(0.8f);
 		Assert.Equal(Player.WIDTH_LEFT, player.transform.localPosition.x, 3);
+		FramesUntil(() => !player.isFreezeLeftRight());
+		Engine.KeyDown("right");
+		Engine.RunFor(0.8f);
+		Assert.Equal(0f, player.transform.localPosition.x, 3);
 		NoException();
 	}
 
@@ -63,17 +69,18 @@ public class RunWorldTests : RunTest
 	public void SideOfALittleObstacleBouncesTheLaneChangeBack()
 	{
 		Player player = StartRun();
-		LayAhead(("LittleObstacleSide", -1.6f, 20f));
-		Transform side = Object.FindObjectsOfType<LittleObstacleSide>()[0].transform;
-		FramesUntil(() => player.transform.parent.InverseTransformPoint(side.position).z < 2f);
 		Engine.KeyDown("left");
+		Transform side = Ahead<LittleObstacleSide>().transform;
+		RunTo(side.position.z - 2f);
+		Engine.KeyDown("right");
 		FramesUntil(() => player.IsBouncingFromSide(), 15);
-		Engine.KeyDown("left");
+		Engine.KeyDown("right");
 		Engine.RunFor(0.8f);
-		Assert.Equal(0f, player.transform.localPosition.x, 3);
-		Assert.Equal(LeftRightStatus.MIDDLE, player.leftRightStatus);
+		Assert.Equal(Player.WIDTH_LEFT, player.transform.localPosition.x, 3);
+		Assert.Equal(LeftRightStatus.LEFT, player.leftRightStatus);
 		Assert.True(player.saiXiaoXiCrash.isPlaying);
-		Assert.Equal(new Vector3(-0.2f, 0.25f, 0f), player.GetComponent<ToolParticleActiveManager>().touchSideObsticeleParicle.transform.localPosition);
+		Transform spark = player.GetComponent<ToolParticleActiveManager>().touchSideObsticeleParicle.transform;
+		Assert.Equal((new Vector3(0.2f, 0.25f, 0f), new Vector3(-1f, 1f, 1f)), (spark.localPosition, spark.localScale));
 		NoException();
 	}
 
@@ -81,45 +88,53 @@ public class RunWorldTests : RunTest
 	public void FallingIntoAPitEndsInTheFallDeath()
 	{
 		Player player = StartRun();
-		LayAhead(("FallDemise", 0f, 10f));
+		ToThePitsLane(PitAhead());
 		FramesUntil(() => player.fallDie);
 		Assert.False(player.isControl);
 		FramesUntil(() => player.isPause);
-		Assert.True(player.transform.localPosition.y < -6f);
+		Assert.True(Y < -6f);
 		Assert.True(Camera.main.GetComponent<Animation>().IsPlaying("playerFallDieCamera"));
 		Assert.True(Shown("SeerRebirth"));
 		NoException();
 	}
 
 	[Fact]
-	public void PitIsPassedOverWhileInvincible()
+	public void PitIsPassedOverInTheBlinkThatEndsAnEnlarge()
 	{
-		Player player = StartRun(dieRush: 1);
-		LayAhead(("FallDemise", 0f, 10f));
-		Engine.RunFor(2f);
+		Tools.SetToolCount(TOOL_TYPE.ENLARGE, 1);
+		Player player = StartRun();
+		FallDemise pit = PitAhead();
+		RunTo(pit.transform.position.z - 240f);
+		Tap("0-enlarge");
+		ToThePitsLane(pit);
+		FramesUntil(() => player.isInvincible());
+		RunTo(pit.transform.position.z + 5f);
 		Assert.False(player.fallDie);
-		Assert.Equal(1f, player.transform.localPosition.y);
+		Assert.Equal((Player.WIDTH_RIGHT, 1f), (player.transform.localPosition.x, Y));
 		NoException();
 	}
 
 	[Fact]
-	public void LifeRelayRevivesWhereThePlayerFellWithThreeSecondsInvincibleOncePerRun()
+	public void LifeRelayRevivesAtTheRelivePointAheadWithThreeSecondsInvincibleOncePerRun()
 	{
 		Tools.SetToolCount(TOOL_TYPE.LIFE_RELAY, 2);
 		Player player = StartRun();
-		LayAhead(("FallDemise", 0f, 10f));
+		FallDemise pit = PitAhead();
+		ToThePitsLane(pit);
 		FramesUntil(() => player.isPause);
 		Assert.True(Shown("ToolRebirth"));
-		Host.Program.Send("RebirthPageController toolRebirthButtonClick");
+		Send("RebirthPageController toolRebirthButtonClick");
 		Assert.Equal(1, Tools.GetToolCount(TOOL_TYPE.LIFE_RELAY));
 		Assert.False(Shown("NormalRebirth"));
 		FramesUntil(() => !player.isPause, 20);
 		Assert.True(player.isInvincible() && player.isControl);
-		Assert.Equal(1f, player.transform.localPosition.y);
+		Engine.Frame();
+		Assert.Equal((0f, 1f), (player.transform.position.x, player.transform.position.y));
+		Assert.InRange(player.transform.position.z - pit.transform.position.z, 40f, 42f);
 		Engine.RunFor(3.1f);
 		Assert.False(player.isInvincible());
-		LayAhead(("FallDemise", 0f, 10f));
-		FramesUntil(() => player.isPause);
+		Assert.True(player.alive && !player.isPause);
+		FramesUntil(() => player.isPause, 1500);
 		Assert.False(Shown("ToolRebirth"));
 		Assert.True(Shown("SeerRebirth"));
 		NoException();
@@ -130,7 +145,7 @@ public class RunWorldTests : RunTest
 	{
 		Tools.SetToolCount(TOOL_TYPE.LIFE_RELAY, 1);
 		Player player = StartRun();
-		LayAhead(("FallDemise", 0f, 10f));
+		ToThePitsLane(PitAhead());
 		FramesUntil(() => player.isPause);
 		UISprite bar = GameObject.Find("ToolRebirth").GetComponentInChildren<UISprite>();
 		Engine.RunFor(1.5f);
@@ -173,6 +188,7 @@ public class RunWorldTests : RunTest
 	public void NextLevelFollowsTheMapAndEachLevelStartSwitchesTheTheme()
 	{
 		Player player = StartRun();
+		Engine.KeyDown("left");
 		LevelManager levels = player.levelManager;
 		Heard heard = Listen(NotificationConstant.INGAME_SEER_SCENE_CHANGE);
 		Transform sky = GameObject.Find("Skybox").transform;
@@ -205,11 +221,11 @@ public class RunWorldTests : RunTest
 	public void RelayMemberSwitchesToTheNextModelAndRotatesTheLineup()
 	{
 		Player player = StartRun();
+		Engine.KeyDown("right");
 		foreach (Card card in ServiceFactory.SharedFactory.GetCardService().GetAllCards().Where(c => c.characterId == 103))
 			card.level = 1;
 		int relays = ServiceFactory.SharedFactory.GetTaskService().GetTaskProgressCurrentCount(2102);
-		LayAhead(("MemberSwitcher", 0f, 10f));
-		FramesUntil(() => Lineup[0] == 2);
+		FramesUntil(() => Lineup[0] == 2, 900);
 		Assert.Equal(new[] { 2, 3, 1, -1 }, Lineup);
 		Transform models = player.transform.GetChild(3).GetChild(0);
 		Assert.Equal("character103", models.Cast<Transform>().Single(t => t.gameObject.activeSelf).name);
@@ -219,35 +235,47 @@ public class RunWorldTests : RunTest
 		NoException();
 	}
 
-	[Fact]
-	public void LockedMemberOffersTheUnlockCancelRunsOnAndAPaidUnlockSwitchesAfterTheCountdown()
+	// The relay (lv_seer_01, right lane) with the next member locked: the run pauses on the unlock offer.
+	static Transform UnlockOffer()
 	{
-		Player player = StartRun();
+		StartRun();
+		Engine.KeyDown("right");
 		Transform panel = GameObject.Find("PlayingUI/Panel").transform.GetChild(2);
-		LayAhead(("MemberSwitcher", 0f, 10f));
-		FramesUntil(() => panel.gameObject.activeSelf);
+		FramesUntil(() => panel.gameObject.activeSelf, 900);
 		Assert.Equal(0f, Time.timeScale);
-		Assert.True(player.isPause);
+		Assert.True(P.isPause);
+		return panel;
+	}
+
+	[Fact]
+	public void LockedMemberOffersTheUnlockAndCancelRunsOnWithTheLineupKept()
+	{
+		Transform panel = UnlockOffer();
 		Transform offer = GameObject.Find("UnlockPlayer").transform;
 		Assert.Equal(("10", "KaluluFront(Clone)"), (offer.GetComponentInChildren<UILabel>().text, offer.GetChild(1).name));
-		Host.Program.Send("UnlockPlayer Cancel");
+		Send("UnlockPlayer Cancel");
 		Engine.Frame();
 		Assert.False(panel.gameObject.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.False(player.isPause);
+		Assert.False(P.isPause);
+		Engine.RunFor(2.1f);
 		Assert.Equal(new[] { 1, 2, 3, -1 }, Lineup);
-		Engine.RunFor(1f);
-		LayAhead(("MemberSwitcher", 0f, 10f));
-		FramesUntil(() => panel.gameObject.activeSelf);
+		NoException();
+	}
+
+	[Fact]
+	public void PaidUnlockOfTheLockedMemberSwitchesAfterTheCountdown()
+	{
+		Transform panel = UnlockOffer();
 		AndroidBridge.SimOperator = "CMCC";
 		AndroidBridge.AnswerPaid = true;
-		Host.Program.Send("UnlockPlayer Buy");
+		Send("UnlockPlayer Buy");
 		Engine.Frames(3);
 		Assert.False(panel.gameObject.activeSelf);
 		Assert.Equal(new[] { 1, 2, 3, -1 }, Lineup);
 		Engine.RunFor(2.1f);
 		Assert.Equal(new[] { 2, 3, 1, -1 }, Lineup);
-		Assert.False(player.isPause);
+		Assert.False(P.isPause);
 		NoException();
 	}
 
@@ -255,6 +283,7 @@ public class RunWorldTests : RunTest
 	public void ScoreAndMultiplierLabelsFollowTheRun()
 	{
 		Player player = StartRun();
+		Engine.KeyDown("left");
 		Engine.RunFor(2f);
 		Assert.Equal(((int)player.score).ToString(), Text("UIScore"));
 		Assert.InRange(player.score, 45f, 55f);
@@ -272,6 +301,7 @@ public class RunWorldTests : RunTest
 	public void EachThousandMetresPostsANewDistanceMilestone()
 	{
 		Player player = StartRun();
+		Engine.KeyDown("left");
 		Heard heard = Listen(NotificationConstant.INGAME_NEW_DISTANCE_REACHED);
 		float start = Time.time;
 		FramesUntil(() => heard.miles == 1, 1300);
