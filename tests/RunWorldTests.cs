@@ -49,6 +49,24 @@ public class RunWorldTests : RunTest
 	}
 
 	[Fact]
+	public void NoJumpWhileSlopingUpButAJumpFromTheRaisedGroundLandsOnIt()
+	{
+		Player player = StartRun();
+		Engine.KeyDown("left");
+		FramesUntil(() => player.IsSlopingUp(), 900);
+		Engine.KeyDown("up");
+		FramesUntil(() => !player.IsSlopingUp(), 8);
+		Engine.Frames(10);
+		Assert.Equal(6.3f, Y, 3);
+		Engine.KeyDown("up");
+		Engine.RunFor(0.5f);
+		Assert.True(Y > 6.3f + 3f);
+		Engine.RunFor(1.5f);
+		Assert.Equal(6.3f, Y, 3);
+		NoException();
+	}
+
+	[Fact]
 	public void FreezeZoneHoldsTheLaneUntilTheDefreezer()
 	{
 		Player player = StartRun();
