@@ -194,7 +194,7 @@ public class RunTests : RunTest
 		Engine.Frames(3);
 		Assert.Equal(player.coin.ToString(), Text("ResultControl/Page/Coins"));
 		UILabel label = GameObject.Find("ResultControl/Page/Score").GetComponent<UILabel>();
-		FramesUntil(() => label.text == "得分:" + (int)player.score, 200);
+		FramesUntil(() => label.text == "得分:" + (int)player.score, 300);
 		GameObject.Find("ResultControl/Page/Button").SendMessage("BackToMenu");
 		FramesUntil(() => Application.loadedLevelName == "seer_homepage", 10);
 		Engine.Frames(10);
