@@ -250,6 +250,9 @@ public class RunWorldTests : RunTest
 		Assert.True(player.kaLuLuEatJieli.isPlaying && GameObject.Find("beishu_ui").GetComponent<Animation>().isPlaying);
 		Assert.Equal(relays + 1, ServiceFactory.SharedFactory.GetTaskService().GetTaskProgressCurrentCount(2102));
 		Assert.False(player.isPause);
+		Assert.True(GameObject.Find("jieliEffect").transform.GetChild(0).gameObject.activeSelf);
+		Engine.RunFor(2.1f);
+		Assert.Equal("x1.5", Text("UIMultiplier"));
 		NoException();
 	}
 
