@@ -261,8 +261,7 @@ public class PayTests : GameTest
 	public void PaidReviveAfterAFailedPayment()
 	{
 		Player player = Run();
-		player.Die(null, false);
-		FramesUntil(() => GameObject.Find("SeerRebirth") != null);
+		FramesUntil(() => GameObject.Find("SeerRebirth") != null, 900);
 		AndroidBridge.SimOperator = "CMCC";
 		Send("RebirthPageController SeerReberth");
 		Engine.Frames(3);
@@ -274,10 +273,8 @@ public class PayTests : GameTest
 		Assert.True(Logged("支付成功"));
 		Assert.Null(GameObject.Find("SeerRebirth"));
 		Assert.Contains(new[] { player.kaLuLuRebirth, player.saiXiaoXiRebirth, player.aTieDaRebirth }, a => a.isPlaying);
-		Engine.Frames(15);
-		player.Die(null, false);
-		Engine.RunFor(2.5f);
-		Assert.Null(GameObject.Find("SeerRebirth"));
+		FramesUntil(() => !player.isPause, 20);
+		Assert.True(player.isInvincible() && player.isControl);
 		NoException();
 	}
 

@@ -38,16 +38,6 @@ public abstract class RunTest : GameTest
 		return found;
 	}
 
-	// Lays items on the next road as ObstacleManager lays a level's pattern (an ObstacleSorter's children), z from the road's start.
-	protected static void LayAhead(params (string name, float x, float z)[] items)
-	{
-		string level = "test-" + Time.frameCount;
-		Transform sorter = Host.Scenes.Add<ObstacleSorter>(level).transform;
-		foreach (var i in items)
-			Host.Scenes.Add(i.name, sorter).transform.localPosition = new Vector3(i.x, 1f, i.z);
-		ObstacleManager.LayPattern(P.roadFollower.GetNextPathScript(), level, 0);
-	}
-
 	public class Heard : MonoBehaviour
 	{
 		public List<int> themes = new List<int>();
