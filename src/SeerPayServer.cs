@@ -120,7 +120,8 @@ public class SeerPayServer : MonoBehaviour
         // buttons cancel.
         if (simTypeKey == "UNKNOWN" || simTypeKey == "NO_SIM")
         {
-            buyItemId = payItemId != "000" ? payItemId : needPaySeerDouCount > 25000 ? "003" : needPaySeerDouCount > 4000 ? "002" : "001";
+            // As in the failure branch below, the cancel then carries a coin pack's type, not the previous purchase's.
+            buyItemId = payItemId != "000" ? payItemId : "001";
             BuySeerDouEnsurePanel.GetInstace().SetPanelData("无SIM卡无法付费", CancleClicled, CancleClicled, false);
             return;
         }
