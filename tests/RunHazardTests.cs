@@ -14,7 +14,6 @@ public class RunHazardTests : RunTest
 	static float Y => P.transform.localPosition.y;
 	static float Near(Component c) => Vector3.Distance(c.transform.position, P.transform.position);
 	static float Top(System.Func<bool> until) { float top = 0f; FramesUntil(() => { top = Mathf.Max(top, Y); return until(); }, 120); return top; }
-	static void Tap(string button) => GameObject.Find(button).SendMessage("buyActiveTool");
 
 	// A run steered to the left lane, with one of each given in-run tool.
 	static Player LeftLaneRun(params TOOL_TYPE[] tools)

@@ -13,6 +13,8 @@ public abstract class RunTest : GameTest
 	protected static IToolService Tools => ServiceFactory.SharedFactory.GetToolService();
 	protected static Player P => Player.sharedPlayer();
 	protected static T Laid<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>()[0];
+	// A tap on an in-run tool button ("0-enlarge", "1-shield", "2-magnet").
+	protected static void Tap(string button) => GameObject.Find(button).SendMessage("buyActiveTool");
 	protected static float Timed(Func<bool> done) { float start = Time.time; FramesUntil(done, 900); return Time.time - start; }
 
 	// Guide done, then GameStarter from the home page; returns once the intro hands control over.

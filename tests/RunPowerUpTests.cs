@@ -14,7 +14,6 @@ public class RunPowerUpTests : RunTest
 	// Timer icons: 0 DoubleCoin, 1 Enlarge, 2 Magnet, 3 Shield.
 	static Transform Icon(int i) => GameObject.Find("ToolTimerController").transform.GetChild(0).GetChild(i);
 	static string Text(Transform t) => t.GetComponent<UILabel>().text;
-	static void Tap(string button) => GameObject.Find(button).SendMessage("buyActiveTool");
 
 	[Fact]
 	public void MagnetPullsTheCoinsOfAnotherLaneUntilItsTimeEnds()

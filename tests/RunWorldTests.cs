@@ -13,7 +13,6 @@ public class RunWorldTests : RunTest
 {
 	static int[] Lineup => ServiceFactory.SharedFactory.GetLineUpService().GetLineUp();
 	static float Y => P.transform.localPosition.y;
-	static void Tap(string button) => GameObject.Find(button).SendMessage("buyActiveTool");
 
 	// From the left lane, the pit laid ahead (lv_seer_02: Obstacle_2 in the middle 130 before it).
 	static FallDemise PitAhead()
