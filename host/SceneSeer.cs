@@ -142,6 +142,7 @@ namespace Host
 			Transform diamond = Add("DiamondRebirth", rebirth).transform;
 			Add<IconCutOffBlendModifier>("Circle", diamond).gameObject.AddComponent<MeshRenderer>();
 			Label("Need", Chain(Add("Price", diamond).transform, 1));
+			diamond.gameObject.SetActive(false);
 			Add("SeerRebirth", rebirth).SetActive(false);
 			rebirth.gameObject.AddComponent<RebirthPageController>();
 			Add("WindowAnchor");

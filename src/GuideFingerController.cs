@@ -42,6 +42,7 @@ public class GuideFingerController : MonoBehaviour
 	public void InGameGuideEnd ()
 	{
 		transform.GetChild (4).gameObject.SetActive (true);
+		NotificationCenter.DefaultCenter.PostNotification (this, NotificationConstant.INGAME_PAUSE_GAME);
 	}
 	//Close the guide end panel, then the player dies
 	public void CloseGameGuideEnd ()

@@ -44,7 +44,7 @@ public class GuideTests : RunTest
 	}
 
 	[Fact]
-	public void FreshFirstRunPlaysBothLessonsEndsThroughTheGuideEndAndGoesHomeToGuideTwo()
+	public void FreshFirstRunPlaysBothLessonsHoldsAtTheGuideEndUntilItsTapAndGoesHomeToGuideTwo()
 	{
 		ServiceFactory.SharedFactory.GetUserInfoService().SetCoinCount(300);
 		Engine.LoadScene(Host.Scenes.Splash);
@@ -61,6 +61,9 @@ public class GuideTests : RunTest
 		Swipe("up", (1, 3));
 		FramesUntil(() => Page.GetChild(4).gameObject.activeSelf, 900);
 		Assert.True((2, 0) == At && !Talking);
+		float z = P.transform.position.z;
+		Engine.Frames(300);
+		Assert.True(P.alive && P.transform.position.z == z && !Shown("SeerRebirth"));
 		Send("GuidePage CloseGameGuideEnd");
 		Engine.Frame();
 		Assert.True(GameObject.Find("ResultControl/Page") != null && !P.alive);

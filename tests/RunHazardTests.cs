@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -132,7 +133,7 @@ public class RunHazardTests : RunTest
 	}
 
 	[Fact]
-	public void RockFallsAndRaisesDustAndTheDominoRoadPlaysAsThePlayerComesNear()
+	public void RockFallsIntoTheRightLaneWithDustAndEndsARunThereAndTheDominoRoadPlaysAsThePlayerComesNear()
 	{
 		LeftLaneRun();
 		RockFall fall = Ahead<RockFall>();
@@ -140,6 +141,8 @@ public class RunHazardTests : RunTest
 		GameObject dust = fall.transform.GetChild(2).gameObject;
 		Animation domino = Ahead<DominoRoad>().GetComponent<Animation>();
 		RunTo(fall.transform.position.z - 80f);
+		Engine.KeyDown("right");
+		Engine.Frame();
 		Engine.KeyDown("right");
 		FramesUntil(() => rock.localPosition.y < 7f);
 		Assert.InRange(fall.transform.position.z - P.transform.position.z, 50f, 53f);
@@ -149,6 +152,31 @@ public class RunHazardTests : RunTest
 		Assert.False(dust.activeSelf);
 		FramesUntil(() => dust.activeSelf);
 		Assert.Equal(0f, rock.localPosition.y, 3);
+		FramesUntil(() => P.isPause, 60);
+		Assert.InRange(fall.transform.position.z - P.transform.position.z, 0f, 2f);
+		Assert.True(Shown("SeerRebirth"));
+		NoException();
+	}
+
+	// Steered from the left lane 60 before the piece: the shark slides into the right lane and the falling road leaves a
+	// pit in the middle; a run in that lane ends there on the rebirth page.
+	[Theory]
+	[InlineData("SideSharkBite", 2)]
+	[InlineData("RoadFallDown", 1)]
+	public void MovingPieceEndsTheRunInTheLaneItMovesInto(string piece, int rights)
+	{
+		LeftLaneRun();
+		SideMover found = null;
+		FramesUntil(() => (found = Object.FindObjectsOfType<SideMover>().FirstOrDefault(m => m.name == piece && m.gameObject.activeInHierarchy
+			&& m.transform.position.z > P.transform.position.z)) != null, 3000);
+		float z = found.transform.position.z;
+		RunTo(z - 60f);
+		for (int i = 0; i < rights; i++, Engine.Frame())
+			Engine.KeyDown("right");
+		FramesUntil(() => P.isPause || P.fallDie, 300);
+		Assert.InRange(P.transform.position.z - z, -2f, 2f);
+		FramesUntil(() => P.isPause);
+		Assert.True(Shown("SeerRebirth"));
 		NoException();
 	}
 
