@@ -159,7 +159,7 @@ public class RunHazardTests : RunTest
 	}
 
 	// Steered from the left lane 60 before the piece: the shark slides into the right lane and the falling road leaves a
-	// pit in the middle; a run in that lane ends there on the rebirth page.
+	// pit in the middle; a run in that lane ends there on the rebirth page, which offers no diamond revive.
 	[Theory]
 	[InlineData("SideSharkBite", 2)]
 	[InlineData("RoadFallDown", 1)]
@@ -176,7 +176,7 @@ public class RunHazardTests : RunTest
 		FramesUntil(() => P.isPause || P.fallDie, 300);
 		Assert.InRange(P.transform.position.z - z, -2f, 2f);
 		FramesUntil(() => P.isPause);
-		Assert.True(Shown("SeerRebirth"));
+		Assert.True(Shown("SeerRebirth") && !Shown("DiamondRebirth"));
 		NoException();
 	}
 
