@@ -24,14 +24,17 @@ public class RewardService : IRewardService
 		else if (rewardType == "d011")
 		{
 			userInfo.AddDiamondCount(count);
+			NotificationCenter.DefaultCenter.PostNotification(null, NotificationConstant.UI_REFRESH_DIAMOND_COUNT);
 		}
 		else if (rewardType == "d012")
 		{
 			userInfo.AddStrengthCount(count, true);
+			NotificationCenter.DefaultCenter.PostNotification(null, NotificationConstant.UI_REFRESH_STAMINA_COUNT);
 		}
 		else if (tool >= 0)
 		{
 			ServiceFactory.SharedFactory.GetToolService().AddToolCount(REWARD_TOOLS[tool], count);
+			NotificationCenter.DefaultCenter.PostNotification(null, NotificationConstant.UI_REFRESH_TOOL_COUNT);
 		}
 		else
 		{

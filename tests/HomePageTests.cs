@@ -47,7 +47,7 @@ public class HomePageTests : GameTest
 		Assert.True(On(row, 3) && On(row.GetChild(5), 1) && !On(row.GetChild(5), 0));
 		int coins = F.GetUserInfoService().GetCoinCount();
 		Send("SeerTaskPage DailyTaskGetReward " + done.id);
-		Assert.Equal((coins + 1200).ToString(), Text("UITotalCoin"));
+		Assert.Equal(((coins + 1200).ToString(), "5"), (Text("UITotalCoin"), Text("UITotalDiamond")));
 		Assert.True(Tasks.GetTaskIsGetReward(done.id));
 		Assert.Equal(today.Count, content.childCount);
 		Assert.True(On(content.GetChild(2).GetChild(0).GetChild(5), 2));

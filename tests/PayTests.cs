@@ -31,10 +31,12 @@ public class PayTests : GameTest
 		Engine.Frame();
 	}
 
-	[Fact]
-	public void WithoutSimTheNoticeCancelsAndTheItemAnswersAgain()
+	[Theory]
+	[InlineData("NO_SIM")]
+	[InlineData("FOO")]
+	public void WithoutSimOrWithAnUnknownOperatorTheNoticeCancelsAndTheItemAnswersAgain(string sim)
 	{
-		Market("NO_SIM");
+		Market(sim);
 		foreach (string tap in new[] { "ToolBuy3 ToolBuy", "ToolBuy3 ToolBuy", "CoinBuy2 Click", "CoinBuy2 Click" })
 		{
 			int notices = Engine.Log.Count(l => l == "无SIM卡无法付费");

@@ -1,4 +1,4 @@
-// Stand-in for the Android device behind the bridge: no SIM card unless the environment variable GAME_SIM_OPERATOR or a test sets SimOperator; carrier pay screens answer unpaid unless a test sets AnswerPaid.
+// Stand-in for the Android device behind the bridge: no SIM card unless the environment variable GAME_SIM_OPERATOR or a test sets SimOperator (any other name than the game's own is an unknown operator); carrier pay screens answer unpaid unless a test sets AnswerPaid.
 using System;
 using UnityEngine;
 
@@ -6,6 +6,10 @@ public static class AndroidBridge
 {
 	public static string SimOperator = Environment.GetEnvironmentVariable("GAME_SIM_OPERATOR") ?? "NO_SIM";
 	public static bool AnswerPaid;
+	static readonly string[] KnownOperators = { "CMCC", "UNICOM", "CHINANET", "NO_SIM" };
+
+	// The phone reports an operator whose name it doesn't know as UNKNOWN.
+	internal static string ReportedOperator => Array.IndexOf(KnownOperators, SimOperator) >= 0 ? SimOperator : "UNKNOWN";
 
 	internal static void Invoke(string methodName, object[] args)
 	{

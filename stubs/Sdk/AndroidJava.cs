@@ -28,7 +28,7 @@ namespace UnityEngine
 
 		public T CallStatic<T>(string methodName, params object[] args)
 		{
-			return methodName == "getSIMOperatorUnity" ? (T)(object)AndroidBridge.SimOperator : default(T);
+			return methodName == "getSIMOperatorUnity" ? (T)(object)AndroidBridge.ReportedOperator : default(T);
 		}
 
 		public T GetStatic<T>(string fieldName)
