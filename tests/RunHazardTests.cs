@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -166,9 +165,7 @@ public class RunHazardTests : RunTest
 	public void MovingPieceEndsTheRunInTheLaneItMovesInto(string piece, int rights)
 	{
 		LeftLaneRun();
-		SideMover found = null;
-		FramesUntil(() => (found = Object.FindObjectsOfType<SideMover>().FirstOrDefault(m => m.name == piece && m.gameObject.activeInHierarchy
-			&& m.transform.position.z > P.transform.position.z)) != null, 3000);
+		Component found = piece == "SideSharkBite" ? Ahead<SideSharkBite>() : Ahead<RoadFallDown>();
 		float z = found.transform.position.z;
 		RunTo(z - 60f);
 		for (int i = 0; i < rights; i++, Engine.Frame())
