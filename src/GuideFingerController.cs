@@ -130,9 +130,7 @@ public class GuideFingerController : MonoBehaviour
 			NotificationCenter.DefaultCenter.PostNotification (this, NotificationConstant.INGAME_PAUSE_GAME);
 
 		} else {
-			// The check allows ConversationIndex equal to the length, and in that case the array
-			// reads below go out of range.
-			if (dat.IsCoachMod && ConversationIndex <= dat.Conversation.Length && ifNext) {
+			if (dat.IsCoachMod && ConversationIndex < dat.Conversation.Length && ifNext) {
 										transform.GetChild (1).gameObject.SetActive (true);
 										// Play is paused only on the first line; later lines come
 										// in while it is already paused.
@@ -262,12 +260,12 @@ public class GuideFingerController : MonoBehaviour
 			}
 			if (guideIndex == 12 && guideStep == 4) {
 				// Guide 12 step 4 moves straight to the next step and replays it with null data,
-				// so its dialogue starts at once.
+				// so its dialogue starts at once from its first line.
 				ServiceFactory.SharedFactory.GetGuideService ().SetGuideStepToNext ();
+				ConversationIndex = 0;
 				StartMoveFinger (null);
 			}
-			// Reset before the next conversation starts; the recursive call above still sees the
-			// old index.
+			// Reset before the next conversation starts.
 			ConversationIndex = 0;
 			if (Player.sharedPlayer () != null) {
 				NotificationCenter.DefaultCenter.PostNotification (this, NotificationConstant.INGAME_RETURN_GAME);

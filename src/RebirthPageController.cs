@@ -139,12 +139,12 @@ public class RebirthPageController : MonoBehaviour {
         }
         // 显示 [2]-->钻石复活
         else if (diamondRebirthChance) {
-            // The pause button is looked up again and hidden only when the cached reference is
-            // null.
+            // The pause button is looked up again when the cached reference is null, and hidden
+            // with the rest of the HUD.
             if (pauseButton == null) {
                 pauseButton = transform.parent.transform.GetChild(1).transform.GetChild(0).gameObject;
-                pauseButton.SetActive(false);
             }
+            pauseButton.SetActive(false);
             score.SetActive(false);
             rank.SetActive(false);
             coin.SetActive(false);
@@ -203,10 +203,10 @@ public class RebirthPageController : MonoBehaviour {
     /// Toolrebirths the button click.
     /// </summary>
     public void toolRebirthButtonClick() {
-        // Both countdowns must be paused first, or their completion callbacks would spend the
+        // Both countdowns must be killed first, or their completion callbacks would spend the
         // chance or re-enter StartRebirth after the revive.
-        WaitTimeNormalRebirthContinue.Pause();
-        WaitTimeToolRebirth.Pause();
+        WaitTimeNormalRebirthContinue.Kill();
+        WaitTimeToolRebirth.Kill();
         // 功能调用后所需工具个数-1
         ServiceFactory.SharedFactory.GetToolService().AddToolCount(TOOL_TYPE.LIFE_RELAY, -1);
         Player.sharedPlayer().GetComponent<InGameStats>().UpdateStats(TaskService.TARGET_TYPE_LIFE_JIELI_USE, 1);
@@ -223,8 +223,8 @@ public class RebirthPageController : MonoBehaviour {
     /// Tool die rush button click.
     /// </summary>
     public void toolDierushButtonClick() {
-        WaitTimeToolRebirth.Pause();
-        WaitTimeNormalRebirthContinue.Pause();
+        WaitTimeToolRebirth.Kill();
+        WaitTimeNormalRebirthContinue.Kill();
         isClickedToolDieRush = true;
         Recoverchance();
         toolDieRushChance = false;

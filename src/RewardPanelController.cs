@@ -45,8 +45,8 @@ public class RewardPanelController : MonoBehaviour {
 				GameObject rewardCard = (GameObject)Instantiate (Resources.Load ("UI/UIPrefab/RewardCard"));
 				rewardCard.transform.parent = stag.transform;
 				// Cards alternate left and right of the start, e.g. x for i = 0,1,2,3 is 0, -77.9,
-				// 77.9, 0.
-				rewardCard.transform.localPosition = new Vector3 (reawrdInitialPosition.x - (i % 2) * intravelX + (i / 2) * intravelX, reawrdInitialPosition.y, reawrdInitialPosition.z);
+				// 77.9, -155.8.
+				rewardCard.transform.localPosition = new Vector3 (reawrdInitialPosition.x + (1 - 2 * (i % 2)) * ((i + 1) / 2) * intravelX, reawrdInitialPosition.y, reawrdInitialPosition.z);
 				rewardCard.transform.localScale = Vector3.one;
 				// Reward types other than "d010", "d011" and "d012" leave the card at its prefab
 				// defaults.

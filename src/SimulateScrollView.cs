@@ -71,7 +71,8 @@ public class SimulateScrollView : MonoBehaviour {
             }
         }
 
-        if (Input.GetMouseButtonDown(0))
+        // A touch also reports a mouse press, so the click counts only when no finger is down.
+        if (Input.touchCount == 0 && Input.GetMouseButtonDown(0))
         {
             isTween = true;
         }

@@ -60,10 +60,8 @@ public class ToolTimerController : MonoBehaviour {
     /// </summary>
     /// <param name="notif">Notif.</param>
     public void CreatNewToolCountDown(Notification notif) {
-        // The new GameObject is left unused when the tool type matches one of the four below; any
-        // other type reaches the code below with an inactive empty object that has no
-        // ToolTimerSelfControl.
-        GameObject tool = new GameObject();
+        // Only the four tool types below post this notification; any other type leaves tool null.
+        GameObject tool = null;
         TOOL_TYPE toolType = (TOOL_TYPE)System.Enum.Parse(typeof(TOOL_TYPE), notif.data["ToolType"].ToString());
 
         if (toolType == TOOL_TYPE.DOULE_COIN) {
