@@ -34,10 +34,11 @@ public class AsyncTest : MonoBehaviour {
         Debug.Log("Loading complete");
 
         GameObject homePage = GameObject.Find("HomePageTest");
-        // Reparents the loaded page under the first child of MainUIRoot, then resets its scale.
+        // Reparents the loaded page under the first child of MainUIRoot, then resets its scale and
+        // position.
         homePage.transform.parent = GameObject.Find("MainUIRoot").transform.GetChild(0);
         homePage.transform.localScale = Vector3.one;
-        homePage.transform.localPosition = Vector3.one;
+        homePage.transform.localPosition = Vector3.zero;
 
     }
 }

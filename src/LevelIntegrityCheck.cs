@@ -157,10 +157,8 @@ public class LevelIntegrityCheck : MonoBehaviour
                 Debug.Log("<color=red>Error:</color> Error ! Not Contion Xiang-Road" + level.name);
             }
 
-            if (seerGuideRoad != null)
+            if (seerGuideRoad != null && seerGuideRoad.transform.FindChild("SwitchTrigger") != null)
             {
-                // FindChild returns null if the road has no SwitchTrigger child, which makes the
-                // next lines throw.
                 Transform seerGuideRoadChangPanel = seerGuideRoad.transform.FindChild("SwitchTrigger");
 
                 float changeRoadTriggerLocalPositionZ = changeRoadTrigger.transform.position.z;

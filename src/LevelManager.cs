@@ -70,9 +70,9 @@ public class LevelManager : MonoBehaviour
             if (bigGroupIdx >= levelMap.Count)
             {
                 Debug.Log("loop back! " + levelMap.Count);
-                // Count is never negative, so after the last big group play always resumes at big
-                // group 19; the map needs at least 20 big groups.
-                if (levelMap.Count >= 0)
+                // After the last big group play resumes at big group 19, or at 0 on a map with
+                // fewer than 20 big groups.
+                if (levelMap.Count >= 20)
                 {
                     bigGroupIdx = 19;
                     levelGroupIdx = 0;

@@ -1094,7 +1094,6 @@ public class Player : MonoBehaviour
 			}
 			inGameStats.UpdateStats(TaskService.TARGET_TYPE_GAME_METERS, distOffset);
 		}else if(isdofly){
-			totalDist = 0;
 			flighttime = 0;
 			isdofly = false;
 			ServiceFactory.SharedFactory.GetTaskService().ResetOneTimeConditionTask();
@@ -1310,9 +1309,7 @@ public class Player : MonoBehaviour
 			if(isJumpingByAutoPilot){
 				return;
 			}
-			if (!enlarge.isEnlarging ()) {
-					// The collider drops even when the dive is refused just below, so a following
-					// EndSwimDown is needed to restore it.
+			if (!enlarge.isEnlarging () && canSwimDown) {
 					playerCollider.transform.localPosition = new Vector3 (playerCollider.transform.localPosition.x, swimDownHeight, playerCollider.transform.localPosition.z);
 			}
 			if (!canSwimDown) {
@@ -1591,7 +1588,7 @@ public class Player : MonoBehaviour
 		{
 				var us = ServiceFactory.SharedFactory.GetUserInfoService ();
 				us.SetLatestCoinGain (coin + (int)(coinGetInFligth * ServiceFactory.SharedFactory.GetSkillService().GetFligthStatusCoinGetAddPercent())
-					+ (int)(coinGetInFligth * ServiceFactory.SharedFactory.GetSkillService().GetEnlargeCoinExtraIncrease())
+					+ (int)(enlargeGetCoins * ServiceFactory.SharedFactory.GetSkillService().GetEnlargeCoinExtraIncrease())
 						+ (int)(doubleCoinGetCoins * ServiceFactory.SharedFactory.GetSkillService().GetDoubleCoinExtraPercent()));
 				
 		}

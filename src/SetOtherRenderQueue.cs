@@ -23,6 +23,7 @@ public class SetOtherRenderQueue : MonoBehaviour
 	{
 		// renderer.material gives this renderer its own material instance, so the shared material
 		// keeps its queue.
+		mMat = renderer.material;
 		renderer.material.renderQueue = renderQueue;
 		Debug.Log (renderer.material.renderQueue+"abccccc");
 	}

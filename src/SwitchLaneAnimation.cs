@@ -35,7 +35,7 @@ public class SwitchLaneAnimation : MonoBehaviour {
 
 	void Start(){
 		if(Player.sharedPlayer() != null){
-			GameObject rootObj = GameObject.Find("ResultControl").gameObject;
+			GameObject rootObj = GameObject.Find("ResultControl");
 			if(rootObj != null){
 				resultScript = rootObj.GetComponent<ResultControl>();
 			}

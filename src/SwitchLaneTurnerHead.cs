@@ -60,6 +60,9 @@ public class SwitchLaneTurnerHead : MonoBehaviour {
 	
 	public void EndBlink(){
 		blinkDuration = -1f;
+		if(skinnedRenderer == null){
+			return;
+		}
 		
 		for(int i = 0; i<skinnedRenderer.materials.Length;i++)
 			skinnedRenderer.materials[i].SetFloat("_Alpha", 

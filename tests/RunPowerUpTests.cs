@@ -133,6 +133,21 @@ public class RunPowerUpTests : RunTest
 		NoException();
 	}
 
+	// Mystery box 4's skill adds 20% of the coins taken while enlarged to the run's coin gain.
+	[Fact]
+	public void CoinsTakenWhileEnlargedGetTheEnlargeSkillBonus()
+	{
+		((ToolService)Tools).BuyMyseriousBoxIndex(4);
+		Tools.SetToolCount(TOOL_TYPE.ENLARGE, 1);
+		Player player = StartRun();
+		Tap("0-enlarge");
+		RunTo(145);
+		Assert.Equal(5, player.enlargeGetCoins);
+		player.ActualDie();
+		Assert.Equal(player.coin + 1, ServiceFactory.SharedFactory.GetUserInfoService().GetLatestCoinGain());
+		NoException();
+	}
+
 	// Five coins in a row in the middle lane, then after the pad's leap the right lane's coin 2 s later.
 	[Fact]
 	public void CoinPitchRisesPerCoinAndResetsAfterAGap()
