@@ -72,6 +72,11 @@ public class JFSocket
 	{  
 		UnityEngine.Debug.Log("connectSuccess");
 	    
+		// a connect that completes after its time out finds the socket already given up by Closed()
+		if(clientSocket == null)
+		{
+			return;
+		}
 		SendMessage(bytesToSend);
 	
 	}
@@ -113,6 +118,7 @@ public class JFSocket
 		{
 			UnityEngine.Debug.Log("Failed to clientSocket error." + e);
 			clientSocket.Close();
+			onResultDelegate(null,0);
 		}
 
 	}  
@@ -151,12 +157,18 @@ public class JFSocket
 			else  
 			{
 				UnityEngine.Debug.Log("receive completed!");
+				handler.Close();
 				onResultDelegate(stateObj.receivedStream.GetBuffer(),stateObj.totalBytesRead);
 			}
         }  
         catch(Exception e)  
         {  
             Console.WriteLine(e.ToString());  
+            // a socket given up by Closed() has already answered its caller
+            if(clientSocket != null)
+            {
+                onResultDelegate(null,0);
+            }
         }  
     }  
 
@@ -202,12 +214,16 @@ public class JFSocket
 	
 	    public void Closed()
 	    {
-	        if(clientSocket != null  && clientSocket.Connected)
-	        {
-	            clientSocket.Shutdown(SocketShutdown.Both);
-	            clientSocket.Close();
-	        }
+	        Socket socket = clientSocket;
 	        clientSocket = null;
+	        if(socket != null  && socket.Connected)
+	        {
+	            socket.Shutdown(SocketShutdown.Both);
+	        }
+	        if(socket != null)
+	        {
+	            socket.Close();
+	        }
 	    }
 	
 	

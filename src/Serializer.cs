@@ -112,7 +112,7 @@ public static class Serializer {
 						temp[i] = CombineBecomeOne(tempSize,tempObject);
 					}
 				}
-				else if (members[i].FieldType.IsGenericType && members[i].FieldType.GetGenericTypeDefinition() == typeof(IList<>))
+				else if (members[i].FieldType.IsGenericType && (members[i].FieldType.GetGenericTypeDefinition() == typeof(IList<>) || members[i].FieldType.GetGenericTypeDefinition() == typeof(List<>)))
 				{
 					if(value == null) // if list type and it's null
 					{
@@ -163,7 +163,7 @@ public static class Serializer {
 							Array.Reverse(tempSize);
 						}
 				
-						byte[] tempRcd = Combine(listTemp);
+						byte[] tempRcd = Combine(listTemp.Take(j).ToArray());
 									
 						temp[i] = CombineBecomeOne(tempSize, tempRcd);
 						
@@ -175,6 +175,7 @@ public static class Serializer {
 				{
 					Debug.LogError("Unknown Type in serialization! " + members[i].FieldType + " of name " + members[i].Name);
 					Debug.LogError("list " + (value as IList));
+					temp[i] = new byte[0];
 				}
 			}
 		
@@ -194,7 +195,8 @@ public static class Serializer {
 		                                                          | System.Reflection.BindingFlags.Instance);
 			
             object instance = Activator.CreateInstance(importType);
-            FieldInfo[] importMembers = instance.GetType().GetFields();
+            FieldInfo[] importMembers = instance.GetType().GetFields(System.Reflection.BindingFlags.Public
+		                                                          | System.Reflection.BindingFlags.Instance);
             int i = 0;
 			
             for (int j = 0; j < members.Length; j++)
@@ -294,7 +296,7 @@ public static class Serializer {
                         i += amount;
 
                     }
-                    else if (members[j].FieldType.IsGenericType && members[j].FieldType.GetGenericTypeDefinition() == typeof(IList<>)) // if list type of Serializable child type
+                    else if (members[j].FieldType.IsGenericType && (members[j].FieldType.GetGenericTypeDefinition() == typeof(IList<>) || members[j].FieldType.GetGenericTypeDefinition() == typeof(List<>))) // if list type of Serializable child type
                     {
                         Type itemType = members[j].FieldType.GetGenericArguments()[0];
 

@@ -1067,7 +1067,7 @@ public void AddAchievementTask() {
                     else if (tempList[i].targetType == TARGET_TYPE_CARD_UPGREDE || tempList[i].targetType == TARGET_TYPE_CARD_EVOLUTION || tempList[i].targetType == TARGET_TYPE_PROP_UPGRADE || tempList[i].targetType == TARGET_TYPE_TAIL_UPGRADE || tempList[i].targetType == TARGET_TYPE_SCORE || TARGET_TYPE_SCORE_ADDITION == tempList[i].targetType || TARGET_TYPE_PET_UPGRADE == tempList[i].targetType || TARGET_TYPE_GET_BADGE == tempList[i].targetType) //非累加型的话都是进行获取最大值
                      {
                         isTaskCompelte = (amount >= tempList[i].targetCount);
-                        amount = amount - currentValue; // 最大值与之 前得到的最大值之差
+                        currentValue = 0; // the value itself is stored, and amount stays as is for the next task
                     }
                     else if (tempList[i].targetType == TARGET_TYPE_GET_RANK) {
                         // For rank a smaller number is better, so the task completes when the rank

@@ -47,7 +47,7 @@ public class TimeService : ITimeService
 	public void RegisterCountDown (string key, int duration)
 	{
 		PlayerPrefs.SetInt(countDownKey + key,duration,true);
-		PlayerPrefs.SetString(countLastTime + key,DateTime.Now.ToString(),true);
+		PlayerPrefs.SetString(countLastTime + key,DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture),true);
 	}
 
 	/// <summary>
@@ -225,7 +225,7 @@ public class TimeService : ITimeService
 
 	public void ResetCountDown(string key)    //这个接口用来 让计时 从头开始
 	{
-        PlayerPrefs.SetString(countLastTime + key, DateTime.Now.ToString(), true);
+        PlayerPrefs.SetString(countLastTime + key, DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture), true);
 	}
 
 	// Return the count of action remained
@@ -239,9 +239,9 @@ public class TimeService : ITimeService
 
 		int duration = PlayerPrefs.GetInt(countDownKey + key);
 		string lastTime = PlayerPrefs.GetString(countLastTime + key);
-		// The start time is written with DateTime.ToString() and read back under the current
-		// culture, so a change of device culture can make this parse fail or misread.
-		DateTime t1 = Convert.ToDateTime(lastTime);
+		// The start time is written and read back under the invariant culture, so a change of
+		// device culture does not change how it parses.
+		DateTime t1 = Convert.ToDateTime(lastTime, System.Globalization.CultureInfo.InvariantCulture);
 		TimeSpan a = new TimeSpan(t1.Ticks);
 		TimeSpan b = new TimeSpan(DateTime.Now.Ticks);
 		// Duration() makes the gap positive even if the device clock has gone back before the
@@ -262,7 +262,7 @@ public class TimeService : ITimeService
 		
 		int duration = PlayerPrefs.GetInt(countDownKey + key);
 		string lastTime = PlayerPrefs.GetString(countLastTime + key);
-		DateTime t1 = Convert.ToDateTime(lastTime);
+		DateTime t1 = Convert.ToDateTime(lastTime, System.Globalization.CultureInfo.InvariantCulture);
 		TimeSpan a = new TimeSpan(t1.Ticks);
 		TimeSpan b = new TimeSpan(DateTime.Now.Ticks);
 		TimeSpan c = a.Subtract(b).Duration();

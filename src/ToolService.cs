@@ -220,8 +220,10 @@ public class ToolService : IToolService
 
 		// if is active
 		string[] ss = new string[box.skill.Count];
-		// Only the first skill is filled in; the rest of the array is null.
-		ss[0] = box.skill[0].ToString();
+		for(int i = 0; i < box.skill.Count; i++)
+		{
+			ss[i] = box.skill[i].ToString();
+		}
 		
 		return ss;
 	}

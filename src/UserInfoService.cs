@@ -73,8 +73,8 @@ public class UserInfoService : IUserInfoService
 		if (regained > 0)
 		{
 			string startKey = TimeService.countLastTime + CD_STRENGTH_KEY;
-			DateTime start = Convert.ToDateTime(PlayerPrefs.GetString(startKey));
-			PlayerPrefs.SetString(startKey, start.AddSeconds(regained * STRENGTH_INTERVAL).ToString(), true);
+			DateTime start = Convert.ToDateTime(PlayerPrefs.GetString(startKey), System.Globalization.CultureInfo.InvariantCulture);
+			PlayerPrefs.SetString(startKey, start.AddSeconds(regained * STRENGTH_INTERVAL).ToString(System.Globalization.CultureInfo.InvariantCulture), true);
 			strength += regained;
 			PlayerPrefs.SetInt(STRENGTH_KEY, strength, true);
 		}

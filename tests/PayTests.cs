@@ -260,6 +260,23 @@ public class PayTests : GameTest
 	}
 
 	[Fact]
+	public void JFSocketAnswersNothingWhenTheServerResetsTheConnection()
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		System.Threading.Tasks.Task.Run(() =>
+		{
+			using (listener.Server)
+			using (Socket client = listener.AcceptSocket())
+			{
+				client.Receive(new byte[4096]);
+				client.LingerState = new LingerOption(true, 0);
+			}
+		});
+		Assert.Null(Request(((IPEndPoint)listener.LocalEndpoint).Port, new byte[] { 1, 2, 3 }));
+	}
+
+	[Fact]
 	public void PaidReviveAfterAFailedPayment()
 	{
 		Player player = Run();

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -61,5 +62,15 @@ public class PlumbingTests : GameTest
 		Assert.Equal(12, back.id);
 		Assert.Equal("赛尔", back.name);
 		Assert.Equal(3000, back.stats.maxDist);
+		// A list child that is not Serializable is skipped, and the fields after it still arrive.
+		EventInfo info = new EventInfo { eventId = 3, eventFinalRankPrize = new List<EventFinalRankPrize> { new EventFinalRankPrize() }, eventBackGroundName = "bg" };
+		EventInfo infoBack = (EventInfo)Serializer.BytesToObject(Serializer.ObjectToBytes(info), typeof(EventInfo));
+		Assert.Equal((3, 0, "bg"), (infoBack.eventId, infoBack.eventFinalRankPrize.Count, infoBack.eventBackGroundName));
+		// A field of another type is skipped, a List<T> field is a list, and inherited fields keep their values beside a static.
+		Probe probe = (Probe)Serializer.BytesToObject(Serializer.ObjectToBytes(new Probe { x = 1, on = true, stats = new List<Stats> { new Stats { maxDist = 7 } }, name = "n" }), typeof(Probe));
+		Assert.Equal((1, false, 7, "n", 0), (probe.x, probe.on, probe.stats[0].maxDist, probe.name, Probe.s));
 	}
+
+	public class ProbeBase { public int x; }
+	public class Probe : ProbeBase, Serializable { public bool on; public static int s; public List<Stats> stats; public string name; }
 }
