@@ -195,8 +195,7 @@ public static class Serializer {
 		                                                          | System.Reflection.BindingFlags.Instance);
 			
             object instance = Activator.CreateInstance(importType);
-            FieldInfo[] importMembers = instance.GetType().GetFields(System.Reflection.BindingFlags.Public
-		                                                          | System.Reflection.BindingFlags.Instance);
+            FieldInfo[] importMembers = members;
             int i = 0;
 			
             for (int j = 0; j < members.Length; j++)
