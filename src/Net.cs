@@ -216,12 +216,12 @@ public class JFSocket
 	    {
 	        Socket socket = clientSocket;
 	        clientSocket = null;
-	        if(socket != null  && socket.Connected)
-	        {
-	            socket.Shutdown(SocketShutdown.Both);
-	        }
 	        if(socket != null)
 	        {
+	            if(socket.Connected)
+	            {
+	                socket.Shutdown(SocketShutdown.Both);
+	            }
 	            socket.Close();
 	        }
 	    }
