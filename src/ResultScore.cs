@@ -11,7 +11,7 @@ public class ResultScore : MonoBehaviour {
     public UILabel label;
 
     private int total;
-    private int destance;
+    private int score;
     private float dt;
     private float calculateTime =4;
     private int multiple = 7;
@@ -21,23 +21,23 @@ public class ResultScore : MonoBehaviour {
 
         label = gameObject.GetComponent<UILabel>();
 
-        destance = (int)playerScript.score;
+        score = (int)playerScript.score;
         total = 0;
         dt = 1f / 30f;
         // Step per frame so the count takes about calculateTime seconds at 30 fps, e.g. score 1200
         // gives 1200 / 4 / 30 = 10 per frame.
-        velocityScore = destance * 1f / calculateTime * 1f * dt;
+        velocityScore = score * 1f / calculateTime * 1f * dt;
 
-        Debug.Log(destance + "   " + velocityScore + "   " + calculateTime);
+        Debug.Log(score + "   " + velocityScore + "   " + calculateTime);
 
     }
     void Update() {
-        if (total < destance) {
+        if (total < score) {
             // Adds at least 1 per frame so small scores still rise; the clamp keeps the last step
             // from overshooting.
             total += Mathf.Max(1, (int)velocityScore);
-            if (total > destance) {
-                total = destance;
+            if (total > score) {
+                total = score;
             }
         }
         label.text = "得分:" + total;
