@@ -54,7 +54,7 @@ public class SeerMarketBuy : MonoBehaviour {
 		
 		IList market = SeerMarketDataProvider.GetMarketlistDatas();
 		SeerMarketData reward = market[thisItemNum] as SeerMarketData;
-		if((int)type == 0 && thisItemNum == 2)
+		if(type == PayItemType.SEERDOU4000 && thisItemNum == 2)
 		{
 			ServiceFactory.SharedFactory.GetUserInfoService().AddCoinCount(reward.value);	
 			isPaySuccess = false;
@@ -101,7 +101,7 @@ public class SeerMarketBuy : MonoBehaviour {
 		PayItemType type = (PayItemType)System.Enum.Parse(typeof (PayItemType), notif.data["PayItemType"].ToString());
 		Vector3 temp = Vector3.zero;
 		
-		if ((int)type == 0 && thisItemNum == 2)
+		if (type == PayItemType.SEERDOU4000 && thisItemNum == 2)
 		{
 			isPaySuccess = false;
 			temp = transform.parent.position;
@@ -139,7 +139,7 @@ public class SeerMarketBuy : MonoBehaviour {
 		
 		PayItemType type = (PayItemType)System.Enum.Parse(typeof (PayItemType), notif.data["PayItemType"].ToString());
 		Vector3 temp = Vector3.zero;
-		if ((int)type == 0 && thisItemNum == 2)
+		if (type == PayItemType.SEERDOU4000 && thisItemNum == 2)
 		{
 			isPaySuccess = false;
 			temp = transform.parent.position;
