@@ -73,8 +73,7 @@ public class GuideService: MonoBehaviour,IGuideService
 		{
 			PlayerPrefs.SetBool(LIGHT_GUIDE+index,true,true);
 		}
-		bool reslut = PlayerPrefs.GetBool(LIGHT_GUIDE+index);
-		return reslut;
+		return PlayerPrefs.GetBool(LIGHT_GUIDE+index);
 	}
 	
 	public void SetIsFirstLigtGuide(int index)
@@ -91,13 +90,11 @@ public class GuideService: MonoBehaviour,IGuideService
 		if(PlayerPrefs.HasKey(RECYCLE_LIST))
 		{
 			string strs = PlayerPrefs.GetString(RECYCLE_LIST);
-			List<string> resultl = new List<string>(strs.Split(','));
-			return resultl;	
+			return new List<string>(strs.Split(','));	
 		}
 		else
 		{
-			List<string> resultl = new List<string>();
-			return resultl;		
+			return new List<string>();		
 		}
 	}
 	
@@ -107,8 +104,7 @@ public class GuideService: MonoBehaviour,IGuideService
 		if (!PlayerPrefs.HasKey(RECYCLE_LIST)) 
 		{
 			// With no saved list yet, the single index is stored as is, with no separator.
-			string list = index.ToString();
-			PlayerPrefs.SetString(RECYCLE_LIST,list,true);
+			PlayerPrefs.SetString(RECYCLE_LIST,index.ToString(),true);
 		}
 		else 
 		{
@@ -230,8 +226,7 @@ public class GuideService: MonoBehaviour,IGuideService
 		{
 			SetIsFirstTool(true);
 		}
-		bool reslut = PlayerPrefs.GetBool(FIRST_TOOL);
-		return reslut;
+		return PlayerPrefs.GetBool(FIRST_TOOL);
 	}
 	
 	public void SetIsFirstTool(bool isFirst)
@@ -245,8 +240,7 @@ public class GuideService: MonoBehaviour,IGuideService
 		{
 			SetIsFirstTail(true);
 		}
-		bool reslut = PlayerPrefs.GetBool(FIRST_TAIL);
-		return reslut;
+		return PlayerPrefs.GetBool(FIRST_TAIL);
 	}
 	
 	public void SetIsFirstTail(bool isFirst)
@@ -260,8 +254,7 @@ public class GuideService: MonoBehaviour,IGuideService
 		{
 			SetIsFirstPet(true);
 		}
-		bool reslut = PlayerPrefs.GetBool(FIRST_PET);
-		return reslut;
+		return PlayerPrefs.GetBool(FIRST_PET);
 	}
 	
 	public void SetIsFirstPet(bool isFirst)
@@ -275,8 +268,7 @@ public class GuideService: MonoBehaviour,IGuideService
 		{
 			SetIsFirstEvent(true);
 		}
-		bool reslut = PlayerPrefs.GetBool(FIRST_EVENT);
-		return reslut;
+		return PlayerPrefs.GetBool(FIRST_EVENT);
 	}
 	
 	public void SetIsFirstEvent(bool isFirst)
@@ -290,8 +282,7 @@ public class GuideService: MonoBehaviour,IGuideService
 		{
 			SetIsFirstEventMarket(true);
 		}
-		bool reslut = PlayerPrefs.GetBool(FIRST_EVENT_MARKET);
-		return reslut;
+		return PlayerPrefs.GetBool(FIRST_EVENT_MARKET);
 	}
 	
 	public void SetIsFirstEventMarket(bool isFirst)
@@ -305,8 +296,7 @@ public class GuideService: MonoBehaviour,IGuideService
 		{
 			SetIsFirstFly(true);
 		}
-			bool reslut = PlayerPrefs.GetBool(FIRST_FLY);
-			return reslut;
+			return PlayerPrefs.GetBool(FIRST_FLY);
 		}
 	
 	public void SetIsFirstFly(bool isfly)
@@ -322,8 +312,7 @@ public class GuideService: MonoBehaviour,IGuideService
           SetIsFirstAelly(true);
 		  Debug.Log("abc");
 		}
-		bool result = PlayerPrefs.GetBool(FIRST_AELLY);
-		return result;
+		return PlayerPrefs.GetBool(FIRST_AELLY);
 	}
 	
 	public void SetIsFirstAelly(bool isfirst)
@@ -340,9 +329,7 @@ public class GuideService: MonoBehaviour,IGuideService
 			PlayerPrefs.SetInt(PLAY_GAME_TIMES,0,true);
 		}
 		
-		int result = PlayerPrefs.GetInt(PLAY_GAME_TIMES);
-		
-		return result;
+		return PlayerPrefs.GetInt(PLAY_GAME_TIMES);
 	}
 	
 	public void SetPlayGameTimes()
@@ -360,8 +347,7 @@ public class GuideService: MonoBehaviour,IGuideService
 	
 	public int GetLastGuideIndex()
 	{
-		int result =PlayerPrefs.GetInt (LAST_GUIDE_INDEX);
-		return result;
+		return PlayerPrefs.GetInt (LAST_GUIDE_INDEX);
 	}
 	
 	public void SetLastGuideIndex(int index)
@@ -380,14 +366,12 @@ public class GuideService: MonoBehaviour,IGuideService
 	
 	public int GetGuideIndex()
 	{
-		int result = PlayerPrefs.GetInt (GUIDE_INDEX);
-		return result;
+		return PlayerPrefs.GetInt (GUIDE_INDEX);
 	}
 	
 	public int GetGuideStep()
 	{
-		int result =PlayerPrefs.GetInt(GUIDE_STEP);
-		return result;
+		return PlayerPrefs.GetInt(GUIDE_STEP);
 	}
 	
 	public void SetGuideStep(int step)
@@ -457,8 +441,7 @@ public class GuideService: MonoBehaviour,IGuideService
 		}
 		// The saved index and step must both be in range for guideDatas. Otherwise this throws.
 		// Returns null at the trigger node.
-		GuideStepData data = guideDatas[GetGuideIndex ()][GetGuideStep ()];
-		return data;
+		return guideDatas[GetGuideIndex ()][GetGuideStep ()];
 	}
 	
 	public bool GetIsFirstInGame()
@@ -468,8 +451,7 @@ public class GuideService: MonoBehaviour,IGuideService
         {
             SetIsFirstInGame(true);
         }
-        bool result = PlayerPrefs.GetBool(FIRST_IN_GAME);
-        return result;
+        return PlayerPrefs.GetBool(FIRST_IN_GAME);
 		
 	}
 	

@@ -8,8 +8,7 @@ public class SeerMarketBuy : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		int thisitemnum = int.Parse(transform.parent.name);
-		thisItemNum = thisitemnum;
+		thisItemNum = int.Parse(transform.parent.name);
 		isPaySuccess = false;
 		NotificationCenter.DefaultCenter.AddObserver(this,NotificationConstant.SEER_PAY_GAME_FAILED);
 		NotificationCenter.DefaultCenter.AddObserver(this,NotificationConstant.SEER_PAY_GAME_CANCEL);
