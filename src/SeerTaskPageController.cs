@@ -219,24 +219,24 @@ public class SeerTaskPageController : MonoBehaviour {
             //ScrollView标题
             string targetType = achievementTask[i].targetType;
             //天行者
-            if(targetType == "42")
+            if(targetType == TaskService.TARGET_TYPE_GAME_METERS)
             {
                 // The title depends on the targetType string. Any other value leaves the title
                 // empty.
                 row.transform.GetChild(0).GetChild(7).GetComponent<UILabel>().text = "天行者";
             }
             //星际好队友
-            else if(targetType == "11")
+            else if(targetType == TaskService.TARGET_TYPE_JIELI)
             {
                 row.transform.GetChild(0).GetChild(7).GetComponent<UILabel>().text = "星际好队友";    
             }
             //穿越达人
-            else if(targetType == "29")
+            else if(targetType == TaskService.TARGET_TYPE_STAR_GAME_CLASSIC)
             {
                 row.transform.GetChild(0).GetChild(7).GetComponent<UILabel>().text = "穿越达人";
             }
             //银河大富翁
-            else if(targetType == "0")
+            else if(targetType == TaskService.TARGET_TYPE_COLLECT_COIN)
             {
                 row.transform.GetChild(0).GetChild(7).GetComponent<UILabel>().text = "银河大富翁";
             }
