@@ -358,9 +358,7 @@ public class SeerTaskPageController : MonoBehaviour {
 
         RefreshDailyTasks();
 
-        Vector3 localPosition = new Vector3(0,120,0);
-
-        ConmonPop.passShowSimpleMessage(this, localPosition, "领取成功", true);
+        ConmonPop.passShowSimpleMessage(this, new Vector3(0,120,0), "领取成功", true);
     }
 
     public void TaskPanelShow()

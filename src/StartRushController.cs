@@ -69,15 +69,12 @@ public class StartRushController : MonoBehaviour {
     }
 
     public int CheckStartRushCount() {
-        int NoGO = ServiceFactory.SharedFactory.GetToolService().GetToolCount(TOOL_TYPE.DIE_RUSH);
-
-        return NoGO;
+        return ServiceFactory.SharedFactory.GetToolService().GetToolCount(TOOL_TYPE.DIE_RUSH);
 
     }
 
     public int CheckGradeUpCount() {
-        int isGo = ServiceFactory.SharedFactory.GetToolService().GetToolCount(TOOL_TYPE.SCORE_MULTIPLIER_UP);
-        return isGo;
+        return ServiceFactory.SharedFactory.GetToolService().GetToolCount(TOOL_TYPE.SCORE_MULTIPLIER_UP);
     }
 
 

@@ -132,8 +132,7 @@ public class UIPause : MonoBehaviour {
 		pauseCenter.PostNotification(this, NotificationConstant.INGAME_PAUSE_PAGE_HIDE);
 		preloader.SetActive(true);
 		Time.timeScale = 1;
-		int gamemode = ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode();
-		GameStarter.SharedGameStarter.StartGame(gamemode);	
+		GameStarter.SharedGameStarter.StartGame(ServiceFactory.SharedFactory.GetGameModeService().GetCurrentGameMode());	
 	}
 	
 	void  BackToMenu(){
