@@ -29,11 +29,11 @@ public class UIPreloader : MonoBehaviour {
 	}
 
 	void WaitGetUserRank(){
-		int rankIndex = ServiceFactory.SharedFactory.GetGuideService ().GetGuideIndex();
-		int rankStep = ServiceFactory.SharedFactory.GetGuideService ().GetGuideStep();
+		int guideIndex = ServiceFactory.SharedFactory.GetGuideService ().GetGuideIndex();
+		int guideStep = ServiceFactory.SharedFactory.GetGuideService ().GetGuideStep();
 		// A fresh player (guide index 0, or index 1 before step 2) gets reset coins and a fixed
 		// starter tool kit, then goes straight into a race.
-		if (rankIndex == 0 || (rankIndex == 1 && rankStep < 2)) {
+		if (guideIndex == 0 || (guideIndex == 1 && guideStep < 2)) {
 			CheckFreshmenGuideStatus ();
 			ServiceFactory.SharedFactory.GetUserInfoService ().SetCoinCount (0);
 			// Counts are zeroed before adding so a repeated first run always ends with the same
@@ -57,7 +57,7 @@ public class UIPreloader : MonoBehaviour {
 		}else{
 			transform.GetChild(0).GetChild(0).GetChild(0).GetChild(0).gameObject.SetActive (false);
 			// This check can never fail here, since index 0 always takes the first branch.
-			if (rankIndex != 0) {
+			if (guideIndex != 0) {
 				CheckFreshmenGuideStatus ();
 			}
 			Debug.Log ("home active show");
