@@ -30,18 +30,18 @@ public class SizeChangeController : MonoBehaviour {
     /**
    * 缩小-放大-然后在缩小的过程
    */
-    private void StartTweenThreeTimes(float timeA,float positonA,float timeB,float positonB,float timeC,float positonC)
+    private void StartTweenThreeTimes(float timeA,float scaleA,float timeB,float scaleB,float timeC,float scaleC)
     {
 
         // The three tweens run one after another. The true argument makes each value relative, so
         // it is added to the current scale, e.g. scaleA 0.2 takes a scale of 1 to 1.2.
         Sequence sq = new Sequence(new SequenceParms()
                                     .Loops(1));
-        sq.Append(HOTween.To(transform, timeA, "localScale", new Vector3(positonA, positonA, positonA), true, EaseType.EaseOutCubic, 0f));
+        sq.Append(HOTween.To(transform, timeA, "localScale", new Vector3(scaleA, scaleA, scaleA), true, EaseType.EaseOutCubic, 0f));
         
-        sq.Append(HOTween.To(transform, timeB, "localScale", new Vector3(positonB, positonB, positonB), true, EaseType.EaseInCubic, 0f));
+        sq.Append(HOTween.To(transform, timeB, "localScale", new Vector3(scaleB, scaleB, scaleB), true, EaseType.EaseInCubic, 0f));
         
-        sq.Append(HOTween.To(transform, timeC, "localScale", new Vector3(positonC, positonC, positonC), true, EaseType.EaseInCubic, 0f));
+        sq.Append(HOTween.To(transform, timeC, "localScale", new Vector3(scaleC, scaleC, scaleC), true, EaseType.EaseInCubic, 0f));
 
 
         sq.Play();
