@@ -31,21 +31,21 @@ public class UITotalTool : MonoBehaviour {
 	void RefreshToolCount(){
 		string tName = transform.parent.parent.gameObject.name;
 		// Any name outside "0" to "5" falls back to SHIELD.
-		TOOL_TYPE tName1 = TOOL_TYPE.SHIELD;
+		TOOL_TYPE toolType = TOOL_TYPE.SHIELD;
 		if (tName == "0") {
-			tName1 = TOOL_TYPE.PET_ADDITION;
+			toolType = TOOL_TYPE.PET_ADDITION;
 		} else if (tName == "1") {
-			tName1 = TOOL_TYPE.TAIL_ADDITION;
+			toolType = TOOL_TYPE.TAIL_ADDITION;
 		} else if (tName == "2") {
-			tName1 = TOOL_TYPE.SHIELD;
+			toolType = TOOL_TYPE.SHIELD;
 		} else if (tName == "3") {
-			tName1 = TOOL_TYPE.MAGNET;
+			toolType = TOOL_TYPE.MAGNET;
 		} else if (tName == "4") {
-			tName1 = TOOL_TYPE.DIE_RUSH;
+			toolType = TOOL_TYPE.DIE_RUSH;
 		} else if (tName == "5") {
-			tName1 = TOOL_TYPE.SCORE_MULTIPLIER_UP;
+			toolType = TOOL_TYPE.SCORE_MULTIPLIER_UP;
 		}
-		int toolCount = ServiceFactory.SharedFactory.GetToolService().GetToolCount(tName1);
+		int toolCount = ServiceFactory.SharedFactory.GetToolService().GetToolCount(toolType);
 		gameObject.GetComponent<UILabel> ().text = string.Empty + toolCount;
 	}
 
