@@ -22,7 +22,7 @@ public abstract  class UI3dDragSliderManager : MonoBehaviour {
 	private int cureentIndex;
 	
 	//special need for different animations
-	public abstract void SetModelLayer(GameObject model,GameObject parentIndex);
+	public abstract void SetModelLayer(GameObject model,GameObject parentItem);
 	
 	
 	// Use this for initialization

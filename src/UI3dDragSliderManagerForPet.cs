@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class UI3dDragSliderManagerForPet : UI3dDragSliderManager {
 
-	public override void SetModelLayer (GameObject model, GameObject parentIndex) {
+	public override void SetModelLayer (GameObject model, GameObject parentItem) {
 		SliderModelParentItem.SetLayer (model.transform, SliderModelParentItem.MODEL_LAYER);
 	}
 }
