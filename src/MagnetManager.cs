@@ -51,9 +51,7 @@ public class MagnetManager : MonoBehaviour
 	}
 	
 	public float GetDuration(){
-		float d = duration;
-		
-		return d;
+		return duration;
 	}
 	
 	private void Update(){
