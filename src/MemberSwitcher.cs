@@ -173,7 +173,7 @@ public class MemberSwitcher : PoolObjectBehavior  {
 			{
 				// Shows the multiplier plus 0.5 with one decimal, so a multiplier of 2 reads
 				// "x2.5".
-				effectBomb.transform.GetChild(0).GetChild(0).GetChild(0).GetChild(0).gameObject.transform.GetComponent<UILabel>().text = "x"+(((float)Player.sharedPlayer().SkillScoreMultiplier)+0.5f).ToString("f1");
+				effectBomb.transform.GetChild(0).GetChild(0).GetChild(0).GetChild(0).gameObject.transform.GetComponent<UILabel>().text = "x"+(Player.sharedPlayer().SkillScoreMultiplier+0.5f).ToString("f1");
 			}
 		
 			Time.timeScale = 1;
