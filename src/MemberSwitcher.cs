@@ -96,7 +96,7 @@ public class MemberSwitcher : PoolObjectBehavior  {
 				cardPic.transform.localPosition = new Vector3(0,0,0);
 				cardPic.transform.localScale = Vector3.one;
 				cardPic.transform.GetChild(1).GetChild(0).localRotation = Quaternion.Euler(0, 180, 0);
-				cardPic.transform.GetChild(1).GetChild(0).GetChild(0).GetChild(1).gameObject.layer = 8;
+				cardPic.transform.GetChild(1).GetChild(0).GetChild(0).GetChild(1).gameObject.layer = SliderModelParentItem.MODEL_LAYER;
 	
 			
 				// Hands this switcher and the id to the panel so a purchase can call back into
@@ -173,7 +173,7 @@ public class MemberSwitcher : PoolObjectBehavior  {
 			{
 				// Shows the multiplier plus 0.5 with one decimal, so a multiplier of 2 reads
 				// "x2.5".
-				effectBomb.transform.GetChild(0).GetChild(0).GetChild(0).GetChild(0).gameObject.transform.GetComponent<UILabel>().text = "x"+(Player.sharedPlayer().SkillScoreMultiplier+0.5f).ToString("f1");
+				effectBomb.transform.GetChild(0).GetChild(0).GetChild(0).GetChild(0).gameObject.transform.GetComponent<UILabel>().text = "x"+(Player.sharedPlayer().SkillScoreMultiplier+Player.TEAM_SCORE_MULTIPLIER_DELTA).ToString("f1");
 			}
 		
 			Time.timeScale = 1;
