@@ -161,11 +161,11 @@ public class LevelIntegrityCheck : MonoBehaviour
             {
                 Transform seerGuideRoadChangPanel = seerGuideRoad.transform.FindChild("SwitchTrigger");
 
-                float changeRoadTriggerLocalPositionZ = changeRoadTrigger.transform.position.z;
+                float changeRoadTriggerZ = changeRoadTrigger.transform.position.z;
                 // Start of the switch panel is its world z minus the full collider depth.
                 float seerGuideRoadChangPanelStartZ = seerGuideRoadChangPanel.position.z - seerGuideRoadChangPanel.GetComponent<BoxCollider>().size.z;
                 // A trigger beyond the panel start counts as an overlap and is logged as an error.
-                if (changeRoadTriggerLocalPositionZ > seerGuideRoadChangPanelStartZ)
+                if (changeRoadTriggerZ > seerGuideRoadChangPanelStartZ)
                 {
                     Debug.Log("<color=red>Error:</color> " + level.name + " 有嵌套！");
                 }
