@@ -1272,18 +1272,18 @@ public class Player : MonoBehaviour
 			Debug.Log("end swimdown "+swimDownDuration);
 		}
 		Debug.Log ("superjump height "+mySuperJumpHeight+"          time "+mySuperJumpTime+" "+transform.localPosition.y);
-		// The naming is swapped: this value is the acceleration (-2h/t²) and the next one is the
+		// This value is the acceleration (-2h/t²) and the next one is the
 		// launch speed. For example h=10, t=1 gives gravity -20 and launch speed 20.
-		float superJumpVelocityY = -2 * mySuperJumpHeight / (mySuperJumpTime * mySuperJumpTime);
+		float superJumpGravity = -2 * mySuperJumpHeight / (mySuperJumpTime * mySuperJumpTime);
 
-		float superJumpGravity = -superJumpVelocityY * mySuperJumpTime;
-		gravity = superJumpVelocityY;
+		float superJumpVelocityY = -superJumpGravity * mySuperJumpTime;
+		gravity = superJumpGravity;
 		// This is only negative for positive height and time; a positive value means the arguments
 		// went the wrong way.
 		if(gravity > 0){
 			Debug.LogError("gravity "+gravity+" "+mySuperJumpHeight+" "+mySuperJumpTime);
 		}
-		velocityY = superJumpGravity;
+		velocityY = superJumpVelocityY;
 		Debug.Log ("gravity="+gravity+" velocityY="+velocityY);
 		jumpCameraTargetHeightRatioBackup = roadFollower.followCamera.jumpCameraTargetHeightRatio;
 		jumpCameraHeightRatioBackup = roadFollower.followCamera.jumpCameraHeightRatio;
