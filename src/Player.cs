@@ -663,8 +663,8 @@ public class Player : MonoBehaviour
 			if(dtSampleCount == dtTotalSample) {
 				avgDt /= dtSampleCount;
 				Debug.Log("avg dt "+avgDt+" avg fps: "+(1f/avgDt));
-				float targetFPS = 0.02f;
-				dt = targetFPS*targetFPS/avgDt;
+				float targetDt = 0.02f;
+				dt = targetDt*targetDt/avgDt;
 				dtFixed = true;
 			} 
 		} 
