@@ -158,7 +158,7 @@ public class Player : MonoBehaviour
 		public int autoTurnerGivenPos = -2;
 		private float illegalFlyDuration = -1f;
 		private IDictionary<GameObject, float> topKeeperDict = new Dictionary<GameObject, float>();
-		private int nextDistance = 1000;
+		private int nextDistance = DISTANCE_INTERVAL;
 		
 		public float currentGroundLevel{
 			get{
