@@ -158,7 +158,7 @@ public class Player : MonoBehaviour
 		public int autoTurnerGivenPos = -2;
 		private float illegalFlyDuration = -1f;
 		private IDictionary<GameObject, float> topKeeperDict = new Dictionary<GameObject, float>();
-		private int nextDistance = 1000;
+		private int nextDistance = DISTANCE_INTERVAL;
 		
 		public float currentGroundLevel{
 			get{
@@ -663,8 +663,8 @@ public class Player : MonoBehaviour
 			if(dtSampleCount == dtTotalSample) {
 				avgDt /= dtSampleCount;
 				Debug.Log("avg dt "+avgDt+" avg fps: "+(1f/avgDt));
-				float targetFPS = 0.02f;
-				dt = targetFPS*targetFPS/avgDt;
+				float targetDt = 0.02f;
+				dt = targetDt*targetDt/avgDt;
 				dtFixed = true;
 			} 
 		} 
@@ -1272,18 +1272,18 @@ public class Player : MonoBehaviour
 			Debug.Log("end swimdown "+swimDownDuration);
 		}
 		Debug.Log ("superjump height "+mySuperJumpHeight+"          time "+mySuperJumpTime+" "+transform.localPosition.y);
-		// The naming is swapped: this value is the acceleration (-2h/t²) and the next one is the
+		// This value is the acceleration (-2h/t²) and the next one is the
 		// launch speed. For example h=10, t=1 gives gravity -20 and launch speed 20.
-		float superJumpVelocityY = -2 * mySuperJumpHeight / (mySuperJumpTime * mySuperJumpTime);
+		float superJumpGravity = -2 * mySuperJumpHeight / (mySuperJumpTime * mySuperJumpTime);
 
-		float superJumpGravity = -superJumpVelocityY * mySuperJumpTime;
-		gravity = superJumpVelocityY;
+		float superJumpVelocityY = -superJumpGravity * mySuperJumpTime;
+		gravity = superJumpGravity;
 		// This is only negative for positive height and time; a positive value means the arguments
 		// went the wrong way.
 		if(gravity > 0){
 			Debug.LogError("gravity "+gravity+" "+mySuperJumpHeight+" "+mySuperJumpTime);
 		}
-		velocityY = superJumpGravity;
+		velocityY = superJumpVelocityY;
 		Debug.Log ("gravity="+gravity+" velocityY="+velocityY);
 		jumpCameraTargetHeightRatioBackup = roadFollower.followCamera.jumpCameraTargetHeightRatio;
 		jumpCameraHeightRatioBackup = roadFollower.followCamera.jumpCameraHeightRatio;
