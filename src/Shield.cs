@@ -90,8 +90,7 @@ public class Shield : MonoBehaviour
 
 	public float GetDuration()
 	{
-		float ret = duration;
-		return ret;
+		return duration;
 	}
 
     /// <summary>
