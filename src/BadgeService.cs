@@ -27,9 +27,9 @@ public class BadgeService: IBadgeService
 	/// <summary>
 	/// The argument replaces the stored level outright; it is not added to it.
 	/// </summary>
-	public void SetBadgeLevel (int detal)
+	public void SetBadgeLevel (int level)
 	{
-		PlayerPrefs.SetInt(BADGE_LEVEL_KEY,detal,true);
+		PlayerPrefs.SetInt(BADGE_LEVEL_KEY,level,true);
 	}
 
 	/// <summary>
