@@ -47,11 +47,11 @@ public class ServiceFactory : MonoBehaviour {
 				Debug.LogError("...............chushihua............");
 
 				AndroidJavaClass jc = new AndroidJavaClass("com.drasania.saierhao.SIMOperator");
-					string ssss=jc.CallStatic<string> ("getSIMOperatorUnity");
+					string simOperator=jc.CallStatic<string> ("getSIMOperatorUnity");
 				Debug.LogError("...............chushihua............");
 				// The payment kit starts only when the Java side reports this exact operator
 				// string; any other value, including an empty one, skips it.
-				if(ssss=="CMCC")
+				if(simOperator=="CMCC")
 				{
 					CMCCSDK.SharedCMCCSDK.Initialize();
 				}
