@@ -20,8 +20,7 @@ public class BadgeService: IBadgeService
 		if(!PlayerPrefs.HasKey(BADGE_LEVEL_KEY)){
 			PlayerPrefs.SetInt(BADGE_LEVEL_KEY,0,true);
 		}
-		int level = PlayerPrefs.GetInt(BADGE_LEVEL_KEY);
-		return level;
+		return PlayerPrefs.GetInt(BADGE_LEVEL_KEY);
 	}
 
 	/// <summary>
@@ -175,8 +174,7 @@ public class BadgeService: IBadgeService
 		if(!PlayerPrefs.HasKey(LAST_ACTIVE_BADGE_TASK_ID_KEY)){
 			PlayerPrefs.SetInt(LAST_ACTIVE_BADGE_TASK_ID_KEY,-1,true);
 		}
-		int lastActiveBadgeTask = PlayerPrefs.GetInt(LAST_ACTIVE_BADGE_TASK_ID_KEY);
-		return lastActiveBadgeTask;
+		return PlayerPrefs.GetInt(LAST_ACTIVE_BADGE_TASK_ID_KEY);
 	}
 
 	public void SetLastActiveBadgeTaskId (int id)
@@ -190,8 +188,7 @@ public class BadgeService: IBadgeService
 		if(!PlayerPrefs.HasKey(BADGE_TASK_COMPLETE_KEY)){
 			PlayerPrefs.SetBool(BADGE_TASK_COMPLETE_KEY,false,true);
 		}
-		bool isCompleteBadgeTask = PlayerPrefs.GetBool(BADGE_TASK_COMPLETE_KEY);
-		return isCompleteBadgeTask;
+		return PlayerPrefs.GetBool(BADGE_TASK_COMPLETE_KEY);
 
 	}
 	
@@ -205,8 +202,7 @@ public class BadgeService: IBadgeService
 		if(!PlayerPrefs.HasKey(CAN_DO_BADGE_CHALLANGE_KEY)){
 			PlayerPrefs.SetBool(CAN_DO_BADGE_CHALLANGE_KEY,false,true);
 		}
-		bool result = PlayerPrefs.GetBool(CAN_DO_BADGE_CHALLANGE_KEY);
-		return result;
+		return PlayerPrefs.GetBool(CAN_DO_BADGE_CHALLANGE_KEY);
 	}
 
 	public void SetCanDoBadgeChallange (bool boolean)
@@ -219,8 +215,7 @@ public class BadgeService: IBadgeService
 		if(!PlayerPrefs.HasKey(NOTICE_BADGE_CHALLANGE_KEY)){
 			PlayerPrefs.SetBool(NOTICE_BADGE_CHALLANGE_KEY,false,true);
 		}
-		bool result = PlayerPrefs.GetBool(NOTICE_BADGE_CHALLANGE_KEY);
-		return result;
+		return PlayerPrefs.GetBool(NOTICE_BADGE_CHALLANGE_KEY);
 	}
 	
 	public void SetNoticeBadgeChallange (bool boolean)

@@ -98,8 +98,6 @@ public class EXCELREADER : MonoBehaviour {
     /// </summary>
     public static int GetNowMaxLevel() {
         int index = Globe.list_currentIndex;
-        int maxLevel = PlayerUpdateData[index+1][1].Count;
-        
-        return maxLevel;
+        return PlayerUpdateData[index+1][1].Count;
     }
 }

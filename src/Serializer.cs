@@ -180,9 +180,7 @@ public static class Serializer {
 			}
 		
 		
-			byte[] result = Combine(temp);
-			
-			return result;
+			return Combine(temp);
 		}
 		
 		public static object BytesToObject(byte[] importBytes, System.Type importType)
