@@ -40,7 +40,7 @@ public class ToolService : IToolService
 		
 		JsonData data = JsonMapper.ToObject(allMyseriousBoxesTextData.ToString());
 		
-		IList<MyseriousBox> a = new List<MyseriousBox>();
+		IList<MyseriousBox> boxes = new List<MyseriousBox>();
 		
 		// item skill list
 		for(int i = 0; i < data.Count; i++)
@@ -55,10 +55,10 @@ public class ToolService : IToolService
 			// GetNowActiveMyseriousBoxSkill.
 			item.skill = skills;
 			
-			a.Add(item);			
+			boxes.Add(item);			
 		}
 		
-		allMyseriousBoxes = a;
+		allMyseriousBoxes = boxes;
 		
 	}
 
@@ -72,7 +72,7 @@ public class ToolService : IToolService
 		// The first line is a header and is skipped; loading stops at the first blank line, so
 		// rows after a blank line are ignored.
 		string[] lines = allToolsTextData.text.Split(new char[] { '\n' });
-		IList<ToolInGameData> a;
+		IList<ToolInGameData> levelDataList;
 		// label will be 8 skills ie. magnet, die-rush, jump, FireBall, coin, scoreMulti, enlarge, shield
 		for (int i = 1; i < lines.Length; i++)
 		{
@@ -100,7 +100,7 @@ public class ToolService : IToolService
 			string toolDisc = words[3].ToString().Trim();
 			item.disc = toolDisc;
 
-			a = new List<ToolInGameData>();
+			levelDataList = new List<ToolInGameData>();
 			// After id, type, name and description, each level takes three columns (cost type,
 			// price, value); for example 13 columns give 3 levels, and a partial trailing group is
 			// dropped.
@@ -113,13 +113,13 @@ public class ToolService : IToolService
 				data.costType = costType;
                 int price = int.Parse(words[3 + j * 3 + 2].ToString());
 				data.price = price;
-				float level = float.Parse(words[3 + j * 3 + 3].ToString());
-				data.value = level;
+				float value = float.Parse(words[3 + j * 3 + 3].ToString());
+				data.value = value;
 
-                a.Add(data);
+                levelDataList.Add(data);
 			}
 
-			item.toolData = a;
+			item.toolData = levelDataList;
 			allTools.Add(item);
 		}
 	}
