@@ -413,8 +413,8 @@ public class SkillService : ISkillService
 					{
 						// Adds a share of the energy already held. For example, 40 energy with
 						// flyEnginepercent 0.25 adds 10.
-						float score = Player.sharedPlayer().flightStatus.GetFlightEnergy() * currentbuff.flyEnginepercent;
-						Player.sharedPlayer().flightStatus.AddFlightEnergy(score);
+						float energy = Player.sharedPlayer().flightStatus.GetFlightEnergy() * currentbuff.flyEnginepercent;
+						Player.sharedPlayer().flightStatus.AddFlightEnergy(energy);
 					}
 					if (currentbuff.MagnetGet != 0)
 					{
