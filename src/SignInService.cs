@@ -91,9 +91,7 @@ public class SignInService : ISignInService
 	{
 		DateTime dt = DateTime.Now;
 
-		int currentDay = DateTime.DaysInMonth(dt.Year, dt.Month);
-
-		return currentDay;
+		return DateTime.DaysInMonth(dt.Year, dt.Month);
 	}
 	
 	//取得本月签到天数

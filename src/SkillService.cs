@@ -86,8 +86,7 @@ public class SkillService : ISkillService
 				if (card.level >= 5)
 				{
 					PlayerUpgradeInfo playerUpgradeInfo = ServiceFactory.SharedFactory.GetGameDataService().GetPlayerUpgradeInfoByPlayerId(card.characterId);
-					string[] skillNum = new string[] { playerUpgradeInfo.maxLevelSkillId };
-					AddSkillInList(skillNum);
+					AddSkillInList(new string[] { playerUpgradeInfo.maxLevelSkillId });
 				}
 			}
 		}
@@ -147,8 +146,7 @@ public class SkillService : ISkillService
 	{
 		
 		Debug.Log(skillNum);
-		string[] skillnum = new string[]{skillNum};
-		AddSkillInList(skillnum);
+		AddSkillInList(new string[]{skillNum});
 	}
 
 	/// <summary>

@@ -68,8 +68,7 @@ public class TailService : ITailService
         {
             PreviewLabs.PlayerPrefs.SetBool(key, false, true);
         }
-        bool isBought = PreviewLabs.PlayerPrefs.GetBool(key);
-        return isBought;
+        return PreviewLabs.PlayerPrefs.GetBool(key);
 	}
 	
 	private void SetTailLevel(int tailId, int level)

@@ -271,8 +271,7 @@ public class TaskService : MonoBehaviour, ITaskService {
         if (!PlayerPrefs.HasKey(key)) {
             return 0;
         }
-        int ret = PlayerPrefs.GetInt(key);
-        return ret;
+        return PlayerPrefs.GetInt(key);
         
     }
     //Set task current progress count.
@@ -315,8 +314,7 @@ public class TaskService : MonoBehaviour, ITaskService {
     }
     //Get Target Task By Id
     public Task GetAssignTask(int id) {
-        Task task = allTasks[id];
-        return task;
+        return allTasks[id];
     }
     //初始化日常任务
     private IList<Task> InitializeDailyList() {
@@ -593,8 +591,7 @@ public class TaskService : MonoBehaviour, ITaskService {
         return false;
     }
     private String GetDailyTaskDate() {
-        String result = PlayerPrefs.GetString(DAILY_TASK_DATE_KEY);
-        return result;
+        return PlayerPrefs.GetString(DAILY_TASK_DATE_KEY);
     }
     //当天初始化时刷新日常任务时间
     private void SetDailyTaskDate() {
@@ -624,8 +621,7 @@ public class TaskService : MonoBehaviour, ITaskService {
         if (!PlayerPrefs.HasKey(DAILY_TASK_REFRESH_COUNT_KEY)) {
             PlayerPrefs.SetInt(DAILY_TASK_REFRESH_COUNT_KEY, 0);
         }
-        int ret = PlayerPrefs.GetInt(DAILY_TASK_REFRESH_COUNT_KEY);
-        return ret;
+        return PlayerPrefs.GetInt(DAILY_TASK_REFRESH_COUNT_KEY);
     }
 
     public void SetDailyTaskRefreshCount(int detal) {
@@ -640,8 +636,7 @@ public class TaskService : MonoBehaviour, ITaskService {
         if (!PlayerPrefs.HasKey(ACHIEVEMENT_KEY + key)) {
             this.SetAchievement(key, 0);
         }
-        int ret = PlayerPrefs.GetInt(ACHIEVEMENT_KEY + key);
-        return ret;
+        return PlayerPrefs.GetInt(ACHIEVEMENT_KEY + key);
     }
     public IList<Task> GetAchievementTaskList() {
         IList<Task> ret = new List<Task>();
@@ -704,16 +699,14 @@ public class TaskService : MonoBehaviour, ITaskService {
     //Get Main Task
     public Task GetMainTasks() {
         int mainTaskStep = GetMainTasksStep();
-        Task mainTask = mainTasks[mainTaskStep];
-        return mainTask;
+        return mainTasks[mainTaskStep];
     }
     //get current Main task step
     public int GetMainTasksStep() {
         if (!PlayerPrefs.HasKey(MAIN_TASK_STEP_KEY)) {
             PlayerPrefs.SetInt(MAIN_TASK_STEP_KEY, 0);
         }
-        int ret = PlayerPrefs.GetInt(MAIN_TASK_STEP_KEY);
-        return ret;
+        return PlayerPrefs.GetInt(MAIN_TASK_STEP_KEY);
     }
     /// <summary>
     /// step by step complete main task

@@ -239,9 +239,7 @@ public class ToolService : IToolService
             PlayerPrefs.SetInt(toolKey, 0,true); //初始化
 		}
 		
-		int level = PlayerPrefs.GetInt(toolKey);
-
-		return level;
+		return PlayerPrefs.GetInt(toolKey);
 	}
 
 	// upgrade level
@@ -261,28 +259,23 @@ public class ToolService : IToolService
 		if(toolType == TOOL_TYPE.DIE_RUSH)
 		{
 			// DIE_RUSH uses the magnet icon as well.
-			string icon = "magnetIcon";
-			return icon;
+			return "magnetIcon";
 		}
 		else if(toolType == TOOL_TYPE.ENLARGE)
 		{
-			string icon = "EnlargeIcon";
-			return icon;
+			return "EnlargeIcon";
 		}
 		else if(toolType == TOOL_TYPE.MAGNET)
 		{
-			string icon = "magnetIcon";
-			return icon;
+			return "magnetIcon";
 		}
 		else if(toolType == TOOL_TYPE.DOULE_COIN)
 		{
-			string icon = "DoubleCoinIcon";
-			return icon;
+			return "DoubleCoinIcon";
 		}
 		else if(toolType == TOOL_TYPE.SHIELD)
 		{
-			string icon = "shieldIcon";
-			return icon;
+			return "shieldIcon";
 		}
 		else
 		{
@@ -352,9 +345,7 @@ public class ToolService : IToolService
 	public int GetToolCount(TOOL_TYPE toolType)
 	{
 		// A tool never counted reads as 0.
-		int count = PlayerPrefs.GetInt(TOTAL_TOOL_KEY + toolType.ToString());
-
-		return count;
+		return PlayerPrefs.GetInt(TOTAL_TOOL_KEY + toolType.ToString());
 	}
 
 	public void AddToolCount(TOOL_TYPE toolType, int delta)
