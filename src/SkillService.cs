@@ -86,8 +86,7 @@ public class SkillService : ISkillService
 				if (card.level >= 5)
 				{
 					PlayerUpgradeInfo playerUpgradeInfo = ServiceFactory.SharedFactory.GetGameDataService().GetPlayerUpgradeInfoByPlayerId(card.characterId);
-					string[] skillNum = new string[] { playerUpgradeInfo.maxLevelSkillId };
-					AddSkillInList(skillNum);
+					AddSkillInList(new string[] { playerUpgradeInfo.maxLevelSkillId });
 				}
 			}
 		}
@@ -147,8 +146,7 @@ public class SkillService : ISkillService
 	{
 		
 		Debug.Log(skillNum);
-		string[] skillnum = new string[]{skillNum};
-		AddSkillInList(skillnum);
+		AddSkillInList(new string[]{skillNum});
 	}
 
 	/// <summary>
@@ -413,8 +411,8 @@ public class SkillService : ISkillService
 					{
 						// Adds a share of the energy already held. For example, 40 energy with
 						// flyEnginepercent 0.25 adds 10.
-						float score = Player.sharedPlayer().flightStatus.GetFlightEnergy() * currentbuff.flyEnginepercent;
-						Player.sharedPlayer().flightStatus.AddFlightEnergy(score);
+						float energy = Player.sharedPlayer().flightStatus.GetFlightEnergy() * currentbuff.flyEnginepercent;
+						Player.sharedPlayer().flightStatus.AddFlightEnergy(energy);
 					}
 					if (currentbuff.MagnetGet != 0)
 					{

@@ -40,7 +40,7 @@ public class ToolService : IToolService
 		
 		JsonData data = JsonMapper.ToObject(allMyseriousBoxesTextData.ToString());
 		
-		IList<MyseriousBox> a = new List<MyseriousBox>();
+		IList<MyseriousBox> boxes = new List<MyseriousBox>();
 		
 		// item skill list
 		for(int i = 0; i < data.Count; i++)
@@ -55,10 +55,10 @@ public class ToolService : IToolService
 			// GetNowActiveMyseriousBoxSkill.
 			item.skill = skills;
 			
-			a.Add(item);			
+			boxes.Add(item);			
 		}
 		
-		allMyseriousBoxes = a;
+		allMyseriousBoxes = boxes;
 		
 	}
 
@@ -72,7 +72,7 @@ public class ToolService : IToolService
 		// The first line is a header and is skipped; loading stops at the first blank line, so
 		// rows after a blank line are ignored.
 		string[] lines = allToolsTextData.text.Split(new char[] { '\n' });
-		IList<ToolInGameData> a;
+		IList<ToolInGameData> levelDataList;
 		// label will be 8 skills ie. magnet, die-rush, jump, FireBall, coin, scoreMulti, enlarge, shield
 		for (int i = 1; i < lines.Length; i++)
 		{
@@ -100,7 +100,7 @@ public class ToolService : IToolService
 			string toolDisc = words[3].ToString().Trim();
 			item.disc = toolDisc;
 
-			a = new List<ToolInGameData>();
+			levelDataList = new List<ToolInGameData>();
 			// After id, type, name and description, each level takes three columns (cost type,
 			// price, value); for example 13 columns give 3 levels, and a partial trailing group is
 			// dropped.
@@ -113,13 +113,13 @@ public class ToolService : IToolService
 				data.costType = costType;
                 int price = int.Parse(words[3 + j * 3 + 2].ToString());
 				data.price = price;
-				float level = float.Parse(words[3 + j * 3 + 3].ToString());
-				data.value = level;
+				float value = float.Parse(words[3 + j * 3 + 3].ToString());
+				data.value = value;
 
-                a.Add(data);
+                levelDataList.Add(data);
 			}
 
-			item.toolData = a;
+			item.toolData = levelDataList;
 			allTools.Add(item);
 		}
 	}
@@ -239,9 +239,7 @@ public class ToolService : IToolService
             PlayerPrefs.SetInt(toolKey, 0,true); //初始化
 		}
 		
-		int level = PlayerPrefs.GetInt(toolKey);
-
-		return level;
+		return PlayerPrefs.GetInt(toolKey);
 	}
 
 	// upgrade level
@@ -261,28 +259,23 @@ public class ToolService : IToolService
 		if(toolType == TOOL_TYPE.DIE_RUSH)
 		{
 			// DIE_RUSH uses the magnet icon as well.
-			string icon = "magnetIcon";
-			return icon;
+			return "magnetIcon";
 		}
 		else if(toolType == TOOL_TYPE.ENLARGE)
 		{
-			string icon = "EnlargeIcon";
-			return icon;
+			return "EnlargeIcon";
 		}
 		else if(toolType == TOOL_TYPE.MAGNET)
 		{
-			string icon = "magnetIcon";
-			return icon;
+			return "magnetIcon";
 		}
 		else if(toolType == TOOL_TYPE.DOULE_COIN)
 		{
-			string icon = "DoubleCoinIcon";
-			return icon;
+			return "DoubleCoinIcon";
 		}
 		else if(toolType == TOOL_TYPE.SHIELD)
 		{
-			string icon = "shieldIcon";
-			return icon;
+			return "shieldIcon";
 		}
 		else
 		{
@@ -352,9 +345,7 @@ public class ToolService : IToolService
 	public int GetToolCount(TOOL_TYPE toolType)
 	{
 		// A tool never counted reads as 0.
-		int count = PlayerPrefs.GetInt(TOTAL_TOOL_KEY + toolType.ToString());
-
-		return count;
+		return PlayerPrefs.GetInt(TOTAL_TOOL_KEY + toolType.ToString());
 	}
 
 	public void AddToolCount(TOOL_TYPE toolType, int delta)
