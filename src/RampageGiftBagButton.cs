@@ -61,7 +61,7 @@ public class RampageGiftBagButton : MonoBehaviour {
 		if(type == PayItemType.UNLOCKKLL || type == PayItemType.UNLOCKATD || type == PayItemType.UPGRADE4 ||
 			type == PayItemType.UPGRADE5ATD || type == PayItemType.UPGRADE5KLL || type == PayItemType.UPGRADE5SXX || 
 			type == PayItemType.UPGRADEMAXATD || type == PayItemType.UPGRADEMAXKLL || type == PayItemType.UPGRADEMAXSXX ||
-			type == PayItemType.SEERDOU25000 || type == PayItemType.SEERDOU4000 || type == PayItemType.SEERDOU60000 || type == PayItemType.ASSISTOOL)
+			type == PayItemType.SEERDOU25000 || (int)type == 0 || type == PayItemType.SEERDOU60000 || type == PayItemType.ASSISTOOL)
 			ConmonPop.passShowSimpleMessage(this, Vector3.zero, "支付失败", false);
 		
 	}
@@ -79,7 +79,7 @@ public class RampageGiftBagButton : MonoBehaviour {
 		if(type == PayItemType.UNLOCKKLL || type == PayItemType.UNLOCKATD || type == PayItemType.UPGRADE4 ||
 			type == PayItemType.UPGRADE5ATD || type == PayItemType.UPGRADE5KLL || type == PayItemType.UPGRADE5SXX || 
 			type == PayItemType.UPGRADEMAXATD || type == PayItemType.UPGRADEMAXKLL || type == PayItemType.UPGRADEMAXSXX ||
-			type == PayItemType.SEERDOU25000 || type == PayItemType.SEERDOU4000 || type == PayItemType.SEERDOU60000 || type == PayItemType.ASSISTOOL)
+			type == PayItemType.SEERDOU25000 || (int)type == 0 || type == PayItemType.SEERDOU60000 || type == PayItemType.ASSISTOOL)
 			ConmonPop.passShowSimpleMessage(this, Vector3.zero, "取消了支付", false);
 	}
 }

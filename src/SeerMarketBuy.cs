@@ -8,7 +8,8 @@ public class SeerMarketBuy : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		thisItemNum = int.Parse(transform.parent.name);
+		int thisitemnum = int.Parse(transform.parent.name);
+		thisItemNum = thisitemnum;
 		isPaySuccess = false;
 		NotificationCenter.DefaultCenter.AddObserver(this,NotificationConstant.SEER_PAY_GAME_FAILED);
 		NotificationCenter.DefaultCenter.AddObserver(this,NotificationConstant.SEER_PAY_GAME_CANCEL);
@@ -53,7 +54,7 @@ public class SeerMarketBuy : MonoBehaviour {
 		
 		IList market = SeerMarketDataProvider.GetMarketlistDatas();
 		SeerMarketData reward = market[thisItemNum] as SeerMarketData;
-		if(type == PayItemType.SEERDOU4000 && thisItemNum == 2)
+		if((int)type == 0 && thisItemNum == 2)
 		{
 			ServiceFactory.SharedFactory.GetUserInfoService().AddCoinCount(reward.value);	
 			isPaySuccess = false;
@@ -100,7 +101,7 @@ public class SeerMarketBuy : MonoBehaviour {
 		PayItemType type = (PayItemType)System.Enum.Parse(typeof (PayItemType), notif.data["PayItemType"].ToString());
 		Vector3 temp = Vector3.zero;
 		
-		if (type == PayItemType.SEERDOU4000 && thisItemNum == 2)
+		if ((int)type == 0 && thisItemNum == 2)
 		{
 			isPaySuccess = false;
 			temp = transform.parent.position;
@@ -138,7 +139,7 @@ public class SeerMarketBuy : MonoBehaviour {
 		
 		PayItemType type = (PayItemType)System.Enum.Parse(typeof (PayItemType), notif.data["PayItemType"].ToString());
 		Vector3 temp = Vector3.zero;
-		if (type == PayItemType.SEERDOU4000 && thisItemNum == 2)
+		if ((int)type == 0 && thisItemNum == 2)
 		{
 			isPaySuccess = false;
 			temp = transform.parent.position;

@@ -21,7 +21,8 @@ public class SeerMarketToolBuy : MonoBehaviour
 	#region PUBLIC_METHODS
 	void Start ()
 	{
-		thisItemNum			= int.Parse(transform.parent.name);
+		int idx				= int.Parse(transform.parent.name);
+		thisItemNum			= idx;
 		isPaySuccess		= false;
 		//购买物品界面物品支付成功，失败或取消的通知
 		NotificationCenter.DefaultCenter.AddObserver ( this, NotificationConstant.SEER_PAY_GAME_FAILED );
