@@ -112,7 +112,7 @@ public static class Serializer {
 						temp[i] = CombineBecomeOne(tempSize,tempObject);
 					}
 				}
-				else if (members[i].FieldType.IsGenericType && (members[i].FieldType.GetGenericTypeDefinition() == typeof(IList<>) || members[i].FieldType.GetGenericTypeDefinition() == typeof(List<>)))
+				else if (IsListType(members[i].FieldType))
 				{
 					if(value == null) // if list type and it's null
 					{
@@ -293,7 +293,7 @@ public static class Serializer {
                         i += amount;
 
                     }
-                    else if (members[j].FieldType.IsGenericType && (members[j].FieldType.GetGenericTypeDefinition() == typeof(IList<>) || members[j].FieldType.GetGenericTypeDefinition() == typeof(List<>))) // if list type of Serializable child type
+                    else if (IsListType(members[j].FieldType)) // if list type of Serializable child type
                     {
                         Type itemType = members[j].FieldType.GetGenericArguments()[0];
 
@@ -329,6 +329,12 @@ public static class Serializer {
                     }
 			}
 			return instance;
+		}
+		
+		// Writing and reading must agree on which fields are lists: IList<T> and List<T>.
+		private static bool IsListType(Type type)
+		{
+			return type.IsGenericType && (type.GetGenericTypeDefinition() == typeof(IList<>) || type.GetGenericTypeDefinition() == typeof(List<>));
 		}
 		
 		private static int GetLengthFromBytes(byte[] importBytes, int index)
